@@ -1,0 +1,21 @@
+using UnityEngine;
+using DAL;
+public class InputMoneyTest : MonoBehaviour {
+
+	public UIInput UIMoneyInput;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	public void InputMoney()
+	{
+		int money;
+		// Only accepts non-negative amounts that keep the coin total at or below 9999; the input
+		// is hidden either way.
+		if(int.TryParse(UIMoneyInput.value, out money) && 0<=money && money+DALPetExp.GetCoinCount() <=9999)
+		{
+			DAL.DALPetExp.AddCoin(money);
+		}
+		UIMoneyInput.gameObject.SetActive(false);
+	}
+}
