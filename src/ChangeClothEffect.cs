@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DAL;
-using Framework;
-using Framework.UI;
 
 public class ChangeClothEffect : MonoBehaviour
 {

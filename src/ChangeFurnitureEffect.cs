@@ -1,6 +1,5 @@
 using UnityEngine;
 using DAL;
-using Framework;
 
 public class ChangeFurnitureEffect : MonoBehaviour
 { 

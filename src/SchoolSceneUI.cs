@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Invector.vCharacterController;
-using DG.Tweening;
 using UnityStandardAssets.CrossPlatformInput;
 public class SchoolSceneUI : MonoBehaviour
 {

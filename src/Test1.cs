@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Invector.vCharacterController;
-using DG.Tweening;
 using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// Also runs in the editor. Start copies every TouchSpot under obj onto the descendant of this

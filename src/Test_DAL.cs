@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using LitJson;
 using UnityEngine.UI;
-using DataUnits;
 using DAL;
 
 public class Test_DAL : MonoBehaviour

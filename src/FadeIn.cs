@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Fades the NGUI widget or panel on this object from opaque to clear.
+/// </summary>
+public class FadeIn : MonoBehaviour {
+	float duration;
+	float elapsed;
+	bool fading = false;
+
+	public void StartFadeIn (float seconds) {
+		duration = seconds;
+		elapsed = 0;
+		fading = true;
+		SetAlpha (1f);
+		// A zero duration clears at once.
+		if (duration <= 0) {
+			fading = false;
+			SetAlpha (0f);
+		}
+	}
+
+	void Update () {
+		if (!fading)
+			return;
+		elapsed += Time.deltaTime;
+		float t = Mathf.Clamp01 (elapsed / duration);
+		SetAlpha (1f - t);
+		if (t >= 1f)
+			fading = false;
+	}
+
+	void SetAlpha (float a) {
+		UIWidget widget = GetComponent<UIWidget> ();
+		if (widget != null) {
+			widget.alpha = a;
+			return;
+		}
+		UIPanel panel = GetComponent<UIPanel> ();
+		if (panel != null)
+			panel.alpha = a;
+	}
+}

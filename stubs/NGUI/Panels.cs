@@ -1,0 +1,126 @@
+// Stand-in for NGUI's panels and scrolling (UIPanel, UIScrollView, UICenterOnChild, UICenterOnClick, SpringPanel,
+// SpringPosition): a panel's clip region is kept as numbers; scrolling moves the panel's transform and shifts its clipOffset
+// the opposite way (so the region stays put on screen while the content moves); springs ease toward a target over
+// simulated time.
+using UnityEngine;
+
+public class UIPanel : UIRect {
+	[SerializeField] float mAlpha = 1f;
+	// Shift of the clip region (panel local units), changed as the panel scrolls.
+	public Vector2 clipOffset = Vector2.zero;
+	// Clip region: centre (x, y) and size (z = width, w = height); a size of 0 means the whole screen.
+	public Vector4 baseClipRegion = Vector4.zero;
+
+	public override float alpha {
+		get { return mAlpha; }
+		set { mAlpha = Mathf.Clamp01(value); }
+	}
+	public float width { get { return baseClipRegion.z > 0f ? baseClipRegion.z : Screen.width; } }
+	public float height { get { return baseClipRegion.w > 0f ? baseClipRegion.w : Screen.height; } }
+	// Centre of the visible region in panel local units.
+	public Vector2 clipCenter { get { return new Vector2(baseClipRegion.x + clipOffset.x, baseClipRegion.y + clipOffset.y); } }
+
+	// Moves the panel by delta and its clip region back by the same amount.
+	internal void Scroll(Vector3 delta) {
+		transform.localPosition = transform.localPosition + delta;
+		clipOffset = new Vector2(clipOffset.x - delta.x, clipOffset.y - delta.y);
+	}
+}
+
+// Sits on the panel's object.
+public class UIScrollView : MonoBehaviour {
+	public enum Movement { Horizontal, Vertical, Unrestricted }
+
+	public Movement movement = Movement.Horizontal;
+
+	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
+	public void MoveRelative(Vector3 relative) {
+		UIPanel p = panel;
+		if (p != null) p.Scroll(relative);
+		else transform.localPosition = transform.localPosition + relative;
+	}
+}
+
+// Scrolls the panel above it so a chosen child is in the middle of the clip region.
+public class UICenterOnChild : MonoBehaviour {
+	public float springStrength = 8f;
+	GameObject mCentered;
+
+	public GameObject centeredObject { get { return mCentered; } }
+
+	public void CenterOn(Transform target) {
+		UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
+		if (panel == null || target == null) return;
+		Transform pt = panel.cachedTransform;
+		Vector3 local = pt.InverseTransformPoint(target.position);
+		Vector2 center = panel.clipCenter;
+		Vector3 offset = new Vector3(local.x - center.x, local.y - center.y, 0f);
+		UIScrollView view = panel.GetComponent<UIScrollView>();
+		if (view != null && view.movement == UIScrollView.Movement.Horizontal) offset.y = 0f;
+		if (view != null && view.movement == UIScrollView.Movement.Vertical) offset.x = 0f;
+		mCentered = target.gameObject;
+		SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, springStrength);
+	}
+}
+
+// Clicking its object centres it with the UICenterOnChild above it.
+public class UICenterOnClick : MonoBehaviour {
+	void OnClick() {
+		UICenterOnChild center = NGUITools.FindInParents<UICenterOnChild>(gameObject);
+		if (center != null && center.enabled) center.CenterOn(transform);
+	}
+}
+
+// Eases a panel's local position toward target (scrolling it), then disables itself.
+public class SpringPanel : MonoBehaviour {
+	public Vector3 target = Vector3.zero;
+	public float strength = 10f;
+
+	void Update() {
+		UIPanel panel = GetComponent<UIPanel>();
+		Vector3 before = transform.localPosition;
+		Vector3 after = Spring.Step(before, target, strength, Time.unscaledDeltaTime, out bool arrived);
+		if (panel != null) panel.Scroll(after - before);
+		else transform.localPosition = after;
+		if (arrived) enabled = false;
+	}
+
+	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength) {
+		SpringPanel sp = go.GetComponent<SpringPanel>();
+		if (sp == null) sp = go.AddComponent<SpringPanel>();
+		sp.target = pos;
+		sp.strength = strength;
+		sp.enabled = true;
+		return sp;
+	}
+}
+
+// Eases its object's local position toward target, then disables itself.
+public class SpringPosition : MonoBehaviour {
+	public Vector3 target = Vector3.zero;
+	public float strength = 10f;
+
+	void Update() {
+		transform.localPosition = Spring.Step(transform.localPosition, target, strength, Time.unscaledDeltaTime, out bool arrived);
+		if (arrived) enabled = false;
+	}
+
+	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength) {
+		SpringPosition sp = go.GetComponent<SpringPosition>();
+		if (sp == null) sp = go.AddComponent<SpringPosition>();
+		sp.target = pos;
+		sp.strength = strength;
+		sp.enabled = true;
+		return sp;
+	}
+}
+
+static class Spring {
+	// Closes the share 1 - e^(-strength * dt) of the gap each step; within 0.01 it lands on the target.
+	internal static Vector3 Step(Vector3 from, Vector3 to, float strength, float dt, out bool arrived) {
+		Vector3 next = Vector3.LerpUnclamped(from, to, 1f - Mathf.Exp(-strength * dt));
+		arrived = (to - next).sqrMagnitude < 0.0001f;
+		return arrived ? to : next;
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine (UnityEngine.LayerMask): a bit mask of layers; layer names are the engine's built-in ones.
+namespace UnityEngine {
+	public struct LayerMask {
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+		public static implicit operator int(LayerMask m) { return m.m_Mask; }
+		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.m_Mask = i; return m; }
+
+		public static int NameToLayer(string name) {
+			for (int i = 0; i < names.Length; i++) if (names[i].Length > 0 && names[i] == name) return i;
+			return -1;
+		}
+		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
+		public static int GetMask(params string[] layers) {
+			int m = 0;
+			foreach (string n in layers) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
+			return m;
+		}
+	}
+}

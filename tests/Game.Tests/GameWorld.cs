@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// A fresh process for each test: its own persistent folder, a reset engine, and the game's static state
+	/// back to its initial values, as after a restart of the app.
+	/// </summary>
+	public abstract class GameWorld : IDisposable
+	{
+		public static readonly string[] Rooms = { "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene", "CloakRoom_Scene" };
+		protected readonly string Dir;
+
+		protected GameWorld()
+		{
+			Dir = Path.Combine(Path.GetTempPath(), "pettest_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Dir);
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Dir);
+			Restart();
+		}
+
+		/// <summary>Ends this "process" and starts a new one on the same persistent folder.</summary>
+		protected void Restart()
+		{
+			EngineHost.Reset();
+			EngineHost.Quiet = true;
+			ResetStatics(typeof(InitController).Assembly);
+			UnityEngine.Advertisements.Advertisement.HostReset();
+			GoogleMobileAd.Reset();
+			AdsControl.Reset();
+			Assets.SimpleAndroidNotifications.NotificationManager.Reset();
+			SceneManager.SetBuildScenes(new[] { "Boot_Scene" }.Concat(Rooms).Concat(new[] { "Scene_PickFood", "LevelUp_Scene", "Scene_LevelUpRewards", "LittleGameSelector" }).ToArray());
+		}
+
+		// The static fields of the game's types as they were before any game code ran (a static
+		// constructor cannot be run twice, so the values are kept and put back).
+		static Dictionary<FieldInfo, object> s_initial;
+
+		static void ResetStatics(Assembly asm)
+		{
+			if (s_initial == null)
+			{
+				s_initial = new Dictionary<FieldInfo, object>();
+				foreach (Type t in asm.GetTypes())
+				{
+					if (t.IsGenericTypeDefinition || t.Name.Contains("<"))
+						continue;
+					RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly)
+							s_initial[f] = Copy(f.GetValue(null));
+				}
+			}
+			foreach (KeyValuePair<FieldInfo, object> kv in s_initial)
+				kv.Key.SetValue(null, Copy(kv.Value));
+		}
+
+		static object Copy(object value)
+		{
+			if (value is Array a)
+				return a.Clone();
+			if (value is ICollection || (value != null && value.GetType().IsGenericType && value is IEnumerable && !(value is string)))
+				return Activator.CreateInstance(value.GetType(), value);
+			return value;
+		}
+
+		/// <summary>The boot scene's objects, as the start adds them, then runs until the saved room is loaded.</summary>
+		protected GameObject Boot()
+		{
+			GameObject boot = null;
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				if (scene.name == "Boot_Scene")
+				{
+					boot = new GameObject("Boot", typeof(InitController), typeof(StatusController), typeof(ItemUpgradeController),
+						typeof(UpgradingMessage), typeof(OnScreenLogger), typeof(Test_DAL));
+					new GameObject("Loading").AddComponent<LoadingGameScene>().mLoadingProgressBar = new GameObject("Bar").AddComponent<UISlider>();
+				}
+			};
+			SceneManager.LoadScene(0);
+			EngineHost.RunFor(3f);
+			return boot;
+		}
+
+		public void Dispose()
+		{
+			EngineHost.Reset();
+			try { Directory.Delete(Dir, true); } catch { }
+		}
+	}
+}
