@@ -72,6 +72,10 @@ public static class Program
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 0, -10);
 		GameObject pet = new GameObject("Pet", typeof(GLAniController), typeof(GLMicController));
+		// The model prefab is blank art: its clone gets the Animator the real prefab carries.
+		GLAniController ani = pet.GetComponent<GLAniController>();
+		Transform model = pet.transform.Find("GirlRoot");
+		ani.girlAnim = (model != null ? model.gameObject : pet).AddComponent<Animator>();
 		GameObject head = new GameObject("HS_head", typeof(BoxCollider), typeof(TouchSpot));
 		head.transform.SetParent(pet.transform, false);
 		head.transform.localPosition = new Vector3(0, 1, 0);

@@ -74,6 +74,13 @@ namespace Game.Tests
 			return value;
 		}
 
+		/// <summary>Set by the room scenes as they are loaded.</summary>
+		protected GLAniController Ani;
+		protected GLMicController Mic;
+
+		/// <summary>Objects a test adds to every room scene as it loads (what that scene file would hold).</summary>
+		protected System.Action<string> OnRoom;
+
 		/// <summary>The boot scene's objects, as the start adds them, then runs until the saved room is loaded.</summary>
 		protected GameObject Boot()
 		{
@@ -86,10 +93,46 @@ namespace Game.Tests
 						typeof(UpgradingMessage), typeof(OnScreenLogger), typeof(Test_DAL));
 					new GameObject("Loading").AddComponent<LoadingGameScene>().mLoadingProgressBar = new GameObject("Bar").AddComponent<UISlider>();
 				}
+				else if (Array.IndexOf(Rooms, scene.name) >= 0)
+				{
+					AddRoomObjects();
+					if (OnRoom != null)
+						OnRoom(scene.name);
+				}
 			};
 			SceneManager.LoadScene(0);
 			EngineHost.RunFor(3f);
 			return boot;
+		}
+
+		/// <summary>The objects the start adds to a room: camera, the pet with a head touch spot, the controllers.</summary>
+		protected void AddRoomObjects()
+		{
+			GameObject cam = new GameObject("Main Camera", typeof(Camera));
+			cam.tag = "MainCamera";
+			cam.transform.position = new Vector3(0, 0, -10);
+			GameObject pet = new GameObject("Pet", typeof(GLAniController), typeof(GLMicController));
+			Ani = pet.GetComponent<GLAniController>();
+			Mic = pet.GetComponent<GLMicController>();
+			GiveModelAnimator();
+			GameObject head = new GameObject("HS_head", typeof(BoxCollider), typeof(TouchSpot));
+			head.transform.SetParent(pet.transform, false);
+			head.transform.localPosition = new Vector3(0, 1, 0);
+			new GameObject("Controllers", typeof(GLIptController), typeof(CoinsEarnerController), typeof(UplevelController), typeof(SaveGameInfor));
+		}
+
+		/// <summary>The model prefab is blank art: the Animator its real prefab carries is added to the loaded clone.</summary>
+		protected void GiveModelAnimator()
+		{
+			Transform root = Ani.transform.Find("GirlRoot");
+			Ani.girlAnim = root != null ? root.gameObject.AddComponent<Animator>() : Ani.gameObject.AddComponent<Animator>();
+		}
+
+		/// <summary>A tap on the screen point of that object (what a finger on its collider does).</summary>
+		protected static void Tap(GameObject go)
+		{
+			Input.Tap(Camera.main.WorldToScreenPoint(go.transform.position));
+			EngineHost.Step(3);
 		}
 
 		public void Dispose()

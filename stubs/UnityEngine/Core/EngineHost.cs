@@ -20,6 +20,9 @@ namespace UnityEngine {
 			Resources.Reset();
 			PlayerPrefs.Reset();
 			Screen.Reset();
+			Input.Reset();
+			GUI.Reset();
+			Physics.Reset();
 			FrameSeconds = 1f / 60f;
 			Time.Reset();
 			QuitRequested = false;
