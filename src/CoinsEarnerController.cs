@@ -35,8 +35,6 @@ public class CoinsEarnerController : MonoBehaviour {
 			UnityEngine.Object.Destroy(this); 
 			return; 
 		} 
-		if( s_m_inited ) 
-			return; 
 		s_m_inited = true; 
 		LoadRules();
 		List<DALPetStatus> all = DALPetStatus.AllList();

@@ -229,6 +229,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 
 			NGUITools.MarkParentAsChanged (food.gameObject);
 			NGUITools.Destroy(food.gameObject);
+			NGUITools.Destroy(EatedFood);
 
             // reposition
 			GameObject.Find ("Scroll View").transform.GetComponent<UIScrollView> ().MoveRelative (GameObject.Find ("Scroll View").transform.localPosition*-1 + new Vector3(0,0,10));

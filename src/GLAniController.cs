@@ -368,9 +368,9 @@ public class GLAniController : MonoBehaviour
 
         string ret = names[idx];
 
-        // In the bedroom the random pick is thrown away and the fixed bed index is used. That
-        // index can be past the end of names when the list is shorter than _SleepIdle.
-        if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "BedRoom_Scene")
+        // In the bedroom the random pick is thrown away and the fixed bed index is used, when the
+        // list is long enough to hold it.
+        if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "BedRoom_Scene" && this._current_bedscene_tag < names.Length)
         {
             idx = this._current_bedscene_tag;
         }

@@ -7,9 +7,8 @@ public class Tile : MonoBehaviour {
     public void setValue(int _value)
     {
         value = _value;
-        // Power is the base-2 logarithm of the value, so 8 gives 3. It is truncated, so float
-        // error on a power of two can land one below.
-        power = (int)(Mathf.Log10(_value) / Mathf.Log10(2));
+        // Power is the base-2 logarithm of the value, so 8 gives 3.
+        power = Mathf.RoundToInt(Mathf.Log10(_value) / Mathf.Log10(2));
 
         gameObject.GetComponent<Renderer>().material = (Material)Resources.Load("Materials/" + _value, typeof(Material));
     }

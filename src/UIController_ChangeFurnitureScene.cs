@@ -73,16 +73,16 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
         {
             UIEventListener.Get(FurnButtons[i]).onClick = Furn_Clik;
         }
+		if(DeepBackground_SelectorUI==null)
+		{
+			DeepBackground_SelectorUI=GameObject.Find("DeepBackground_SelectorUI");
+		}
 		// ItemLoaderList must hold at least one loader, or indexing throws.
 		if(currentLoader==null&&ItemLoaderList[0]!=null)
 		{
 			ChangeCurrentLoader(ItemLoaderList[0]);
 		}  
        
-		if(DeepBackground_SelectorUI==null)
-		{
-			DeepBackground_SelectorUI=GameObject.Find("DeepBackground_SelectorUI");
-		}
 
 
 		LoadAll();

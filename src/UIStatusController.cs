@@ -344,14 +344,14 @@ public class UIStatusController : MonoBehaviour {
 			P_EatingDegreeBg.fillAmount = EatingDegree;
 		}
 
-		P_ShowerDegree.value = BeautyDegree;
-		if(BeautyDegree >= 0.02f)
+		P_ShowerDegree.value = ShowerDegree;
+		if(ShowerDegree >= 0.02f)
 		{
-			P_ShowerDegreeBg.fillAmount = BeautyDegree + 0.02f;
+			P_ShowerDegreeBg.fillAmount = ShowerDegree + 0.02f;
 		}
 		else
 		{
-			P_ShowerDegreeBg.fillAmount = BeautyDegree;
+			P_ShowerDegreeBg.fillAmount = ShowerDegree;
 		}
 
 		P_SleepDegree.value = SleepDegree;
@@ -364,19 +364,21 @@ public class UIStatusController : MonoBehaviour {
 			P_SleepDegreeBg.fillAmount = SleepDegree;
 		}
 
-		p_BeaytyDegree.value =ShowerDegree;
-		if(ShowerDegree >= 0.02f)
+		p_BeaytyDegree.value =BeautyDegree;
+		if(BeautyDegree >= 0.02f)
 		{
-			p_BeaytyDegreeBg.fillAmount = ShowerDegree + 0.02f;
+			p_BeaytyDegreeBg.fillAmount = BeautyDegree + 0.02f;
 		}
 		else
 		{
-			p_BeaytyDegreeBg.fillAmount = ShowerDegree;
+			p_BeaytyDegreeBg.fillAmount = BeautyDegree;
 		}
 
 
 		ShowExperienceDegree();
 		ShowLevel();
+		ShowCoinsCount();
+		ShowExpAcc();
 
 		ChangeStatusProgressColor(P_EntertainmentDegree,StatusHappyID);
 		ChangeStatusProgressColor(P_EatingDegree,StatusHungerID);
@@ -413,7 +415,7 @@ public class UIStatusController : MonoBehaviour {
 
 	void Update()
 	{
-		// Every bar, tip, experience value and level is recomputed on every frame.
+		// Every bar, tip, experience value, level, coin count and accelerator is recomputed on every frame.
 		ShowStatusDegree();
 
 		GameObject gmobj = base.gameObject;

@@ -143,6 +143,7 @@ namespace DAL{
 			int from = s_m_level;
 			s_m_exp -= GetEXPForUplevel();
 			s_m_level = from + 1;
+			if (!HasNextLevel()) s_m_exp = System.Math.Min(s_m_exp, GetEXPForUplevel());
 			Save();
 			DALEvent e = DALEvent.E_UpLevel(from);
 			ApplyEvent(e);

@@ -232,15 +232,15 @@ namespace DAL{
 
 		/// <summary>
 		/// The index dir steps away from index (dir 0 keeps it), wrapping around the list, so the result
-		/// is always a valid index (0 for an empty list). With skipHidden, hidden items are stepped over
+		/// is always a valid index (0 for an empty list). Unless includeHidden, hidden items are stepped over
 		/// (forward when dir is 0) unless every item is hidden.
 		/// </summary>
-		public static int FindNextIndex(List<DALPetItem> items, int index, int dir, bool skipHidden = false)
+		public static int FindNextIndex(List<DALPetItem> items, int index, int dir, bool includeHidden = false)
 		{
 			if (items == null || items.Count == 0) return 0;
 			int n = items.Count;
 			int i = ((index + dir) % n + n) % n;
-			if (!skipHidden) return i;
+			if (includeHidden) return i;
 			int step = dir < 0 ? -1 : 1;
 			for (int k = 0; k < n; k++)
 			{

@@ -51,6 +51,7 @@ INSERT INTO b_Item("ItemId", "ItemTypeId", "ItemNameSID", "ItemAboutSID", "Resou
 INSERT INTO b_Item("ItemId", "ItemTypeId", "ItemNameSID", "ItemAboutSID", "ResourceId", "ExpAcceloratorPoint", "UnlockLevel", "UnlockCoins", "UnlockDiamonds", "UpgradeSeconds", "Flag", "LowItemIdList", "Orderby") VALUES('sofa_02', 'T_sofa', 'sofa_02', 'sofa_02_about', 'sofa_02', 10, 2, 300, 0, 60, 0, '[]', 23);
 INSERT INTO b_Item("ItemId", "ItemTypeId", "ItemNameSID", "ItemAboutSID", "ResourceId", "ExpAcceloratorPoint", "UnlockLevel", "UnlockCoins", "UnlockDiamonds", "UpgradeSeconds", "Flag", "LowItemIdList", "Orderby") VALUES('bed_01', 'T_bed', 'bed_01', 'bed_01_about', 'bed_01', 5, 1, 0, 0, 0, 0, '[]', 24);
 INSERT INTO b_Item("ItemId", "ItemTypeId", "ItemNameSID", "ItemAboutSID", "ResourceId", "ExpAcceloratorPoint", "UnlockLevel", "UnlockCoins", "UnlockDiamonds", "UpgradeSeconds", "Flag", "LowItemIdList", "Orderby") VALUES('bed_02', 'T_bed', 'bed_02', 'bed_02_about', 'bed_02', 15, 3, 500, 0, 120, 0, '[]', 25);
+INSERT INTO b_Item("ItemId", "ItemTypeId", "ItemNameSID", "ItemAboutSID", "ResourceId", "ExpAcceloratorPoint", "UnlockLevel", "UnlockCoins", "UnlockDiamonds", "UpgradeSeconds", "Flag", "LowItemIdList", "Orderby") VALUES('bed_03', 'T_bed', 'bed_03', 'bed_03_about', 'bed_03', 10, 2, 250, 0, 0, 0, '[]', 26);
 
 DROP TABLE IF EXISTS b_LevelExp;
 CREATE TABLE b_LevelExp("Level" INTEGER, "Exp" INTEGER, "Orderby" INTEGER);
@@ -107,6 +108,7 @@ INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator"
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_BuyItem:sofa_02', 0, 0, 0, '[]', '[]', '{"S_happy":10.0}', 23);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_BuyItem:bed_01', 0, 0, 0, '[]', '[]', '{"S_happy":10.0}', 24);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_BuyItem:bed_02', 0, 0, 0, '[]', '[]', '{"S_happy":10.0}', 25);
+INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_BuyItem:bed_03', 0, 0, 0, '[]', '[]', '{"S_happy":10.0}', 25);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:top_01', 0, 0, 0, '[]', '[]', '{"S_beauty":2.0}', 26);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:top_02', 0, 0, 0, '[]', '[]', '{"S_beauty":2.0}', 27);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:top_03', 0, 0, 0, '[]', '[]', '{"S_beauty":2.0}', 28);
@@ -127,6 +129,7 @@ INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator"
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:sofa_02', 0, 0, 0, '[]', '[]', '{"S_happy":3.0}', 43);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:bed_01', 0, 0, 0, '[]', '[]', '{"S_sleep":5.0}', 44);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:bed_02', 0, 0, 0, '[]', '[]', '{"S_sleep":5.0}', 45);
+INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_ActiveItem:bed_03', 0, 0, 0, '[]', '[]', '{"S_sleep":5.0}', 45);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_EatItem:food_apple', 0, 0, 0, '[]', '[]', '{"S_hunger":10.0}', 46);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_EatItem:food_banana', 0, 0, 0, '[]', '[]', '{"S_hunger":12.0}', 47);
 INSERT INTO b_Event("EventStr", "GiveCoins", "GiveDiamonds", "AddExpAccelorator", "OpenItem", "OpenItemType", "StatusEffectDict", "Orderby") VALUES('E_EatItem:food_rice', 0, 0, 0, '[]', '[]', '{"S_hunger":20.0}', 48);

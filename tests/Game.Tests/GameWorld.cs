@@ -39,6 +39,11 @@ namespace Game.Tests
 			GoogleMobileAd.Reset();
 			AdsControl.Reset();
 			Assets.SimpleAndroidNotifications.NotificationManager.Reset();
+			UnityEngine.Random.InitState(0);
+			gmTerminator.Sent.Clear();
+			AndroidJavaObject.Calls.Clear();
+			I2.Loc.LocalizationManager.CurrentLanguage = null;
+			typeof(Localization).GetField("sLanguage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 			SceneManager.SetBuildScenes(new[] { "Boot_Scene" }.Concat(Rooms).Concat(new[] { "Scene_PickFood", "LevelUp_Scene", "Scene_LevelUpRewards", "LittleGameSelector" }).ToArray());
 		}
 

@@ -31,8 +31,11 @@ namespace UnityEngine {
 		// GAME_STREAMING_ASSETS, default <app>/StreamingAssets.
 		public static string streamingAssetsPath { get { return Setting("GAME_STREAMING_ASSETS", Path.Combine(AppContext.BaseDirectory, "StreamingAssets")); } }
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+		// Host/test: the platform to report (null = the system this runs on).
+		public static RuntimePlatform? HostPlatform;
 		public static RuntimePlatform platform {
 			get {
+				if (HostPlatform.HasValue) return HostPlatform.Value;
 				if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
 				if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
 				return RuntimePlatform.LinuxPlayer;
@@ -76,6 +79,6 @@ namespace UnityEngine {
 				s_inLogCallback = false;
 			}
 		}
-		internal static void Reset() { logMessageReceived = null; }
+		internal static void Reset() { logMessageReceived = null; HostPlatform = null; }
 	}
 }

@@ -1,7 +1,14 @@
-// Stand-in for the Unity engine (UnityEngine.LayerMask): a bit mask of layers; layer names are the engine's built-in ones.
+// Stand-in for the Unity engine (UnityEngine.LayerMask): a bit mask of layers; layer names are the engine's built-in ones
+// plus the project's user layers (8..31), which the host names with SetLayerName (the project settings' tag manager).
 namespace UnityEngine {
 	public struct LayerMask {
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+			"", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+
+		// Host: names a user layer (8..31), as the project settings would.
+		public static void SetLayerName(int layer, string name) {
+			if (layer >= 8 && layer < names.Length) names[layer] = name ?? "";
+		}
 		int m_Mask;
 
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
