@@ -71,7 +71,9 @@ public static class Program
 		GameObject cam = new GameObject("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 0, -10);
-		GameObject pet = new GameObject("Pet", typeof(GLAniController), typeof(GLMicController));
+		GameObject pet = new GameObject("Pet", typeof(GLAniController));
+		// The microphone has its own AudioSource: the pet's voice clips would replace its recording.
+		new GameObject("Mic", typeof(GLMicController));
 		// The model prefab is blank art: its clone gets the Animator the real prefab carries.
 		GLAniController ani = pet.GetComponent<GLAniController>();
 		Transform model = pet.transform.Find("GirlRoot");

@@ -116,9 +116,10 @@ namespace Game.Tests
 			GameObject cam = new GameObject("Main Camera", typeof(Camera));
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 0, -10);
-			GameObject pet = new GameObject("Pet", typeof(GLAniController), typeof(GLMicController));
+			GameObject pet = new GameObject("Pet", typeof(GLAniController));
 			Ani = pet.GetComponent<GLAniController>();
-			Mic = pet.GetComponent<GLMicController>();
+			// The microphone has its own AudioSource: the pet's voice clips would replace its recording.
+			Mic = new GameObject("Mic", typeof(GLMicController)).GetComponent<GLMicController>();
 			GiveModelAnimator();
 			GameObject head = new GameObject("HS_head", typeof(BoxCollider), typeof(TouchSpot));
 			head.transform.SetParent(pet.transform, false);

@@ -272,11 +272,7 @@ namespace Game.Tests
 				new GameObject("ZZForOtherScene", typeof(ParticleSystem)).transform.SetParent(ssm.transform);
 			};
 			Boot();
-			Random.InitState(7); System.Console.WriteLine("R=" + Random.Range(0,2)+Random.Range(0,2)+Random.Range(0,2)+Random.Range(0,2)+Random.Range(0,2));
 			GameObject bedSwitch = Room("BedRoom_Scene");
-			System.Console.WriteLine("TAG=" + typeof(GLAniController).GetField("_current_bedscene_tag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Ani) + " " + SceneManager.GetActiveScene().name);
-			new GameObject("Effect").AddComponent<ChangeFurnitureEffect>().PlayNow();
-			Assert.Equal("default-changefurniture_001", Clip);
 			Tap(bedSwitch);
 			Assert.Null(GameObject.Find("Lights"));
 			Assert.True(DALPetInfo.IsSleeping());

@@ -31,18 +31,13 @@ namespace Game.Tests
 			return Mic._Status;
 		}
 
-		// The pet's voice and the microphone each need their own AudioSource (the speak clip stops the pet's own
-		// sound right after the playback starts), so the scene holds the microphone on an object of its own.
-		void OwnMic(string scene) { Object.DestroyImmediate(Mic); Mic = new GameObject("Mic").AddComponent<GLMicController>(); }
-		void Boot(Action<string> room) { OnRoom = room; Boot(); }
-
 		void IDisposable.Dispose() { Environment.SetEnvironmentVariable("GAME_MIC_WAV", null); Dispose(); }
 
 		[Fact]
 		public void TalkingBack_RecordsTheVoiceAndPlaysItBackWithTheMouthFollowing()
 		{
 			Voice(5, 1, 10);
-			Boot(OwnMic);
+			Boot();
 			Assert.Equal(GLMicController.StatusEnum.LISTEN, Mic._Status);
 			Assert.Equal(GLMicController.StatusEnum.RECORD, RunUntil(GLMicController.StatusEnum.RECORD, 6));
 			Assert.Equal("listen_001", Ani.m_currentAniClip);
@@ -59,7 +54,7 @@ namespace Game.Tests
 		public void TalkingBack_NothingRecordedWithSoundOffOrAsleep()
 		{
 			Voice(4, 1, 10);
-			Boot(OwnMic);
+			Boot();
 			DALPetInfo.UseSound = false;
 			Assert.Equal(GLMicController.StatusEnum.LISTEN, RunUntil(GLMicController.StatusEnum.RECORD, 4));
 			DALPetInfo.SetSleeping(true);
@@ -69,7 +64,7 @@ namespace Game.Tests
 		[Fact]
 		public void TalkingBack_NoListeningWhileASoundOrAReactionPlays()
 		{
-			Boot(OwnMic);
+			Boot();
 			string idle = Ani.m_currentAniClip;
 			while (Ani.m_currentAniClip == idle) EngineHost.Step(1);
 			Mic.MStop();
