@@ -22,8 +22,7 @@ public class UIDragDropItem : MonoBehaviour {
 	protected Transform mTrans;
 	protected Transform mParent;
 	protected Collider mCollider;
-	// The engine stand-in has no 2D physics (no Collider2D type), so no 2D collider is ever found and this stays null.
-	protected Behaviour mCollider2D;
+	protected Collider2D mCollider2D;
 	protected UIButton mButton;
 	protected UIRoot mRoot;
 	protected UIGrid mGrid;
@@ -34,6 +33,7 @@ public class UIDragDropItem : MonoBehaviour {
 	protected virtual void Awake() {
 		mTrans = transform;
 		mCollider = GetComponent<Collider>();
+		mCollider2D = GetComponent<Collider2D>();
 		mButton = GetComponent<UIButton>();
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Collider, BoxCollider, Rigidbody, Collision): boxes in world space for
+// Stand-in for the Unity engine (UnityEngine.Collider, BoxCollider, Collider2D, Rigidbody, Collision): boxes in world space for
 // Physics. A collider's bounds are its box (center, size) moved, scaled and turned by its transform, as an axis-aligned box.
 namespace UnityEngine {
 	public class Collider : Component {
@@ -48,4 +48,7 @@ namespace UnityEngine {
 		public Transform transform { get { return m_Collider.transform; } }
 		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
 	}
+
+	// 2D colliders take no part in the 3D raycasts; they only keep their enabled switch.
+	public class Collider2D : Behaviour { }
 }
