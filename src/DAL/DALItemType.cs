@@ -115,10 +115,6 @@ namespace DAL{
 			return null;
 		}
 
-		public static List<DALItemType> AllList(){
-			Load();
-			return s_m_all_list;
-		}
 		#endregion FindObj
 	}
 }

@@ -8,7 +8,6 @@ public class EventDelegate {
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
-	public bool isValid { get { return mCallback != null; } }
 
 	public void Execute() {
 		if (mCallback != null) mCallback();

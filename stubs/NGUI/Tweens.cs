@@ -23,11 +23,6 @@ public abstract class UITweener : MonoBehaviour {
 	bool mStarted;
 	float mWait;
 
-	// Where the tween is, 0 at `from` and 1 at `to`.
-	public float tweenFactor {
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
 
 	// 1 while playing forward, -1 while playing in reverse.
 	public float direction { get { return mDirection; } }
@@ -74,7 +69,6 @@ public abstract class UITweener : MonoBehaviour {
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void Play(bool forward) {
 		mDirection = forward ? 1f : -1f;
 		if (!enabled) {

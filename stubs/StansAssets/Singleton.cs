@@ -10,6 +10,5 @@ namespace SA.Common.Pattern {
 namespace SA.Common.Models {
 	public class Result {
 		public bool IsSucceeded { get; protected set; }
-		public bool IsFailed { get { return !IsSucceeded; } }
 	}
 }

@@ -9,16 +9,12 @@ namespace UnityEngine.AI {
 		public float stoppingDistance;
 		public bool isStopped;
 
-		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
-		public bool hasPath { get { return m_hasPath; } }
-		public float remainingDistance { get { return m_hasPath ? (m_destination - transform.position).magnitude : 0f; } }
 
 		public bool SetDestination(Vector3 target) {
 			m_destination = target;
 			m_hasPath = true;
 			return true;
 		}
-		public void ResetPath() { m_hasPath = false; }
 
 		void Update() {
 			if (!m_hasPath || isStopped) return;

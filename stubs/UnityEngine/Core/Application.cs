@@ -30,7 +30,6 @@ namespace UnityEngine {
 		}
 		// GAME_STREAMING_ASSETS, default <app>/StreamingAssets.
 		public static string streamingAssetsPath { get { return Setting("GAME_STREAMING_ASSETS", Path.Combine(AppContext.BaseDirectory, "StreamingAssets")); } }
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		// Host/test: the platform to report (null = the system this runs on).
 		public static RuntimePlatform? HostPlatform;
 		public static RuntimePlatform platform {
@@ -43,7 +42,6 @@ namespace UnityEngine {
 		}
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return false; } }
 		// GAME_LANGUAGE (a SystemLanguage name), default English.
 		public static SystemLanguage systemLanguage {
 			get {
@@ -51,8 +49,6 @@ namespace UnityEngine {
 				return Enum.TryParse(Setting("GAME_LANGUAGE", "English"), true, out lang) ? lang : SystemLanguage.Unknown;
 			}
 		}
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 
 		// Camera permission: granted when GAME_CAMERA names a device; microphone when GAME_MIC_WAV names a file.

@@ -12,7 +12,7 @@ namespace UnityEngine {
 
 		// Destroys every object (OnDisable/OnDestroy), clears coroutines, invokes, pending destroys and scene loads,
 		// the scene build list, the sceneLoaded and logMessageReceived handlers and the Resources/PlayerPrefs caches;
-		// time and frame count back to 0, timeScale 1, FrameSeconds 1/60, screen 1280x720, QuitRequested false.
+		// time and frame count back to 0, timeScale 1, FrameSeconds 1/60, the sleep timeout, QuitRequested false.
 		public static void Reset() {
 			PlayerLoop.Reset();
 			SceneManagement.SceneManager.Reset();
@@ -45,10 +45,5 @@ namespace UnityEngine {
 		// OnApplicationQuit to every component of every object.
 		public static void Quit() { PlayerLoop.Broadcast("OnApplicationQuit", null); }
 
-		// Screen.width / Screen.height.
-		public static void SetScreenSize(int width, int height) {
-			Screen.s_width = width;
-			Screen.s_height = height;
-		}
 	}
 }

@@ -78,13 +78,6 @@ namespace UnityEngine {
 				if (g.m_tag == tag && g.activeInHierarchy) return g;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject g in PlayerLoop.AllObjects())
-				if (g.m_tag == tag && g.activeInHierarchy) list.Add(g);
-			return list.ToArray();
-		}
 
 		// Components
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -53,12 +53,8 @@ namespace UnityEngine {
 			string v = Get(key, 'f');
 			return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
 		}
-		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() {
 			Dictionary<string, string> values = Values;
 			List<string> lines = new List<string>();

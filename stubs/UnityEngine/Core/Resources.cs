@@ -65,15 +65,6 @@ namespace UnityEngine {
 				}
 			return list.ToArray();
 		}
-		public static AsyncOperation UnloadUnusedAssets() {
-			AsyncOperation op = new AsyncOperation();
-			op.Complete();
-			return op;
-		}
-		public static void UnloadAsset(Object assetToUnload) {
-			foreach (var kv in new List<KeyValuePair<string, Object>>(s_cache))
-				if (ReferenceEquals(kv.Value, assetToUnload)) s_cache.Remove(kv.Key);
-		}
 		internal static void Reset() { s_cache.Clear(); }
 
 		// The folder under the root, matching each part of the path without regard to case.

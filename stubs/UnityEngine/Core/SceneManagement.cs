@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement {
 		public string name { get { return m_name; } }
 		public int buildIndex { get { return m_buildIndex; } }
 		public int handle { get { return m_handle; } }
-		public bool isLoaded { get { return m_handle != 0 && m_handle == SceneManager.s_activeHandle; } }
-		public bool IsValid() { return m_handle != 0; }
 		public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
 		public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
 		public override bool Equals(object o) { return o is Scene s && s.m_handle == m_handle; }
@@ -36,8 +34,6 @@ namespace UnityEngine.SceneManagement {
 		// Host: the build list (index = position). Host-facing, not in Unity.
 		public static void SetBuildScenes(params string[] names) { s_buildScenes = names ?? new string[0]; }
 
-		public static int sceneCount { get { return 1; } }
-		public static int sceneCountInBuildSettings { get { return s_buildScenes.Length; } }
 		public static Scene GetActiveScene() { return s_active; }
 		internal static Scene SceneOf(GameObject g) {
 			GameObject root = g.transform.root.gameObject;
@@ -92,7 +88,6 @@ namespace UnityEngine.SceneManagement {
 			scene.m_handle = ++s_nextHandle;
 			s_active = scene;
 			s_activeHandle = scene.m_handle;
-			Time.s_levelLoadTime = Time.s_time;
 			if (sceneLoaded != null) {
 				foreach (Action<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList()) {
 					try { h(scene, p.mode); } catch (Exception e) { Debug.LogException(e); }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Screen, SleepTimeout): a screen of fixed size (default 1280x720, set by
-// the host with EngineHost.SetScreenSize).
+// Stand-in for the Unity engine (UnityEngine.Screen, SleepTimeout): a screen of fixed size, 1280x720.
 namespace UnityEngine {
 	public static class SleepTimeout {
 		public const int NeverSleep = -1;
@@ -7,14 +6,10 @@ namespace UnityEngine {
 	}
 
 	public static class Screen {
-		internal static int s_width = 1280, s_height = 720;
-		public static int width { get { return s_width; } }
-		public static int height { get { return s_height; } }
-		public static float dpi { get { return 96f; } }
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		internal static void Reset() {
-			s_width = 1280;
-			s_height = 720;
 			sleepTimeout = SleepTimeout.SystemSetting;
 		}
 	}

@@ -7,20 +7,15 @@ namespace UnityEngine {
 		internal static float s_unscaledDeltaTime;
 
 		public static float time { get { return (float)s_time; } }
-		public static float unscaledTime { get { return (float)s_unscaledTime; } }
 		public static float deltaTime { get { return s_deltaTime; } }
 		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-		public static float smoothDeltaTime { get { return s_deltaTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get { return s_frameCount; } }
 		public static float timeScale { get; set; } = 1f;
 		// Simulated too (unscaled time since the last EngineHost.Reset), so runs are repeatable.
 		public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
-		internal static double s_levelLoadTime;
 
 		internal static void Reset() {
-			s_time = s_unscaledTime = s_levelLoadTime = 0;
+			s_time = s_unscaledTime = 0;
 			s_frameCount = 0;
 			timeScale = 1f;
 			s_unscaledDeltaTime = EngineHost.FrameSeconds;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Input): reads only what the host feeds.
-// Host API: SetTouches, Tap, SetMousePosition, SetMouseButton, SetKey, SetAxis. Input fed between frames is seen by
-// the next frame; "Down"/"Up" flags and Began/Ended touches last one frame (OnFrameEnd, called by the player loop).
+// Host API: SetTouches, Tap, SetMousePosition, SetMouseButton, SetKey. Input fed between frames is seen by
+// the next frame; "Down" flags and Began/Ended touches last one frame (OnFrameEnd, called by the player loop).
 // As on a phone, the first touch also drives the mouse: mousePosition follows it and button 0 goes down on Began
 // and up on Ended/Canceled.
 using System.Collections.Generic;
@@ -10,9 +10,8 @@ namespace UnityEngine {
 		static readonly List<Touch> s_touches = new List<Touch>();
 		// Fingers put down by Tap: they end one frame after they began.
 		static readonly HashSet<int> s_tapFingers = new HashSet<int>();
-		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
 		static readonly bool[] s_mouseHeld = new bool[3], s_mouseDown = new bool[3], s_mouseUp = new bool[3];
-		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		static Vector3 s_mousePosition;
 
 		public static Vector3 mousePosition { get { return s_mousePosition; } }
@@ -22,14 +21,9 @@ namespace UnityEngine {
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && s_mouseUp[button]; }
-		public static float GetAxis(string axisName) {
-			float v;
-			return s_axes.TryGetValue(axisName, out v) ? v : 0f;
-		}
 
 		// Host: the touches of the coming frame (replaces the current ones).
 		public static void SetTouches(params Touch[] touches) {
@@ -55,9 +49,8 @@ namespace UnityEngine {
 		}
 		public static void SetKey(KeyCode key, bool down) {
 			if (down && s_held.Add(key)) s_down.Add(key);
-			else if (!down && s_held.Remove(key)) s_up.Add(key);
+			else if (!down) s_held.Remove(key);
 		}
-		public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
 
 		static void MouseFromFirstTouch() {
 			if (s_touches.Count == 0) return;
@@ -70,7 +63,6 @@ namespace UnityEngine {
 		// After each frame: one-frame flags clear, ended touches go, begun ones stay (taps end).
 		internal static void OnFrameEnd() {
 			s_down.Clear();
-			s_up.Clear();
 			for (int i = 0; i < 3; i++) { s_mouseDown[i] = false; s_mouseUp[i] = false; }
 			for (int i = s_touches.Count - 1; i >= 0; i--) {
 				Touch t = s_touches[i];
@@ -91,9 +83,7 @@ namespace UnityEngine {
 			s_tapFingers.Clear();
 			s_held.Clear();
 			s_down.Clear();
-			s_up.Clear();
 			for (int i = 0; i < 3; i++) { s_mouseHeld[i] = false; s_mouseDown[i] = false; s_mouseUp[i] = false; }
-			s_axes.Clear();
 			s_mousePosition = Vector3.zero;
 		}
 	}

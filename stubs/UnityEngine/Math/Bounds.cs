@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
@@ -16,7 +15,6 @@ namespace UnityEngine {
 		public void SetMinMax(Vector3 mn, Vector3 mx) { m_Extents = (mx - mn) * 0.5f; m_Center = mn + m_Extents; }
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
 		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
 
 		public bool Contains(Vector3 p) {
 			Vector3 a = min, b = max;
@@ -26,26 +24,6 @@ namespace UnityEngine {
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
-		// Slab test; distance along the (normalized) ray to the first hit, 0 when the origin is inside.
-		public bool IntersectRay(Ray ray, out float distance) {
-			float tMin = 0f, tMax = float.PositiveInfinity;
-			Vector3 a = min, b = max, o = ray.origin, dir = ray.direction;
-			distance = 0f;
-			for (int i = 0; i < 3; i++) {
-				if (Math.Abs(dir[i]) < 1e-8f) {
-					if (o[i] < a[i] || o[i] > b[i]) return false;
-					continue;
-				}
-				float t1 = (a[i] - o[i]) / dir[i], t2 = (b[i] - o[i]) / dir[i];
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				tMin = Math.Max(tMin, t1);
-				tMax = Math.Min(tMax, t2);
-				if (tMin > tMax) return false;
-			}
-			distance = tMin;
-			return true;
-		}
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
 
 		public override string ToString() { return "Center: " + m_Center + ", Extents: " + m_Extents; }
 	}

@@ -20,11 +20,5 @@ namespace UnityEngine {
 			for (int i = 0; i < names.Length; i++) if (names[i].Length > 0 && names[i] == name) return i;
 			return -1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layers) {
-			int m = 0;
-			foreach (string n in layers) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 }

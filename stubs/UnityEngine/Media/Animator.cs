@@ -90,9 +90,6 @@ namespace UnityEngine {
 			m_layers[layer] = l;
 			Enter(stateName);
 		}
-		public void CrossFade(string stateName, float normalizedTransitionDuration) {
-			CrossFadeInFixedTime(stateName, normalizedTransitionDuration * LengthOf(GetLayer(0).state));
-		}
 		// The current state goes on during the fade; the new one becomes current when it ends.
 		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) {
 			Layer l = GetLayer(0);

@@ -33,6 +33,5 @@ namespace UnityEngine {
 		public float GetFloat(string name) { return m_floats.TryGetValue(name, out float f) ? f : 0f; }
 		public void SetTexture(string name, Texture value) { m_textures = With(m_textures, name, value); }
 		public Texture GetTexture(string name) { return m_textures.TryGetValue(name, out Texture t) ? t : null; }
-		public bool HasProperty(string name) { return m_colors.ContainsKey(name) || m_floats.ContainsKey(name) || m_textures.ContainsKey(name); }
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine {
 	public static class Physics {
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		static Dictionary<(int, int), (Collider, Collider)> s_triggers = new Dictionary<(int, int), (Collider, Collider)>();
 		static Dictionary<(int, int), (Collider, Collider)> s_contacts = new Dictionary<(int, int), (Collider, Collider)>();

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI.Text, Image, Button): components that keep their values; nothing
-// is drawn. Button.onClick.Invoke() calls the listeners, as a click would.
-using UnityEngine.Events;
-
+// is drawn.
 namespace UnityEngine.UI {
 	public class Text : MonoBehaviour {
 		public string text = "";
@@ -11,11 +9,5 @@ namespace UnityEngine.UI {
 		public Sprite sprite;
 	}
 
-	public class Button : MonoBehaviour {
-		public class ButtonClickedEvent : UnityEvent { }
-
-		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-	}
+	public class Button : MonoBehaviour { }
 }
