@@ -143,7 +143,7 @@ namespace DAL{
 			int from = s_m_level;
 			s_m_exp -= GetEXPForUplevel();
 			s_m_level = from + 1;
-			if (!HasNextLevel()) s_m_exp = System.Math.Min(s_m_exp, GetEXPForUplevel());
+			CapAtTopLevel();
 			Save();
 			DALEvent e = DALEvent.E_UpLevel(from);
 			ApplyEvent(e);
@@ -157,11 +157,14 @@ namespace DAL{
 			Load();
 			if (!(exp > 0f)) return;
 			s_m_exp += exp;
-			if (!HasNextLevel())
-			{
-				s_m_exp = System.Math.Min(s_m_exp, GetEXPForUplevel());
-			}
+			CapAtTopLevel();
 			Save();
+		}
+
+		// At the top level, experience stops at that level's value.
+		private static void CapAtTopLevel()
+		{
+			if (!HasNextLevel()) s_m_exp = System.Math.Min(s_m_exp, GetEXPForUplevel());
 		}
 
 		/// <summary>
