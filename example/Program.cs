@@ -6,13 +6,14 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-	static readonly string[] Rooms = { "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene", "CloakRoom_Scene" };
+	public static readonly string[] Rooms = { "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene", "CloakRoom_Scene" };
+	public static readonly string[] BuildScenes = { "Boot_Scene", "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene",
+		"CloakRoom_Scene", "Scene_PickFood", "LevelUp_Scene", "Scene_LevelUpRewards", "LittleGameSelector" };
 
 	public static void Main(string[] args)
 	{
 		EngineHost.Quiet = Environment.GetEnvironmentVariable("GAME_VERBOSE") != "1";
-		SceneManager.SetBuildScenes("Boot_Scene", "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene",
-			"CloakRoom_Scene", "Scene_PickFood", "LevelUp_Scene", "Scene_LevelUpRewards", "LittleGameSelector");
+		SceneManager.SetBuildScenes(BuildScenes);
 		SceneManager.sceneLoaded += (scene, mode) => AddSceneObjects(scene.name);
 		SceneManager.LoadScene(0);
 		EngineHost.RunFor(3f);
@@ -55,7 +56,7 @@ public static class Program
 	}
 
 	// What each scene file would hold.
-	static void AddSceneObjects(string scene)
+	public static void AddSceneObjects(string scene)
 	{
 		if (scene == "Boot_Scene")
 		{
@@ -74,13 +75,17 @@ public static class Program
 		GameObject pet = new GameObject("Pet", typeof(GLAniController));
 		// The microphone has its own AudioSource: the pet's voice clips would replace its recording.
 		new GameObject("Mic", typeof(GLMicController));
-		// The model prefab is blank art: its clone gets the Animator the real prefab carries.
-		GLAniController ani = pet.GetComponent<GLAniController>();
-		Transform model = pet.transform.Find("GirlRoot");
-		ani.girlAnim = (model != null ? model.gameObject : pet).AddComponent<Animator>();
+		GiveModelAnimator(pet.GetComponent<GLAniController>());
 		GameObject head = new GameObject("HS_head", typeof(BoxCollider), typeof(TouchSpot));
 		head.transform.SetParent(pet.transform, false);
 		head.transform.localPosition = new Vector3(0, 1, 0);
 		new GameObject("Controllers", typeof(GLIptController), typeof(CoinsEarnerController), typeof(UplevelController), typeof(SaveGameInfor));
+	}
+
+	// The model prefab is blank art: its loaded clone gets the Animator the real prefab carries.
+	public static void GiveModelAnimator(GLAniController ani)
+	{
+		Transform model = ani.transform.Find("GirlRoot");
+		ani.girlAnim = (model != null ? model.gameObject : ani.gameObject).AddComponent<Animator>();
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +17,7 @@ namespace Game.Tests
 	/// </summary>
 	public abstract class GameWorld : IDisposable
 	{
-		public static readonly string[] Rooms = { "LivingRoom_Scene", "DiningRoom_Scene", "BedRoom_Scene", "MakeUpRoom_Scene", "CloakRoom_Scene" };
+		public static readonly string[] Rooms = Program.Rooms;
 		protected readonly string Dir;
 
 		protected GameWorld()
@@ -44,7 +43,7 @@ namespace Game.Tests
 			AndroidJavaObject.Calls.Clear();
 			I2.Loc.LocalizationManager.CurrentLanguage = null;
 			typeof(Localization).GetField("sLanguage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			SceneManager.SetBuildScenes(new[] { "Boot_Scene" }.Concat(Rooms).Concat(new[] { "Scene_PickFood", "LevelUp_Scene", "Scene_LevelUpRewards", "LittleGameSelector" }).ToArray());
+			SceneManager.SetBuildScenes(Program.BuildScenes);
 		}
 
 		// The static fields of the game's types as they were before any game code ran (a static
@@ -89,49 +88,27 @@ namespace Game.Tests
 		/// <summary>The boot scene's objects, as the start adds them, then runs until the saved room is loaded.</summary>
 		protected GameObject Boot()
 		{
-			GameObject boot = null;
 			SceneManager.sceneLoaded += (scene, mode) =>
 			{
-				if (scene.name == "Boot_Scene")
+				Program.AddSceneObjects(scene.name);
+				if (Array.IndexOf(Rooms, scene.name) >= 0)
 				{
-					boot = new GameObject("Boot", typeof(InitController), typeof(StatusController), typeof(ItemUpgradeController),
-						typeof(UpgradingMessage), typeof(OnScreenLogger), typeof(Test_DAL));
-					new GameObject("Loading").AddComponent<LoadingGameScene>().mLoadingProgressBar = new GameObject("Bar").AddComponent<UISlider>();
-				}
-				else if (Array.IndexOf(Rooms, scene.name) >= 0)
-				{
-					AddRoomObjects();
+					Ani = UnityEngine.Object.FindObjectOfType<GLAniController>();
+					Mic = UnityEngine.Object.FindObjectOfType<GLMicController>();
 					if (OnRoom != null)
 						OnRoom(scene.name);
 				}
 			};
 			SceneManager.LoadScene(0);
 			EngineHost.RunFor(3f);
-			return boot;
-		}
-
-		/// <summary>The objects the start adds to a room: camera, the pet with a head touch spot, the controllers.</summary>
-		protected void AddRoomObjects()
-		{
-			GameObject cam = new GameObject("Main Camera", typeof(Camera));
-			cam.tag = "MainCamera";
-			cam.transform.position = new Vector3(0, 0, -10);
-			GameObject pet = new GameObject("Pet", typeof(GLAniController));
-			Ani = pet.GetComponent<GLAniController>();
-			// The microphone has its own AudioSource: the pet's voice clips would replace its recording.
-			Mic = new GameObject("Mic", typeof(GLMicController)).GetComponent<GLMicController>();
-			GiveModelAnimator();
-			GameObject head = new GameObject("HS_head", typeof(BoxCollider), typeof(TouchSpot));
-			head.transform.SetParent(pet.transform, false);
-			head.transform.localPosition = new Vector3(0, 1, 0);
-			new GameObject("Controllers", typeof(GLIptController), typeof(CoinsEarnerController), typeof(UplevelController), typeof(SaveGameInfor));
+			InitController init = UnityEngine.Object.FindObjectOfType<InitController>();
+			return init != null ? init.gameObject : null;
 		}
 
 		/// <summary>The model prefab is blank art: the Animator its real prefab carries is added to the loaded clone.</summary>
 		protected void GiveModelAnimator()
 		{
-			Transform root = Ani.transform.Find("GirlRoot");
-			Ani.girlAnim = root != null ? root.gameObject.AddComponent<Animator>() : Ani.gameObject.AddComponent<Animator>();
+			Program.GiveModelAnimator(Ani);
 		}
 
 		/// <summary>A tap on the screen point of that object (what a finger on its collider does).</summary>

@@ -11,7 +11,7 @@ namespace Game.Tests
 		class BarProbe : MonoBehaviour
 		{
 			public static UISlider Bar;
-			void Start() { Bar = GameObject.Find("Bar").GetComponent<UISlider>(); }
+			void Start() { Bar = GameObject.Find("ProgressBar").GetComponent<UISlider>(); }
 		}
 
 		UISlider BootBar()
