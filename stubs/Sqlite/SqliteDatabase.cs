@@ -21,12 +21,9 @@ public class SqliteDatabase {
 		this.isBundled = isBundled;
 	}
 
-	public DataTable ExecuteQuery(string sql) { return ExecuteQuery(sql, null); }
-
-	// Values are bound as @p0, @p1, ... in order.
-	public DataTable ExecuteQuery(string sql, params object[] args) {
+	public DataTable ExecuteQuery(string sql) {
 		using (SqliteConnection con = Open()) {
-			using (SqliteCommand cmd = Command(con, sql, args)) {
+			using (SqliteCommand cmd = Command(con, sql, null)) {
 				using (SqliteDataReader rd = cmd.ExecuteReader()) {
 					DataTable dt = new DataTable();
 					for (int i = 0; i < rd.FieldCount; i++) dt.Columns.Add(rd.GetName(i));
@@ -43,6 +40,7 @@ public class SqliteDatabase {
 
 	public int ExecuteNonQuery(string sql) { return ExecuteNonQuery(sql, null); }
 
+	// Values are bound as @p0, @p1, ... in order.
 	public int ExecuteNonQuery(string sql, params object[] args) {
 		using (SqliteConnection con = Open()) {
 			using (SqliteCommand cmd = Command(con, sql, args)) {
