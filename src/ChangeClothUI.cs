@@ -69,8 +69,7 @@ Vector3 snap_pos=new Vector3();
 	}
 	public void Click_LockBuy()
 	{
-		// Below the required level the unlock costs three times the coin price, while only the
-		// plain price is subtracted.
+		// Below the required level the unlock costs three times the coin price.
 		if (DAL.DALPetExp.GetCoinCount () < currentLoader.LoadedItem.UnlockCoins * UnlockRatio) {
 			OnNotEnoughConis ();
 			return;
@@ -83,7 +82,7 @@ Vector3 snap_pos=new Vector3();
 		Debug.Log ("Buy" + currentLoader.LoadedItem);
 		// Unlocking gives 50 beauty, a normal purchase 100, and turning an item on 50 again.
 		DAL.DALPetStatus.GetStatusObj_Beauty().AddValue(50f);
-		DAL.DALPetExp.SubCoin (currentLoader.LoadedItem.UnlockCoins);
+		DAL.DALPetExp.SubCoin (currentLoader.LoadedItem.UnlockCoins * UnlockRatio);
 		currentLoader.LoadedItem.Active ();
 		ChangeClothEffect.IsChanged = true;
 		GameObject.FindObjectOfType<ChangeClothEffect>().PlayNow ();

@@ -114,8 +114,7 @@ public class ChangeHeadPartUI  : MonoBehaviour
 	}
 	public void Click_LockBuy()
 	{
-		// Unlocking below the required level costs three times the coin price, but only the plain
-		// price is subtracted further down.
+		// Unlocking below the required level costs three times the coin price.
 		if (DALPetExp.GetCoinCount () < currentLoader.LoadedItem.UnlockCoins * UnlockRatio) {
 			OnNotEnoughConis ();
 			return;
@@ -127,7 +126,7 @@ public class ChangeHeadPartUI  : MonoBehaviour
 			print ("No " + currentLoader.LoadedItem + "Buy Event");
 		}
 		Debug.Log ("Buy" + currentLoader.LoadedItem);
-		DALPetExp.SubCoin (currentLoader.LoadedItem.UnlockCoins);
+		DALPetExp.SubCoin (currentLoader.LoadedItem.UnlockCoins * UnlockRatio);
 		currentLoader.LoadedItem.Active ();
 		// Wearing a top or pants also activates the first dress item, which takes off any dress
 		// worn.

@@ -356,7 +356,6 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
 	/// </summary>
 	public void Click_LockBuy()
 	{
-		// Coins are checked against three times the price, but Buy subtracts only the plain price.
 		if(DALPetExp.GetCoinCount()<currentLoader.LoadedItem.UnlockCoins*UnlockRatio)
 		{
 			OnNotEnoughConis();
@@ -364,7 +363,7 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
 		}
 		UnlockElement.SetActive(false);
 		LockedUI.SetActive(false);
-		Buy();
+		Buy(UnlockRatio);
 	}
 
 	/// <summary>
@@ -386,7 +385,7 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
 			Buy();
 		}
 	}
-	void Buy()
+	void Buy(int ratio=1)
 	{
 		if(currentLoader.LoadedItem.Buy()==null)
 		{
@@ -396,7 +395,7 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
 		Debug.Log("Buy"+currentLoader.LoadedItem);
 		
 		// Coins are taken even when Buy returns null.
-		DALPetExp.SubCoin(currentLoader.LoadedItem.UnlockCoins);//购买完以后需要减
+		DALPetExp.SubCoin(currentLoader.LoadedItem.UnlockCoins*ratio);//购买完以后需要减
 		
 		// An item still upgrading is not made active; it is only set as bought.
 		if(!ItemUpgradeController.IsUpgrading(currentLoader.LoadedItemId))

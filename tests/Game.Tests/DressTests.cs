@@ -100,7 +100,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DressingUp_BuyNeedsCoinsAndLevel_LockBuyChecksThreeTimesThePriceButTakesThePrice()
+		public void DressingUp_BuyNeedsCoinsAndLevel_LockBuyTakesThreeTimesThePrice()
 		{
 			EnterCloakRoom();
 			ChoosePart(0);
@@ -123,7 +123,7 @@ namespace Game.Tests
 			DALPetExp.AddCoin(400);
 			Ui.Click_LockBuy();
 			Assert.True(Item("top_03").IsBought() && Item("top_03").IsActive());
-			Assert.Equal(700, DALPetExp.GetCoinCount());
+			Assert.Equal(100, DALPetExp.GetCoinCount());
 			Assert.False(Ui.LockedUI.activeSelf);
 		}
 
@@ -211,6 +211,14 @@ namespace Game.Tests
 			Assert.True(Item("top_02").IsActive());
 			Assert.Equal(100, DALPetExp.GetCoinCount());
 			Assert.True(DALPetStatus.GetStatusObj_Beauty().GetValue() > beauty);
+
+			ui.CLick_Right(); // top_03 below its level: three times its 300 coins
+			EngineHost.Step(1);
+			GiveModelAnimator();
+			DALPetExp.AddCoin(900);
+			ui.Click_LockBuy();
+			Assert.True(Item("top_03").IsActive());
+			Assert.Equal(100, DALPetExp.GetCoinCount());
 		}
 
 		[Fact]

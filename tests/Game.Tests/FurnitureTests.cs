@@ -156,7 +156,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Furnishing_BuyNeedsLevel_LockBuyChecksThreeTimesThePriceButTakesThePrice()
+		public void Furnishing_BuyNeedsLevel_LockBuyTakesThreeTimesThePrice()
 		{
 			EnterFurnitureRoom();
 			Ui.CLick_Right(); // sofa_02: level 2, 300 coins
@@ -171,7 +171,7 @@ namespace Game.Tests
 			DALPetExp.AddCoin(400);
 			Ui.Click_LockBuy();
 			Assert.True(Item("sofa_02").IsBought() && Item("sofa_02").IsActive());
-			Assert.Equal(700, DALPetExp.GetCoinCount());
+			Assert.Equal(100, DALPetExp.GetCoinCount());
 		}
 
 		[Fact]
