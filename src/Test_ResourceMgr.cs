@@ -32,6 +32,21 @@ public class Test_ResourceMgr : MonoBehaviour
         }
     }
 
+    void OnGUI()
+    {
+        if (ShowClothUI)
+        {
+            foreach (var loader in Loaders)
+            {
+                GUIChangeItem(loader);
+            }
+        }
+        if (ShowSceneUI)
+        {
+            ChangeSceneUI();
+        }
+    }
+
     public void LoadAll()
     {
         Loaders = FindObjectsOfType<ActivedItemPrefabLoader>();

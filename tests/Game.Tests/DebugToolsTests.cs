@@ -95,6 +95,16 @@ namespace Game.Tests
 			Assert.Equal(new[] { hair, top }, t.Loaders);
 			Assert.Equal("top_01", top.LoadedItemId);
 			Assert.Equal("hair_01", hair.LoadedItemId);
+
+			GUI.HostPress(">"); // the drawn panel: the first row is the hair's
+			EngineHost.Step();
+			Assert.Equal("hair_02", hair.LoadedItemId);
+			GUI.HostPress("On");
+			EngineHost.Step();
+			Assert.True(DALPetItem.GetObjById("hair_02").IsActive());
+			GUI.HostPress("Off");
+			EngineHost.Step();
+			Assert.False(DALPetItem.GetObjById("hair_02").IsActive());
 		}
 
 		[Fact]
