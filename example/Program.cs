@@ -15,6 +15,8 @@ public static class Program
 		EngineHost.Quiet = Environment.GetEnvironmentVariable("GAME_VERBOSE") != "1";
 		SceneManager.SetBuildScenes(BuildScenes);
 		SceneManager.sceneLoaded += (scene, mode) => AddSceneObjects(scene.name);
+		string error = null; // an exception the engine logged while a typed command ran
+		Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) error = condition; };
 		SceneManager.LoadScene(0);
 		EngineHost.RunFor(3f);
 		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + " (type help, or :wait S, :tap NAME, :pause, :resume, :quit)");
@@ -46,9 +48,10 @@ public static class Program
 				GUI.HostType(line);
 				EngineHost.Step();
 				GUI.HostPress("run");
+				error = null;
 				EngineHost.Step();
 				int i = GUI.DrawnText.IndexOf("run");
-				Console.WriteLine(i >= 0 && i + 1 < GUI.DrawnText.Count ? GUI.DrawnText[i + 1] : "");
+				Console.WriteLine(error ?? (i >= 0 && i + 1 < GUI.DrawnText.Count ? GUI.DrawnText[i + 1] : ""));
 			}
 		}
 		EngineHost.Pause(true);
