@@ -138,10 +138,14 @@ namespace Game.Tests
 			GameObject view = Go("Scroll View", null, typeof(UIPanel), typeof(UIScrollView));
 			EatUI eat = Go("Grid", view.transform, typeof(UIGrid), typeof(UIWrapContent), typeof(EatUI)).GetComponent<EatUI>();
 			Transform tpl = new GameObject("Templates").transform;
-			Type[] button = { typeof(UISprite), typeof(UIButton), typeof(FoodSpriteButton_DiningRoom), typeof(DiningRoomDragAndDropItem) };
+			Type[] button = { typeof(UISprite), typeof(UIButton), typeof(BoxCollider), typeof(FoodSpriteButton_DiningRoom), typeof(DiningRoomDragAndDropItem) };
 			eat.FoodUI = Go("Food/Control - Colored Button - FoodPic", tpl, button).transform.parent.gameObject;
 			Go(Num, eat.FoodUI.transform, typeof(UILabel));
 			eat.LeftFood = Go("Left", tpl, button);
+			// As the prefabs hold it: a food button's click eats through its own FoodSpriteButton_DiningRoom.
+			foreach (FoodSpriteButton_DiningRoom b in tpl.GetComponentsInChildren<FoodSpriteButton_DiningRoom>())
+				EventDelegate.Add(b.GetComponent<UIButton>().onClick, b.FoodButtonClick);
+			Camera.main.gameObject.AddComponent<UICamera>();
 			eat.NoFoodUI = Go("Item 0_NoFood", tpl);
 			eat.EatOne = Go("EatOne/Sprite", tpl, typeof(UISprite), typeof(TweenPosition)).transform.parent.gameObject;
 			eat.EatOne.transform.Find("Sprite").GetComponent<TweenPosition>().enabled = false;
@@ -184,8 +188,7 @@ namespace Game.Tests
 			Assert.Equal("1", Count(eat, "food_apple"));
 			Assert.False(eat.FoodMoveButtons.activeSelf);
 
-			Food(eat, "food_rice").FoodButtonClick();
-			EngineHost.Step(2);
+			Tap(Food(eat, "food_rice").gameObject); // a cell cloned from the template, through its button
 			Assert.Equal("2", Count(eat, "food_rice"));
 			Assert.Equal(2, Stock("food_rice"));
 			Assert.Equal(hunger + 20, Hunger, 1);
@@ -215,7 +218,7 @@ namespace Game.Tests
 		{
 			EatUI eat = EnterDiningRoom("food_rice");
 			CoinsTests.Raise("S_hunger", 15); // 95 of 100
-			Food(eat, "food_rice").FoodButtonClick();
+			Tap(Food(eat, "food_rice").gameObject);
 			DiningRoomDragAndDropItem rice = Food(eat, "food_rice").GetComponent<DiningRoomDragAndDropItem>();
 			rice.StartDragging();
 			rice.transform.localPosition = new Vector3(300, 300, 0);

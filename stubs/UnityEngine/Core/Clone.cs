@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Instantiate: deep copy of a GameObject, its children and their components.
 // Every instance field (public or private, base classes too) is copied; references to objects inside the copied tree
 // point to the copies, lists, arrays and dictionaries are copied (elements remapped the same way), delegates are left empty
-// (as Unity does not serialize them), other references are shared.
+// (as Unity does not serialize them), an NGUI EventDelegate is copied with its callback bound to the copy of its target
+// when that target is inside the copied tree (as Unity remaps its serialized target), other references are shared.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -89,6 +90,13 @@ namespace UnityEngine {
 				return copy;
 			}
 			Type t = v.GetType();
+			if (v is EventDelegate) {
+				object copy = s_memberwise.Invoke(v, null);
+				foreach (FieldInfo f in Fields(t))
+					if (f.GetValue(v) is Delegate d && d.Target != null && map.TryGetValue(d.Target, out object target))
+						f.SetValue(copy, Delegate.CreateDelegate(d.GetType(), target, d.Method));
+				return copy;
+			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList list = (IList)Activator.CreateInstance(t);
 				foreach (object item in (IList)v) list.Add(Remap(item, map));
