@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fades the NGUI widget or panel on this object from opaque to clear.
+/// Fades the NGUI widget on this object from opaque to clear.
 /// </summary>
 public class FadeIn : MonoBehaviour {
 	float duration;
@@ -13,11 +13,6 @@ public class FadeIn : MonoBehaviour {
 		elapsed = 0;
 		fading = true;
 		SetAlpha (1f);
-		// A zero duration clears at once.
-		if (duration <= 0) {
-			fading = false;
-			SetAlpha (0f);
-		}
 	}
 
 	void Update () {
@@ -31,13 +26,6 @@ public class FadeIn : MonoBehaviour {
 	}
 
 	void SetAlpha (float a) {
-		UIWidget widget = GetComponent<UIWidget> ();
-		if (widget != null) {
-			widget.alpha = a;
-			return;
-		}
-		UIPanel panel = GetComponent<UIPanel> ();
-		if (panel != null)
-			panel.alpha = a;
+		GetComponent<UIWidget> ().alpha = a;
 	}
 }

@@ -8,6 +8,6 @@ public static class GLConsole
 {
 	public static void Log(object msg)
 	{
-		Debug.Log("[GL] " + (msg == null ? "null" : msg.ToString()));
+		Debug.Log("[GL] " + msg);
 	}
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public class GameDrawLineData
 {
     // Reset by the mini-game hub before a draw-line game starts.

@@ -9,12 +9,8 @@ namespace DAL{
 		public const string FOOD_TYPE_ID = "T_food";
 
 		public string ItemTypeId;
-		public string ItemTypeNameSID;
-		public string ItemTypeAboutSID;
 		public string ParentItemTypeId;
 		public int UnlockLevel;
-		public int UnlockCoins;
-		public int UnlockDiamonds;
 
 		/// <summary>
 		/// True when this type is typeId or lies under it through ParentItemTypeId.
@@ -22,14 +18,12 @@ namespace DAL{
 		public bool IsKindOf(string typeId)
 		{
 			DALItemType t = this;
-			// The depth limit guards against a parent cycle in the data.
-			for (int depth = 0; t != null && depth < 16; depth++)
+			while (true)
 			{
 				if (t.ItemTypeId == typeId) return true;
 				if (string.IsNullOrEmpty(t.ParentItemTypeId)) return false;
 				t = GetObjById(t.ParentItemTypeId);
 			}
-			return false;
 		}
 
 		/// <summary>
@@ -51,14 +45,12 @@ namespace DAL{
 		/// </summary>
 		public void FillBoughtItemList(List<DALPetItem> target, int maxCount)
 		{
-			if (target == null) return;
 			int added = 0;
 			foreach (DALPetItem item in DALPetItem.AllList())
 			{
 				if (added >= maxCount) break;
 				if (item.GetBoughtCount() <= 0) continue;
-				DALItemType t = item.GetItemType();
-				if (t != null && t.IsKindOf(ItemTypeId))
+				if (item.GetItemType().IsKindOf(ItemTypeId))
 				{
 					target.Add(item);
 					added++;
@@ -66,15 +58,9 @@ namespace DAL{
 			}
 		}
 
-		public override string ToString()
-		{
-			return "DALItemType:" + ItemTypeId + " parent:" + ParentItemTypeId + " lv" + UnlockLevel;
-		}
-
 		#region load
 		private static bool s_m_isloaded = false;
 		private static Dictionary<string, DALItemType> s_m_all_dict = new Dictionary<string, DALItemType>();
-		private static List<DALItemType> s_m_all_list = new List<DALItemType>();
 
 		public static void Load(){
 			if (!s_m_isloaded){
@@ -86,18 +72,12 @@ namespace DAL{
 		{
 			s_m_isloaded = true;
 			s_m_all_dict.Clear();
-			s_m_all_list.Clear();
 			foreach (Model.MRItemType row in Model.MRItemType.GetList())
 			{
 				DALItemType obj = new DALItemType();
 				obj.ItemTypeId = row.ItemTypeId;
-				obj.ItemTypeNameSID = row.ItemTypeNameSID;
-				obj.ItemTypeAboutSID = row.ItemTypeAboutSID;
 				obj.ParentItemTypeId = row.ParentItemTypeId;
 				obj.UnlockLevel = row.UnlockLevel;
-				obj.UnlockCoins = row.UnlockCoins;
-				obj.UnlockDiamonds = row.UnlockDiamonds;
-				s_m_all_list.Add(obj);
 				s_m_all_dict[obj.ItemTypeId] = obj;
 			}
 		}

@@ -44,12 +44,6 @@ namespace DAL{
 			s_m_exp = DB.DBJsonStorage.GetNumber(saved, "exp", 0);
 			s_m_coins = (int)DB.DBJsonStorage.GetNumber(saved, "coins", START_COINS);
 			s_m_eventAcc = (int)DB.DBJsonStorage.GetNumber(saved, "acc", 0);
-
-			int top = s_m_levels.Count > 0 ? s_m_levels[s_m_levels.Count - 1].Level : 1;
-			if (s_m_level < 1) s_m_level = 1;
-			if (s_m_level > top) s_m_level = top;
-			if (s_m_exp < 0) s_m_exp = 0;
-			if (s_m_coins < 0) s_m_coins = 0;
 		}
 
 		private static void Save()
@@ -59,14 +53,7 @@ namespace DAL{
 			jo["exp"] = s_m_exp;
 			jo["coins"] = s_m_coins;
 			jo["acc"] = s_m_eventAcc;
-			try
-			{
-				DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
-			}
-			catch (System.Exception ex)
-			{
-				GLConsole.Log(ex);
-			}
+			DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
 		}
 		#endregion load
 
@@ -78,18 +65,16 @@ namespace DAL{
 
 		public static void AddCoin(int coins){
 			Load();
-			if (coins <= 0) return;
 			s_m_coins += coins;
 			Save();
 		}
 
 		/// <summary>
-		/// Takes coins; the count never goes below 0 (callers check the price first).
+		/// Takes coins (callers check the price first).
 		/// </summary>
 		public static void SubCoin(int coins){
 			Load();
-			if (coins <= 0) return;
-			s_m_coins = System.Math.Max(0, s_m_coins - coins);
+			s_m_coins -= coins;
 			Save();
 		}
 		#endregion coins
@@ -118,8 +103,7 @@ namespace DAL{
 		/// <summary>Experience needed inside the current level to reach the next one.</summary>
 		public static float GetEXPForUplevel(){
 			Load();
-			Model.MRLevelExp row = FindLevel(s_m_level);
-			return row == null ? 0f : row.Exp;
+			return FindLevel(s_m_level).Exp;
 		}
 
 		public static bool HasNextLevel(){
@@ -155,7 +139,6 @@ namespace DAL{
 		/// </summary>
 		public static void AddEXP(float exp){
 			Load();
-			if (!(exp > 0f)) return;
 			s_m_exp += exp;
 			CapAtTopLevel();
 			Save();
@@ -195,23 +178,15 @@ namespace DAL{
 				s_m_eventAcc += e.AddExpAccelorator;
 				Save();
 			}
-			if (e.OpenItem != null)
+			foreach (string itemId in e.OpenItem)
 			{
-				foreach (string itemId in e.OpenItem)
-				{
-					DALPetItem item = DALPetItem.GetObjById(itemId);
-					if (item != null) item.Unlock();
-				}
+				DALPetItem.GetObjById(itemId).Unlock();
 			}
-			if (e.OpenItemType != null)
+			foreach (string typeId in e.OpenItemType)
 			{
-				foreach (string typeId in e.OpenItemType)
+				foreach (DALPetItem item in DALPetItem.AllList())
 				{
-					foreach (DALPetItem item in DALPetItem.AllList())
-					{
-						DALItemType t = item.GetItemType();
-						if (t != null && t.IsKindOf(typeId)) item.Unlock();
-					}
+					if (item.GetItemType().IsKindOf(typeId)) item.Unlock();
 				}
 			}
 		}

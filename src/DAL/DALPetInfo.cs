@@ -3,7 +3,7 @@ using LitJson;
 
 namespace DAL{
 	/// <summary>
-	/// The pet's name, settings, sleep state, current scene and session times, saved to
+	/// The pet's name, settings, sleep state, current scene and last quit time, saved to
 	/// &lt;persistent&gt;/pi as {"name","useSound","sleeping","scene","lastQuitTime"}. Moving and sitting on
 	/// the sofa are not saved.
 	/// </summary>
@@ -24,7 +24,6 @@ namespace DAL{
 		private static bool s_m_firstTime = true;
 		private static bool s_m_moving = false;
 		private static bool s_m_sitSofa = false;
-		private static DateTime s_m_startTime = DateTime.Now;
 
 		#region load
 		private static bool s_m_isloaded = false;
@@ -49,8 +48,6 @@ namespace DAL{
 			s_m_useSound = DB.DBJsonStorage.GetBool(saved, "useSound", true);
 			s_m_sleeping = DB.DBJsonStorage.GetBool(saved, "sleeping", false);
 			s_m_scene = DB.DBJsonStorage.GetString(saved, "scene", string.Empty);
-			s_m_moving = false;
-			s_m_sitSofa = false;
 			DateTime t;
 			string time = DB.DBJsonStorage.GetString(saved, "lastQuitTime", null);
 			if (time != null && DateTime.TryParseExact(time, TIME_FORMAT, null, System.Globalization.DateTimeStyles.None, out t))
@@ -69,16 +66,9 @@ namespace DAL{
 			jo["name"] = s_m_name;
 			jo["useSound"] = s_m_useSound;
 			jo["sleeping"] = s_m_sleeping;
-			jo["scene"] = s_m_scene ?? string.Empty;
+			jo["scene"] = s_m_scene;
 			jo["lastQuitTime"] = s_m_lastQuitTime.ToString(TIME_FORMAT);
-			try
-			{
-				DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
-			}
-			catch (Exception ex)
-			{
-				GLConsole.Log(ex);
-			}
+			DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
 		}
 		#endregion load
 
@@ -95,7 +85,7 @@ namespace DAL{
 
 		public static void SetPetName(string name){
 			Load();
-			s_m_name = name ?? string.Empty;
+			s_m_name = name;
 			Save();
 		}
 
@@ -134,7 +124,7 @@ namespace DAL{
 
 		public static void SetCurrentSence(string sceneName){
 			Load();
-			s_m_scene = sceneName ?? string.Empty;
+			s_m_scene = sceneName;
 			Save();
 		}
 		#endregion
@@ -166,7 +156,6 @@ namespace DAL{
 		/// </summary>
 		public static void GameStart(){
 			Load();
-			s_m_startTime = DateTime.Now;
 			Save();
 		}
 
@@ -175,8 +164,6 @@ namespace DAL{
 		}
 
 		public static void GameActive(){
-			Load();
-			s_m_startTime = DateTime.Now;
 		}
 
 		public static void GameInactive(){
@@ -192,8 +179,7 @@ namespace DAL{
 				+ "\nSleeping: " + s_m_sleeping + " Moving: " + s_m_moving + " SitSofa: " + s_m_sitSofa
 				+ "\nScene: " + s_m_scene
 				+ "\nFirstTimePlay: " + s_m_firstTime
-				+ "\nLastGameQuitTime: " + s_m_lastQuitTime.ToString(TIME_FORMAT)
-				+ "\nSessionStart: " + s_m_startTime.ToString(TIME_FORMAT);
+				+ "\nLastGameQuitTime: " + s_m_lastQuitTime.ToString(TIME_FORMAT);
 		}
 	}
 }

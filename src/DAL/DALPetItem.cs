@@ -11,12 +11,10 @@ namespace DAL{
 
 		public string ItemId;
 		public string ItemTypeId;
-		public string ItemNameSID;
 		public string ItemAboutSID;
 		public string ResourceId;
 		public int UnlockLevel;
 		public int UnlockCoins;
-		public int UnlockDiamonds;
 		public int ExpAcceloratorPoint;
 		public int UpgradeSeconds;
 		public int Flag;
@@ -44,18 +42,15 @@ namespace DAL{
 
 		private bool IsFood()
 		{
-			DALItemType t = GetItemType();
-			return t != null && t.IsKindOf(DALItemType.FOOD_TYPE_ID);
+			return GetItemType().IsKindOf(DALItemType.FOOD_TYPE_ID);
 		}
 
 		public List<DALPetItem> GetLowerItemList()
 		{
 			List<DALPetItem> list = new List<DALPetItem>();
-			if (LowItemIdList == null) return list;
 			foreach (string id in LowItemIdList)
 			{
-				DALPetItem item = GetObjById(id);
-				if (item != null) list.Add(item);
+				list.Add(GetObjById(id));
 			}
 			return list;
 		}
@@ -66,8 +61,7 @@ namespace DAL{
 
 		public string GetItemName()
 		{
-			string name = I2.Loc.LocalizationManager.GetTermTranslation(ItemId);
-			return string.IsNullOrEmpty(name) ? ItemId : name;
+			return I2.Loc.LocalizationManager.GetTermTranslation(ItemId);
 		}
 
 		/// <summary>
@@ -142,16 +136,9 @@ namespace DAL{
 
 		private void Save()
 		{
-			try
-			{
-				// MWPetItem.Save only inserts, so the old row goes first.
-				Model.MWPetItem.Delete(ItemId);
-				Model.MWPetItem.Save(ItemId, m_unlocked, m_newUnlocked, m_active, m_boughtCount);
-			}
-			catch (System.Exception ex)
-			{
-				GLConsole.Log(ex);
-			}
+			// MWPetItem.Save only inserts, so the old row goes first.
+			Model.MWPetItem.Delete(ItemId);
+			Model.MWPetItem.Save(ItemId, m_unlocked, m_newUnlocked, m_active, m_boughtCount);
 		}
 
 		public override string ToString()
@@ -188,16 +175,14 @@ namespace DAL{
 				DALPetItem obj = new DALPetItem();
 				obj.ItemId = row.ItemId;
 				obj.ItemTypeId = row.ItemTypeId;
-				obj.ItemNameSID = row.ItemNameSID;
 				obj.ItemAboutSID = row.ItemAboutSID;
 				obj.ResourceId = row.ResourceId;
 				obj.UnlockLevel = row.UnlockLevel;
 				obj.UnlockCoins = row.UnlockCoins;
-				obj.UnlockDiamonds = row.UnlockDiamonds;
 				obj.ExpAcceloratorPoint = row.ExpAcceloratorPoint;
 				obj.UpgradeSeconds = row.UpgradeSeconds;
 				obj.Flag = row.Flag;
-				obj.LowItemIdList = row.LowItemIdList ?? new List<string>();
+				obj.LowItemIdList = row.LowItemIdList;
 
 				Model.MWPetItem state;
 				if (saved.TryGetValue(obj.ItemId, out state))
@@ -232,19 +217,17 @@ namespace DAL{
 
 		/// <summary>
 		/// The index dir steps away from index (dir 0 keeps it), wrapping around the list, so the result
-		/// is always a valid index (0 for an empty list). Unless includeHidden, hidden items are stepped over
-		/// (forward when dir is 0) unless every item is hidden.
+		/// is always a valid index. Hidden items are stepped over (forward when dir is 0) unless every
+		/// item is hidden; callers pass includeHidden false or leave it out.
 		/// </summary>
 		public static int FindNextIndex(List<DALPetItem> items, int index, int dir, bool includeHidden = false)
 		{
-			if (items == null || items.Count == 0) return 0;
 			int n = items.Count;
 			int i = ((index + dir) % n + n) % n;
-			if (includeHidden) return i;
 			int step = dir < 0 ? -1 : 1;
 			for (int k = 0; k < n; k++)
 			{
-				if (items[i] != null && !items[i].IsHiddenItem()) return i;
+				if (!items[i].IsHiddenItem()) return i;
 				i = ((i + step) % n + n) % n;
 			}
 			return i;

@@ -10,16 +10,12 @@ namespace DAL{
 	public class DALPetStatus {
 
 		public string StatusID;
-		public string StatusNameSID;
-		public string StatusAboutSID;
 		public float MinValue;
 		public float MaxValue;
 		public float AlertValue;
 		public float ExpEffectRatio;
 		public float DecreaseRatio;
 		public float IncreaseRatio;
-		public float DefaultValue;
-		public List<string> StatusIDEffectList = new List<string>();
 
 		private float m_value;
 
@@ -41,18 +37,14 @@ namespace DAL{
 		/// </summary>
 		public float GetNormalizedValue()
 		{
-			if (MaxValue <= MinValue) return 0f;
 			return (m_value - MinValue) / (MaxValue - MinValue);
 		}
 
 		/// <summary>
-		/// Minutes of plain decrease until the value reaches AlertValue; 0 when already there, a very
-		/// large number when the status never decreases.
+		/// Minutes of plain decrease until the value reaches AlertValue.
 		/// </summary>
 		public float CalMinutesToAlertValue()
 		{
-			if (m_value <= AlertValue) return 0f;
-			if (DecreaseRatio <= 0f) return 100000000f;
 			return (m_value - AlertValue) / DecreaseRatio;
 		}
 
@@ -102,16 +94,12 @@ namespace DAL{
 			{
 				DALPetStatus obj = new DALPetStatus();
 				obj.StatusID = row.StatusID;
-				obj.StatusNameSID = row.StatusNameSID;
-				obj.StatusAboutSID = row.StatusAboutSID;
 				obj.MinValue = row.MinValue;
 				obj.MaxValue = row.MaxValue;
 				obj.AlertValue = row.AlertValue;
 				obj.ExpEffectRatio = row.ExpEffectRatio;
 				obj.DecreaseRatio = row.DecreaseRatio;
 				obj.IncreaseRatio = row.IncreaseRatio;
-				obj.DefaultValue = row.DefaultValue;
-				obj.StatusIDEffectList = row.StatusIDEffectList;
 				obj.SetValue((float)DB.DBJsonStorage.GetNumber(saved, obj.StatusID, row.DefaultValue));
 				s_m_all_list.Add(obj);
 				s_m_all_dict[obj.StatusID] = obj;
@@ -128,14 +116,7 @@ namespace DAL{
 			{
 				jo[s.StatusID] = (double)s.m_value;
 			}
-			try
-			{
-				DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
-			}
-			catch (System.Exception ex)
-			{
-				GLConsole.Log(ex);
-			}
+			DB.DBJsonStorage.SaveConfig(FILE_PATH, jo);
 		}
 		#endregion load
 
@@ -173,7 +154,6 @@ namespace DAL{
 		public static void UpdateStatusByMinutes(float minutes, bool isSleeping, string sleepStatusId)
 		{
 			Load();
-			if (minutes <= 0f) return;
 
 			float weight = 0f;
 			foreach (DALPetStatus s in s_m_all_list)
@@ -204,7 +184,6 @@ namespace DAL{
 		public static void UpdateStatusByEffectDict(Dictionary<string, double> effects)
 		{
 			Load();
-			if (effects == null || effects.Count == 0) return;
 			foreach (KeyValuePair<string, double> kv in effects)
 			{
 				DALPetStatus s = GetObjById(kv.Key);

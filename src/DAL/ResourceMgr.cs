@@ -8,26 +8,14 @@ namespace DAL{
 	/// </summary>
 	public static class ResourceMgr {
 
-		private static bool s_m_isloaded = false;
 		private static Dictionary<string, GameObject> s_m_prefabs = new Dictionary<string, GameObject>();
 		private static Dictionary<string, Material> s_m_materials = new Dictionary<string, Material>();
 		private static Dictionary<string, AudioClip> s_m_audios = new Dictionary<string, AudioClip>();
 
 		/// <summary>
-		/// Resources are loaded on first use, so Load only starts an empty cache.
+		/// Resources are loaded on first use, so Load has nothing to do.
 		/// </summary>
 		public static void Load(){
-			if (!s_m_isloaded){
-				ReLoad();
-			}
-		}
-
-		public static void ReLoad()
-		{
-			s_m_isloaded = true;
-			s_m_prefabs.Clear();
-			s_m_materials.Clear();
-			s_m_audios.Clear();
 		}
 
 		public static int LoadedResourcesCount(){
@@ -36,7 +24,6 @@ namespace DAL{
 
 		private static T Get<T>(Dictionary<string, T> cache, string id) where T : Object
 		{
-			Load();
 			if (string.IsNullOrEmpty(id)) return null;
 			T res;
 			if (cache.TryGetValue(id, out res) && res != null) return res;

@@ -10,7 +10,7 @@ namespace DB
 	public static class DBJsonStorage
 	{
 		/// <summary>
-		/// Reads a JSON file; a missing, empty or corrupt file gives null instead of throwing.
+		/// Reads a JSON file; a missing or corrupt file gives null instead of throwing.
 		/// </summary>
 		public static JsonData LoadConfig(string path)
 		{
@@ -20,12 +20,7 @@ namespace DB
 				{
 					return null;
 				}
-				string text = File.ReadAllText(path);
-				if (string.IsNullOrWhiteSpace(text))
-				{
-					return null;
-				}
-				return JsonMapper.ToObject(text);
+				return JsonMapper.ToObject(File.ReadAllText(path));
 			}
 			catch (Exception ex)
 			{
@@ -35,41 +30,30 @@ namespace DB
 		}
 
 		/// <summary>
-		/// Writes the JSON file, creating its folder; the text goes to a temporary file first so a
-		/// failed write never leaves half a file behind.
+		/// Writes the JSON file.
 		/// </summary>
 		public static void SaveConfig(string path, JsonData data)
 		{
-			string dir = Path.GetDirectoryName(path);
-			if (!string.IsNullOrEmpty(dir))
-			{
-				Directory.CreateDirectory(dir);
-			}
-			string tmp = path + ".tmp";
-			File.WriteAllText(tmp, data == null ? "{}" : data.ToJson());
-			File.Move(tmp, path, true);
+			File.WriteAllText(path, data.ToJson());
 		}
 
 		/// <summary>
-		/// A field of a loaded JSON object as a number, or def when missing or not a number.
+		/// A field of a loaded JSON object as a number, or def when missing.
 		/// </summary>
 		internal static double GetNumber(JsonData obj, string key, double def)
 		{
-			if (obj == null || !obj.IsObject || !obj.ContainsKey(key))
+			if (obj == null || !obj.ContainsKey(key))
 			{
 				return def;
 			}
 			JsonData v = obj[key];
-			if (v == null) return def;
 			if (v.IsDouble) return (double)v;
-			if (v.IsInt) return (int)v;
-			if (v.IsLong) return (long)v;
-			return def;
+			return (int)v;
 		}
 
 		internal static string GetString(JsonData obj, string key, string def)
 		{
-			if (obj == null || !obj.IsObject || !obj.ContainsKey(key) || obj[key] == null || !obj[key].IsString)
+			if (obj == null || !obj.ContainsKey(key))
 			{
 				return def;
 			}
@@ -78,7 +62,7 @@ namespace DB
 
 		internal static bool GetBool(JsonData obj, string key, bool def)
 		{
-			if (obj == null || !obj.IsObject || !obj.ContainsKey(key) || obj[key] == null || !obj[key].IsBoolean)
+			if (obj == null || !obj.ContainsKey(key))
 			{
 				return def;
 			}

@@ -18,7 +18,7 @@ namespace DB
 			{
 				aes.Key = s_key;
 				aes.GenerateIV();
-				byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(plain ?? string.Empty), aes.IV);
+				byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(plain), aes.IV);
 				byte[] all = new byte[aes.IV.Length + cipher.Length];
 				Buffer.BlockCopy(aes.IV, 0, all, 0, aes.IV.Length);
 				Buffer.BlockCopy(cipher, 0, all, aes.IV.Length, cipher.Length);
@@ -27,16 +27,11 @@ namespace DB
 		}
 
 		/// <summary>
-		/// Throws (FormatException or CryptographicException) when the text is not something
-		/// EncyptString produced.
+		/// Throws when the text is not something EncyptString produced.
 		/// </summary>
 		public static string DecyptString(string cipher)
 		{
 			byte[] all = Convert.FromBase64String(cipher);
-			if (all.Length < 32 || all.Length % 16 != 0)
-			{
-				throw new CryptographicException("bad cipher text length");
-			}
 			using (Aes aes = Aes.Create())
 			{
 				aes.Key = s_key;

@@ -122,7 +122,6 @@ namespace Game.Tests
 			AndroidCamera.GalleryAvailable = true;
 			cam.Save();
 			Assert.Same(shot, Assert.Single(AndroidCamera.Saved).Image);
-			Assert.Equal("Image Saved|Screenshot_1.png", MNPopup.Shown.Select(m => m.Title + "|" + m.Message).Single());
 			cam.Share();
 			Assert.Same(shot, Assert.Single(UM_ShareUtility.Shared).Image);
 

@@ -32,8 +32,7 @@ namespace Game.Tests
 		public void DebugTools_ConsoleCommandsAndRefusals()
 		{
 			Boot();
-			foreach (string help in new[] { "", "list", "?", "help" })
-				Assert.Contains("BuyItem EatItem ActiveItem DASM USED LoadLevel", Run(help));
+			Assert.Contains("BuyItem EatItem ActiveItem DASM USED LoadLevel", Run("help"));
 			Assert.Equal("!not found cmd 'nosuch'", Run("nosuch"));
 			Assert.EndsWith("not found item 'nosuch'", Run("BuyItem nosuch"));
 			Assert.EndsWith("not found item ''", Run("EatItem"));

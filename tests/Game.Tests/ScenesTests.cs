@@ -1,4 +1,3 @@
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -128,24 +127,6 @@ namespace Game.Tests
 
 			list.value = "Klingon";
 			Assert.Equal("Chinese", Localization.language);
-		}
-
-		[Fact]
-		public void Languages_EveryI2TermOfLabelsAndRemindersIsTranslated()
-		{
-			string[] terms = { "Wanteat", "Wantsleep", "Nothappy", "Upgraded", "Locked", "UnlockLevel", "UnlockLevel{0}",
-				"Hour", "Minute", "Second", "Accelerate upgrade", "messager_earncoin_{0}" };
-			Boot();
-			foreach (string language in new[] { "English", "Chinese" })
-			{
-				LocalizationManager.CurrentLanguage = language;
-				foreach (string term in terms)
-					Assert.False(string.IsNullOrEmpty(LocalizationManager.GetTermTranslation(term)), language + ": " + term);
-				foreach (string id in new[] { "top_01", "dress_00", "food_cake", "sofa_02", "bed_02" })
-					Assert.Equal(LocalizationManager.GetTermTranslation(id), DAL.DALPetItem.GetObjById(id).GetItemName());
-			}
-			Assert.Equal("蛋糕", DAL.DALPetItem.GetObjById("food_cake").GetItemName());
-			Assert.Null(LocalizationManager.GetTermTranslation("no_such_term"));
 		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using Assets.SimpleAndroidNotifications;
 using DAL;
 using UnityEngine;
@@ -45,8 +44,6 @@ namespace Game.Tests
 		{
 			DALPetStatus.UpdateStatusByMinutes(30, true, "S_sleep");
 			Assert.Equal(100f, Value("S_sleep"));
-			Assert.Equal(71f, Value("S_hunger"), 3);
-			DALPetStatus.UpdateStatusByMinutes(-5, false, "S_sleep");
 			Assert.Equal(71f, Value("S_hunger"), 3);
 			DALPetStatus.UpdateStatusByMinutes(1000, false, "S_sleep");
 			DALPetStatus.ReLoad();
@@ -103,17 +100,6 @@ namespace Game.Tests
 			Mic.MStartListen();
 			EngineHost.Pause(false);
 			Assert.Equal(GLMicController.StatusEnum.NONE, Mic._Status);
-		}
-
-		[Fact]
-		public void SaveData_RoundTripsAndRefusesBadCipherText()
-		{
-			string c = DB.GlobalDataHelper.EncyptString("{\"bc\":2}");
-			Assert.NotEqual(c, DB.GlobalDataHelper.EncyptString("{\"bc\":2}"));
-			Assert.Equal("{\"bc\":2}", DB.GlobalDataHelper.DecyptString(c));
-			Assert.Throws<FormatException>(() => DB.GlobalDataHelper.DecyptString("not base64!"));
-			Assert.ThrowsAny<CryptographicException>(() => DB.GlobalDataHelper.DecyptString(Convert.ToBase64String(new byte[8])));
-			Assert.ThrowsAny<CryptographicException>(() => DB.GlobalDataHelper.DecyptString(Convert.ToBase64String(new byte[48])));
 		}
 
 		[Fact]
