@@ -3,12 +3,11 @@
 using System.Collections.Generic;
 
 namespace Analytics {
-	public enum LogLevel { None, CriticalOnly, Debug, All }
+	public enum LogLevel { All = 3 }
 
 	public interface IAnalytics {
 		void SetLogLevel(LogLevel level);
 		void StartSession(string iosApiKey, string androidApiKey);
-		void LogEvent(string eventName, Dictionary<string, string> parameters);
 	}
 
 	public class MonoSingleton<T> where T : class, new() {
@@ -23,10 +22,9 @@ namespace Analytics {
 		}
 
 		public static readonly List<LoggedEvent> Events = new List<LoggedEvent>();
-		public static LogLevel Level = LogLevel.None;
 		public static bool SessionStarted;
 
-		public void SetLogLevel(LogLevel level) { Level = level; }
+		public void SetLogLevel(LogLevel level) { }
 
 		public void StartSession(string iosApiKey, string androidApiKey) { SessionStarted = true; }
 
@@ -36,7 +34,6 @@ namespace Analytics {
 
 		public static void Reset() {
 			Events.Clear();
-			Level = LogLevel.None;
 			SessionStarted = false;
 		}
 	}

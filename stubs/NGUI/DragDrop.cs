@@ -88,8 +88,8 @@ public class UIDragDropItem : MonoBehaviour {
 		mTrans.localPosition = mTrans.localPosition + new Vector3(delta.x, delta.y, 0f);
 	}
 
-	// Back under its old parent with the button or collider on again; the grid or table lays it out again; a released copy
-	// is destroyed.
+	// Back under its old parent with the button or collider on again; the grid lays it out again; a released copy is
+	// destroyed.
 	protected virtual void OnDragDropRelease(GameObject surface) {
 		if (mButton != null) mButton.isEnabled = true;
 		else if (mCollider != null) mCollider.enabled = true;
@@ -100,6 +100,5 @@ public class UIDragDropItem : MonoBehaviour {
 		}
 		if (mParent != null && mTrans.parent != mParent) mTrans.parent = mParent;
 		if (mGrid != null) mGrid.repositionNow = true;
-		if (mTable != null) mTable.repositionNow = true;
 	}
 }

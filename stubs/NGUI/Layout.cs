@@ -1,15 +1,12 @@
-// Stand-in for NGUI's layout components (UIGrid, UITable, UIWrapContent): they set their children's local positions in
-// plain rows and columns, in child order (inactive children are skipped).
+// Stand-in for NGUI's layout components (UIGrid, UITable, UIWrapContent): UIGrid and UIWrapContent set their children's
+// local positions in plain rows and columns, in child order (inactive children are skipped).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	// Cells per row (Horizontal) or column (Vertical); 0 = no limit.
+	// Cells per row; 0 = no limit.
 	public int maxPerLine;
 	// Which point of the laid-out block sits at the grid's origin.
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
@@ -31,66 +28,33 @@ public class UIGrid : MonoBehaviour {
 		int maxCol = 0, maxRow = 0;
 		int[] cols = new int[cells.Count], rows = new int[cells.Count];
 		for (int i = 0; i < cells.Count; i++) {
-			int along = i % perLine, across = i / perLine;
-			cols[i] = arrangement == Arrangement.Horizontal ? along : across;
-			rows[i] = arrangement == Arrangement.Horizontal ? across : along;
+			cols[i] = i % perLine;
+			rows[i] = i / perLine;
 			maxCol = Mathf.Max(maxCol, cols[i]);
 			maxRow = Mathf.Max(maxRow, rows[i]);
 		}
-		float px = UILayout.PivotX(pivot) * maxCol * cellWidth, py = UILayout.PivotY(pivot) * maxRow * cellHeight;
+		float share = UILayout.PivotShare(pivot), px = share * maxCol * cellWidth, py = share * maxRow * cellHeight;
 		for (int i = 0; i < cells.Count; i++)
 			cells[i].localPosition = new Vector3(cols[i] * cellWidth - px, py - rows[i] * cellHeight, cells[i].localPosition.z);
 	}
 }
 
-public class UITable : MonoBehaviour {
-	// Cells per row; 0 = one row.
-	public int columns;
-	public Vector2 padding = Vector2.zero;
-	public bool repositionNow;
-
-	void Start() { Reposition(); }
-
-	void Update() {
-		if (!repositionNow) return;
-		repositionNow = false;
-		Reposition();
-	}
-
-	// Each cell takes its widget's width and height (0 without a widget) plus the padding on both sides.
-	public void Reposition() {
-		float x = 0f, y = 0f, rowHeight = 0f;
-		int col = 0;
-		foreach (Transform t in UILayout.ActiveChildren(transform)) {
-			UIWidget w = t.GetComponent<UIWidget>();
-			t.localPosition = new Vector3(x + padding.x, y - padding.y, t.localPosition.z);
-			x += (w != null ? w.width : 0) + 2f * padding.x;
-			rowHeight = Mathf.Max(rowHeight, (w != null ? w.height : 0) + 2f * padding.y);
-			if (columns > 0 && ++col >= columns) {
-				col = 0;
-				x = 0f;
-				y -= rowHeight;
-				rowHeight = 0f;
-			}
-		}
-	}
-}
+// Only the component type (the game just looks for one); it lays nothing out here.
+public class UITable : MonoBehaviour { }
 
 public class UIWrapContent : MonoBehaviour {
-	// Distance between the items' centres along the scroll view's direction.
+	// Distance between the items' centres along x.
 	public int itemSize = 100;
 	public bool cullContent = true;
 
-	// Orders the children by name and places them itemSize apart: along x, or down y when the scroll view above is vertical.
+	// Orders the children by name and places them itemSize apart along x.
 	public void SortAlphabetically() {
 		List<Transform> items = UILayout.ActiveChildren(transform);
 		items.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		UIScrollView view = NGUITools.FindInParents<UIScrollView>(gameObject);
-		bool vertical = view != null && view.movement == UIScrollView.Movement.Vertical;
 		for (int i = 0; i < items.Count; i++) {
 			items[i].SetSiblingIndex(i);
 			Vector3 p = items[i].localPosition;
-			items[i].localPosition = vertical ? new Vector3(p.x, -i * itemSize, p.z) : new Vector3(i * itemSize, p.y, p.z);
+			items[i].localPosition = new Vector3(i * itemSize, p.y, p.z);
 		}
 	}
 }
@@ -104,16 +68,6 @@ static class UILayout {
 		}
 		return list;
 	}
-	// 0 for a left pivot, 0.5 centre, 1 right.
-	internal static float PivotX(UIWidget.Pivot p) {
-		if (p == UIWidget.Pivot.TopLeft || p == UIWidget.Pivot.Left || p == UIWidget.Pivot.BottomLeft) return 0f;
-		if (p == UIWidget.Pivot.TopRight || p == UIWidget.Pivot.Right || p == UIWidget.Pivot.BottomRight) return 1f;
-		return 0.5f;
-	}
-	// 0 for a top pivot, 0.5 centre, 1 bottom.
-	internal static float PivotY(UIWidget.Pivot p) {
-		if (p == UIWidget.Pivot.TopLeft || p == UIWidget.Pivot.Top || p == UIWidget.Pivot.TopRight) return 0f;
-		if (p == UIWidget.Pivot.BottomLeft || p == UIWidget.Pivot.Bottom || p == UIWidget.Pivot.BottomRight) return 1f;
-		return 0.5f;
-	}
+	// Where the pivot lies across and down the block, as a share of its size: 0 top left, 0.5 centre.
+	internal static float PivotShare(UIWidget.Pivot p) { return p == UIWidget.Pivot.TopLeft ? 0f : 0.5f; }
 }

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's panels and scrolling (UIPanel, UIScrollView, UICenterOnChild, UICenterOnClick, SpringPanel,
 // SpringPosition): a panel's clip region is kept as numbers; scrolling moves the panel's transform and shifts its clipOffset
-// the opposite way (so the region stays put on screen while the content moves); springs ease toward a target over
+// the opposite way (so the region stays put on screen while the content moves); SpringPanel eases toward a target over
 // simulated time.
 using UnityEngine;
 
@@ -27,12 +27,8 @@ public class UIPanel : UIRect {
 	}
 }
 
-// Sits on the panel's object.
+// Sits on the panel's object; it scrolls along x.
 public class UIScrollView : MonoBehaviour {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
-
-	public Movement movement = Movement.Horizontal;
-
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
 	public void MoveRelative(Vector3 relative) {
@@ -56,9 +52,7 @@ public class UICenterOnChild : MonoBehaviour {
 		Vector3 local = pt.InverseTransformPoint(target.position);
 		Vector2 center = panel.clipCenter;
 		Vector3 offset = new Vector3(local.x - center.x, local.y - center.y, 0f);
-		UIScrollView view = panel.GetComponent<UIScrollView>();
-		if (view != null && view.movement == UIScrollView.Movement.Horizontal) offset.y = 0f;
-		if (view != null && view.movement == UIScrollView.Movement.Vertical) offset.x = 0f;
+		if (panel.GetComponent<UIScrollView>() != null) offset.y = 0f;
 		mCentered = target.gameObject;
 		SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, springStrength);
 	}
@@ -96,25 +90,8 @@ public class SpringPanel : MonoBehaviour {
 	}
 }
 
-// Eases its object's local position toward target, then disables itself.
-public class SpringPosition : MonoBehaviour {
-	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-
-	void Update() {
-		transform.localPosition = Spring.Step(transform.localPosition, target, strength, Time.unscaledDeltaTime, out bool arrived);
-		if (arrived) enabled = false;
-	}
-
-	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength) {
-		SpringPosition sp = go.GetComponent<SpringPosition>();
-		if (sp == null) sp = go.AddComponent<SpringPosition>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.enabled = true;
-		return sp;
-	}
-}
+// Only the component type (the game just disables one); nothing eases it here.
+public class SpringPosition : MonoBehaviour { }
 
 static class Spring {
 	// Closes the share 1 - e^(-strength * dt) of the gap each step; within 0.01 it lands on the target.

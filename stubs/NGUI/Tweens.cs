@@ -1,18 +1,13 @@
 // Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha): each runs from `from` to `to` over `duration`
-// seconds of simulated time (after `delay`) in Update while enabled; style Once then runs onFinished and disables itself.
+// seconds of simulated time (after `delay`) in Update while enabled, then runs onFinished and disables itself.
 // Like NGUI, an enabled tween plays as soon as its object is active; disable it to keep it waiting.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-
 	// The tween whose onFinished is running.
 	public static UITweener current;
 
-	public Style style = Style.Once;
-	public Method method = Method.Linear;
 	public float duration = 1f;
 	public float delay;
 	public bool ignoreTimeScale = true;
@@ -22,10 +17,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mDirection = 1f;
 	bool mStarted;
 	float mWait;
-
-
-	// 1 while playing forward, -1 while playing in reverse.
-	public float direction { get { return mDirection; } }
 
 	void Update() {
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -39,13 +30,7 @@ public abstract class UITweener : MonoBehaviour {
 			delta = -mWait;
 		}
 		mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
-		if (style == Style.Loop) {
-			if (mFactor > 1f || mFactor < 0f) mFactor -= Mathf.Floor(mFactor);
-		} else if (style == Style.PingPong) {
-			if (mFactor > 1f) { mFactor = 2f - mFactor; mDirection = -mDirection; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mDirection = -mDirection; }
-		}
-		if (style == Style.Once && (duration <= 0f || (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f))) {
+		if (duration <= 0f || (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f)) {
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
@@ -59,11 +44,7 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	public void Sample(float factor, bool isFinished) {
-		float f = Mathf.Clamp01(factor);
-		if (method == Method.EaseIn) f = f * f;
-		else if (method == Method.EaseOut) f = 1f - (1f - f) * (1f - f);
-		else if (method == Method.EaseInOut) f = f * f * (3f - 2f * f);
-		OnUpdate(f, isFinished);
+		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
@@ -89,8 +70,6 @@ public abstract class UITweener : MonoBehaviour {
 		Play(!(mFactor > 0f));
 	}
 
-	public virtual void SetStartToCurrentValue() { }
-
 	// The tween of type T on go (added when missing), set to play once forward from 0 over duration seconds.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener {
 		T comp = go.GetComponent<T>();
@@ -99,7 +78,6 @@ public abstract class UITweener : MonoBehaviour {
 		comp.mFactor = 0f;
 		comp.mDirection = 1f;
 		comp.duration = duration;
-		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
 	}
@@ -114,7 +92,7 @@ public class TweenPosition : UITweener {
 		set { transform.localPosition = value; }
 	}
 	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.LerpUnclamped(from, to, factor); }
-	public override void SetStartToCurrentValue() { from = value; }
+	public void SetStartToCurrentValue() { from = value; }
 
 	// Moves go's local position from where it is to pos over duration seconds.
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) {
@@ -138,7 +116,6 @@ public class TweenScale : UITweener {
 		set { transform.localScale = value; }
 	}
 	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.LerpUnclamped(from, to, factor); }
-	public override void SetStartToCurrentValue() { from = value; }
 }
 
 // Fades the widget or panel (UIRect) on the same object.
@@ -151,5 +128,4 @@ public class TweenAlpha : UITweener {
 		set { UIRect rect = GetComponent<UIRect>(); if (rect != null) rect.alpha = value; }
 	}
 	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.LerpUnclamped(from, to, factor); }
-	public override void SetStartToCurrentValue() { from = value; }
 }

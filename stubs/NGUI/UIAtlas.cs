@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UISpriteData {
 	public string name;
-	public UISpriteData() { }
 	public UISpriteData(string name) { this.name = name; }
 }
 

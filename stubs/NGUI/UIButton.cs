@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed = 2, Disabled }
 
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string hoverSprite;
@@ -21,8 +21,6 @@ public class UIButton : MonoBehaviour {
 			if (mState == State.Normal) Show(value);
 		}
 	}
-
-	public State state { get { return mState; } }
 
 	// A button is enabled when the component is and its collider (if any) is; setting it switches the collider.
 	public bool isEnabled {
@@ -48,7 +46,6 @@ public class UIButton : MonoBehaviour {
 	public void SetState(State state) {
 		mState = state;
 		switch (state) {
-			case State.Hover: Show(hoverSprite); break;
 			case State.Pressed: Show(pressedSprite); break;
 			case State.Disabled: Show(disabledSprite); break;
 			default: Show(mNormalSprite); break;
@@ -61,9 +58,6 @@ public class UIButton : MonoBehaviour {
 		if (sprite != null && !string.IsNullOrEmpty(spriteName)) sprite.spriteName = spriteName;
 	}
 
-	void OnHover(bool isOver) {
-		if (isEnabled) SetState(isOver ? State.Hover : State.Normal);
-	}
 	void OnPress(bool isPressed) {
 		if (isEnabled) SetState(isPressed ? State.Pressed : State.Normal);
 	}

@@ -11,16 +11,7 @@ public class UISpriteAnimation : MonoBehaviour {
 	int mIndex;
 	float mDelta;
 
-	public bool isPlaying { get { return enabled && mActive; } }
-
-	public void Play() { mActive = true; }
 	public void Pause() { mActive = false; }
-	public void ResetToBeginning() {
-		mActive = true;
-		mIndex = 0;
-		mDelta = 0f;
-		Show(Frames());
-	}
 
 	void Update() {
 		List<string> names = Frames();

@@ -10,22 +10,16 @@ public abstract class UIRect : MonoBehaviour {
 }
 
 public class UIWidget : UIRect {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft = 0, Center = 4 }
 
 	public Color color = Color.white;
 	public int depth;
-	public int width = 100;
-	public int height = 100;
-	public Pivot pivot = Pivot.Center;
 
 	public override float alpha {
 		get { return color.a; }
 		set { color.a = Mathf.Clamp01(value); }
 	}
-	public void SetDimensions(int w, int h) {
-		width = w;
-		height = h;
-	}
+	public void SetDimensions(int w, int h) { }
 }
 
 public class UISprite : UIWidget {

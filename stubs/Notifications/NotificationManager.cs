@@ -11,11 +11,7 @@ namespace Assets.SimpleAndroidNotifications {
 	public class NotificationParams {
 		public int Id;
 		public TimeSpan Delay;
-		public string Title;
 		public string Message;
-		public Color SmallIconColor;
-		public NotificationIcon SmallIcon;
-		public bool Flag;
 	}
 
 	public static class NotificationManager {
@@ -26,10 +22,7 @@ namespace Assets.SimpleAndroidNotifications {
 
 		// Returns the notification's id.
 		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon, bool flag) {
-			NotificationParams p = new NotificationParams {
-				Id = ++lastId, Delay = delay, Title = title, Message = message,
-				SmallIconColor = smallIconColor, SmallIcon = smallIcon, Flag = flag
-			};
+			NotificationParams p = new NotificationParams { Id = ++lastId, Delay = delay, Message = message };
 			Sent.Add(p);
 			Pending.Add(p);
 			return p.Id;

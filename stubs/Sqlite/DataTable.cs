@@ -13,8 +13,6 @@ public class DataRow {
 
 	public DataRow(DataTable table, object[] values) { this.table = table; this.values = values; }
 
-	public object this[int index] { get { return values[index]; } }
-
 	// Column names are matched as declared first, then ignoring case; an unknown name throws.
 	public object this[string column] {
 		get {

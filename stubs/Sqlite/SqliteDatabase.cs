@@ -23,7 +23,7 @@ public class SqliteDatabase {
 
 	public DataTable ExecuteQuery(string sql) {
 		using (SqliteConnection con = Open()) {
-			using (SqliteCommand cmd = Command(con, sql, null)) {
+			using (SqliteCommand cmd = Command(con, sql)) {
 				using (SqliteDataReader rd = cmd.ExecuteReader()) {
 					DataTable dt = new DataTable();
 					for (int i = 0; i < rd.FieldCount; i++) dt.Columns.Add(rd.GetName(i));
@@ -38,23 +38,17 @@ public class SqliteDatabase {
 		}
 	}
 
-	public int ExecuteNonQuery(string sql) { return ExecuteNonQuery(sql, null); }
-
-	// Values are bound as @p0, @p1, ... in order.
-	public int ExecuteNonQuery(string sql, params object[] args) {
+	public int ExecuteNonQuery(string sql) {
 		using (SqliteConnection con = Open()) {
-			using (SqliteCommand cmd = Command(con, sql, args)) {
+			using (SqliteCommand cmd = Command(con, sql)) {
 				return cmd.ExecuteNonQuery();
 			}
 		}
 	}
 
-	static SqliteCommand Command(SqliteConnection con, string sql, object[] args) {
+	static SqliteCommand Command(SqliteConnection con, string sql) {
 		SqliteCommand cmd = con.CreateCommand();
 		cmd.CommandText = sql;
-		if (args != null) {
-			for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i] ?? DBNull.Value);
-		}
 		return cmd;
 	}
 

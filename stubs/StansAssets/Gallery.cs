@@ -27,8 +27,6 @@ public class UM_ImageSaveResult : SA.Common.Models.Result {
 public class AndroidCamera {
 	public struct SavedImage {
 		public Texture2D Image;
-		public string Name;
-		public string Path;
 	}
 
 	public static bool GalleryAvailable;
@@ -38,7 +36,7 @@ public class AndroidCamera {
 
 	public void SaveImageToGallery(Texture2D image, string name) {
 		string path = GalleryAvailable ? name + "_" + (Saved.Count + 1) + ".png" : null;
-		Saved.Add(new SavedImage { Image = image, Name = name, Path = path });
+		Saved.Add(new SavedImage { Image = image });
 		Action<GallerySaveResult> saved = OnImageSaved;
 		if (saved != null) saved(new GallerySaveResult(path, path != null));
 	}

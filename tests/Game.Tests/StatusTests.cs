@@ -121,7 +121,7 @@ namespace Game.Tests
 		{
 			Model.MWPetItem.Save("top_02", true, false, true, 1);
 			Model.MWPetItem.Save("top_03", true, false, false, 1);
-			Model.ModelGlobalHelper.PetDB.ExecuteNonQuery("update t_PetItem set Opens=@p0 where ItemId=@p1", "garbage", "top_03");
+			Model.ModelGlobalHelper.PetDB.ExecuteNonQuery("update t_PetItem set Opens='garbage' where ItemId='top_03'");
 			Model.MWPetItem w = Assert.Single(Model.MWPetItem.GetList());
 			Assert.Equal("top_02", w.ItemId);
 			Assert.True(w.IsActive);

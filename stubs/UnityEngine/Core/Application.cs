@@ -3,14 +3,10 @@ using System;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public enum SystemLanguage {
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-	}
+	// The languages of the game's terms file, and Unknown (the engine's numbering).
+	public enum SystemLanguage { Chinese = 6, English = 10, Unknown = 42 }
 
 	public static class Application {
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -41,7 +37,6 @@ namespace UnityEngine {
 			}
 		}
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		// GAME_LANGUAGE (a SystemLanguage name), default English.
 		public static SystemLanguage systemLanguage {
 			get {
@@ -51,15 +46,14 @@ namespace UnityEngine {
 		}
 		public static void Quit() { EngineHost.QuitRequested = true; }
 
-		// Camera permission: granted when GAME_CAMERA names a device; microphone when GAME_MIC_WAV names a file.
+		// Camera permission: granted when GAME_CAMERA names a device.
 		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) {
 			AsyncOperation op = new AsyncOperation();
 			op.Complete();
 			return op;
 		}
 		public static bool HasUserAuthorization(UserAuthorization mode) {
-			string name = mode == UserAuthorization.WebCam ? "GAME_CAMERA" : "GAME_MIC_WAV";
-			return !string.IsNullOrEmpty(Environment.GetEnvironmentVariable(name));
+			return !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_CAMERA"));
 		}
 
 		// Called by Debug for every message; a handler that logs again is not re-entered.

@@ -10,34 +10,9 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	// A yield value that is itself enumerated each frame while keepWaiting is true.
-	public abstract class CustomYieldInstruction : IEnumerator {
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction {
-		Func<bool> m_predicate;
-		public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting { get { return !m_predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction {
-		Func<bool> m_predicate;
-		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting { get { return m_predicate(); } }
-	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction {
-		float m_until;
-		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
-	}
 
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour m_owner;
-		internal IEnumerator m_routine;
 		internal string m_methodName;
 		internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
@@ -76,7 +51,7 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine couldn't be started because the game object '" + (owner == null ? "" : owner.name) + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+			Coroutine co = new Coroutine { m_owner = owner, m_methodName = methodName };
 			co.m_stack.Push(routine);
 			s_running.Add(co);
 			Advance(co);
@@ -102,7 +77,7 @@ namespace UnityEngine {
 				}
 				object y = top.Current;
 				co.m_yieldFrame = Time.frameCount;
-				if (y is IEnumerator nested) { co.m_stack.Push(nested); if (nested is CustomYieldInstruction) return; continue; }
+				if (y is IEnumerator nested) { co.m_stack.Push(nested); continue; }
 				if (y is WaitForSeconds w) co.m_resumeTime = Time.s_time + w.m_seconds;
 				else if (y is WaitForEndOfFrame) co.m_endOfFrame = true;
 				else if (y is Coroutine c) co.m_waitCoroutine = c;
@@ -135,12 +110,9 @@ namespace UnityEngine {
 				if (!co.m_done && co.m_endOfFrame && !Object.IsNull(co.m_owner)) Advance(co);
 		}
 
-		internal static void Stop(MonoBehaviour owner, IEnumerator routine, Coroutine handle, string methodName) {
-			foreach (Coroutine co in s_running.ToArray()) {
-				if (!ReferenceEquals(co.m_owner, owner)) continue;
-				if ((routine != null && co.m_routine == routine) || (handle != null && co == handle)
-					|| (methodName != null && co.m_methodName == methodName)) Finish(co);
-			}
+		internal static void Stop(MonoBehaviour owner, string methodName) {
+			foreach (Coroutine co in s_running.ToArray())
+				if (ReferenceEquals(co.m_owner, owner) && methodName != null && co.m_methodName == methodName) Finish(co);
 		}
 		internal static void StopAll(MonoBehaviour owner) {
 			foreach (Coroutine co in s_running.ToArray()) if (ReferenceEquals(co.m_owner, owner)) Finish(co);
@@ -150,20 +122,20 @@ namespace UnityEngine {
 		}
 	}
 
-	// MonoBehaviour.Invoke / InvokeRepeating: a method called by name after a delay of simulated time.
+	// MonoBehaviour.Invoke: a method called by name after a delay of simulated time.
 	internal static class Invokes {
-		class Entry { public MonoBehaviour owner; public string method; public double due; public float repeat; }
+		class Entry { public MonoBehaviour owner; public string method; public double due; }
 		static List<Entry> s_entries = new List<Entry>();
 
 		internal static void Reset() { s_entries.Clear(); }
-		internal static void Add(MonoBehaviour owner, string method, float time, float repeat) {
-			s_entries.Add(new Entry { owner = owner, method = method, due = Time.s_time + time, repeat = repeat });
+		internal static void Add(MonoBehaviour owner, string method, float time) {
+			s_entries.Add(new Entry { owner = owner, method = method, due = Time.s_time + time });
 		}
-		internal static void Cancel(MonoBehaviour owner, string method) {
-			s_entries.RemoveAll(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
+		internal static void Cancel(MonoBehaviour owner) {
+			s_entries.RemoveAll(e => ReferenceEquals(e.owner, owner));
 		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method) {
-			foreach (Entry e in s_entries) if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) return true;
+		internal static bool IsInvoking(MonoBehaviour owner) {
+			foreach (Entry e in s_entries) if (ReferenceEquals(e.owner, owner)) return true;
 			return false;
 		}
 		// Player loop step (3), after the coroutines.
@@ -171,7 +143,7 @@ namespace UnityEngine {
 			foreach (Entry e in s_entries.ToArray()) {
 				if (!s_entries.Contains(e) || Time.s_time + 1e-6 < e.due) continue;
 				if (Object.IsNull(e.owner)) { s_entries.Remove(e); continue; }
-				if (e.repeat > 0f) e.due += e.repeat; else s_entries.Remove(e);
+				s_entries.Remove(e);
 				if (!PlayerLoop.SendTo(e.owner, e.method, null))
 					Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
 			}

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		internal bool m_isPrefab;
 		internal bool m_dontDestroyOnLoad;
 		internal bool m_pendingDestroy;
-		internal int m_scene;
 		string m_tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
@@ -29,12 +28,10 @@ namespace UnityEngine {
 			if (!prefab) PlayerLoop.Register(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_transform; } }
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
 		public bool CompareTag(string tag) { return m_tag == tag; }
-		public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.SceneOf(this); } }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy {
@@ -88,12 +85,13 @@ namespace UnityEngine {
 				Debug.LogError("AddComponent: cannot add " + type.Name + " to " + m_name);
 				return null;
 			}
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in rc.Types())
-					if (req != null && GetComponent(req) == null) {
-						if (req.IsAbstract) Debug.LogWarning(type.Name + " requires " + req.Name + " on " + m_name);
-						else AddComponent(req);
-					}
+			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+				Type req = rc.m_Type0;
+				if (req != null && GetComponent(req) == null) {
+					if (req.IsAbstract) Debug.LogWarning(type.Name + " requires " + req.Name + " on " + m_name);
+					else AddComponent(req);
+				}
+			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
@@ -109,59 +107,39 @@ namespace UnityEngine {
 			foreach (Component c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type) {
-			foreach (Component c in m_components) if (!c.m_destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() {
 			List<T> list = new List<T>();
 			foreach (Component c in m_components) if (c is T t && !c.m_destroyed) list.Add(t);
 			return list.ToArray();
 		}
-		public Component[] GetComponents(Type type) { return ToArray(Collect(type, false, false, false)); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) {
-			foreach (Component c in Collect(typeof(T), true, false, includeInactive)) return (T)(object)c;
+			foreach (Component c in Collect(typeof(T), true, includeInactive)) return (T)(object)c;
 			return default(T);
-		}
-		public Component GetComponentInChildren(Type type) {
-			foreach (Component c in Collect(type, true, false, false)) return c;
-			return null;
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			List<T> list = new List<T>();
-			foreach (Component c in Collect(typeof(T), true, false, includeInactive)) list.Add((T)(object)c);
+			foreach (Component c in Collect(typeof(T), true, includeInactive)) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return ToArray(Collect(type, true, false, includeInactive)); }
 		public T GetComponentInParent<T>() {
-			foreach (Component c in Collect(typeof(T), false, true, false)) return (T)(object)c;
+			foreach (Component c in Collect(typeof(T), false, false)) return (T)(object)c;
 			return default(T);
 		}
-		public Component GetComponentInParent(Type type) {
-			foreach (Component c in Collect(type, false, true, false)) return c;
-			return null;
-		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-			List<T> list = new List<T>();
-			foreach (Component c in Collect(typeof(T), false, true, includeInactive)) list.Add((T)(object)c);
-			return list.ToArray();
-		}
 
-		static Component[] ToArray(List<Component> list) { return list.ToArray(); }
 		// Components of the type on this object, then (depth first) its children or its parents.
-		List<Component> Collect(Type type, bool children, bool parents, bool includeInactive) {
+		List<Component> Collect(Type type, bool children, bool includeInactive) {
 			List<Component> list = new List<Component>();
 			List<GameObject> objs;
 			if (children) objs = PlayerLoop.Subtree(this);
 			else {
 				objs = new List<GameObject> { this };
-				if (parents) for (Transform p = m_transform.m_parent; p != null; p = p.m_parent) objs.Add(p.m_gameObject);
+				for (Transform p = m_transform.m_parent; p != null; p = p.m_parent) objs.Add(p.m_gameObject);
 			}
 			foreach (GameObject g in objs) {
-				if ((children || parents) && !includeInactive && !g.activeInHierarchy) continue;
+				if (!includeInactive && !g.activeInHierarchy) continue;
 				foreach (Component c in g.m_components)
 					if (type.IsInstanceOfType(c) && !c.m_destroyed) list.Add(c);
 			}

@@ -18,16 +18,11 @@ namespace UnityEngine {
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 			return Coroutines.Start(this, routine, methodName);
 		}
-		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine, null, null); }
-		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, null, routine, null); }
-		public void StopCoroutine(string methodName) { Coroutines.Stop(this, null, null, methodName); }
+		public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
 		public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
-		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
-		public void CancelInvoke() { Invokes.Cancel(this, null); }
-		public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-		public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }
+		public bool IsInvoking() { return Invokes.IsInvoking(this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		internal static bool s_inFrame;
 
 		internal static void Register(GameObject g) {
-			g.m_scene = SceneManagement.SceneManager.s_activeHandle;
 			s_objects.Add(g);
 		}
 		internal static List<GameObject> AllObjects() { return s_objects; }
@@ -194,7 +193,7 @@ namespace UnityEngine {
 		}
 		static void Forget(Component c) {
 			c.m_destroyed = true;
-			if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb, null); }
+			if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb); }
 		}
 		static void DestroyObject(GameObject root) {
 			List<GameObject> tree = Subtree(root);

@@ -10,7 +10,7 @@ namespace UnityEngine {
 		static string s_file;
 		static Dictionary<string, string> s_values = new Dictionary<string, string>();
 
-		// Lines "<i|f|s>\t<escaped key>\t<escaped value>".
+		// Lines "<kind>\t<escaped key>\t<escaped value>" (kind i: an int).
 		static Dictionary<string, string> Values {
 			get {
 				string file = Path.Combine(Application.persistentDataPath, "playerprefs.txt");
@@ -47,14 +47,6 @@ namespace UnityEngine {
 			string v = Get(key, 'i');
 			return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
 		}
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) {
-			string v = Get(key, 'f');
-			return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static void Save() {
 			Dictionary<string, string> values = Values;
 			List<string> lines = new List<string>();

@@ -10,8 +10,6 @@ using System.Text;
 namespace UnityEngine {
 	public class TextAsset : Object {
 		byte[] m_bytes;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes, string name) { m_bytes = bytes; m_name = name; }
 		public string text {
 			get {
@@ -19,7 +17,6 @@ namespace UnityEngine {
 				return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
 			}
 		}
-		public byte[] bytes { get { return m_bytes; } }
 		public override string ToString() { return text; }
 	}
 
@@ -48,7 +45,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static T[] LoadAll<T>(string path) where T : Object {
 			List<T> list = new List<T>();
 			foreach (Object o in LoadAll(path, typeof(T))) list.Add((T)o);

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene {
 		internal int m_handle;
@@ -12,9 +12,6 @@ namespace UnityEngine.SceneManagement {
 		internal int m_buildIndex;
 		public string name { get { return m_name; } }
 		public int buildIndex { get { return m_buildIndex; } }
-		public int handle { get { return m_handle; } }
-		public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
 		public override bool Equals(object o) { return o is Scene s && s.m_handle == m_handle; }
 		public override int GetHashCode() { return m_handle; }
 		public override string ToString() { return m_name; }
@@ -22,7 +19,6 @@ namespace UnityEngine.SceneManagement {
 
 	public static class SceneManager {
 		static string[] s_buildScenes = new string[0];
-		internal static int s_activeHandle = 1;
 		static int s_nextHandle = 1;
 		static Scene s_active = new Scene { m_handle = 1, m_name = "", m_buildIndex = -1 };
 		class Pending { public Scene scene; public LoadSceneMode mode; public AsyncOperation op; }
@@ -35,10 +31,6 @@ namespace UnityEngine.SceneManagement {
 		public static void SetBuildScenes(params string[] names) { s_buildScenes = names ?? new string[0]; }
 
 		public static Scene GetActiveScene() { return s_active; }
-		internal static Scene SceneOf(GameObject g) {
-			GameObject root = g.transform.root.gameObject;
-			return root.m_scene == s_activeHandle ? s_active : new Scene { m_handle = root.m_scene, m_name = "DontDestroyOnLoad", m_buildIndex = -1 };
-		}
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
@@ -87,7 +79,6 @@ namespace UnityEngine.SceneManagement {
 			Scene scene = p.scene;
 			scene.m_handle = ++s_nextHandle;
 			s_active = scene;
-			s_activeHandle = scene.m_handle;
 			if (sceneLoaded != null) {
 				foreach (Action<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList()) {
 					try { h(scene, p.mode); } catch (Exception e) { Debug.LogException(e); }
@@ -101,7 +92,7 @@ namespace UnityEngine.SceneManagement {
 			s_pending.Clear();
 			s_buildScenes = new string[0];
 			sceneLoaded = null;
-			s_activeHandle = s_nextHandle = 1;
+			s_nextHandle = 1;
 			s_active = new Scene { m_handle = 1, m_name = "", m_buildIndex = -1 };
 		}
 	}

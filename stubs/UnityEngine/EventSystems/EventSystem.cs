@@ -14,14 +14,9 @@ namespace UnityEngine.EventSystems {
 				s_systems.RemoveAll(s => !s);
 				return s_systems.Count > 0 ? s_systems[0] : null;
 			}
-			set {
-				s_systems.Remove(value);
-				if (value != null) s_systems.Insert(0, value);
-			}
 		}
 
 		public bool IsPointerOverGameObject() { return HostPointerOver; }
-		public bool IsPointerOverGameObject(int pointerId) { return HostPointerOver; }
 
 		void OnEnable() { if (!s_systems.Contains(this)) s_systems.Add(this); }
 		void OnDisable() { s_systems.Remove(this); }

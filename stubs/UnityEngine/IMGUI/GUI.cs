@@ -16,7 +16,6 @@ namespace UnityEngine {
 
 		public static GUISkin skin {
 			get { if (s_skin == null) s_skin = new GUISkin(); return s_skin; }
-			set { s_skin = value; }
 		}
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 

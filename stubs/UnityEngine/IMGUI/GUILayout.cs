@@ -16,13 +16,10 @@ namespace UnityEngine {
 		public static void BeginArea(Rect screenRect) { }
 		public static void EndArea() { }
 
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption("Width", width); }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 	}
 
 	public sealed class GUILayoutOption {
-		internal readonly string type;
-		internal readonly object value;
-
-		internal GUILayoutOption(string type, object value) { this.type = type; this.value = value; }
+		internal GUILayoutOption() { }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.GUISkin, GUIStyle, GUIStyleState, TextAnchor): style values kept, not drawn.
 namespace UnityEngine {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter }
 
 	public class GUIStyleState {
 		public Color textColor = Color.black;

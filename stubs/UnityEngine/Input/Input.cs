@@ -2,7 +2,7 @@
 // Host API: SetTouches, Tap, SetMousePosition, SetMouseButton, SetKey. Input fed between frames is seen by
 // the next frame; "Down" flags and Began/Ended touches last one frame (OnFrameEnd, called by the player loop).
 // As on a phone, the first touch also drives the mouse: mousePosition follows it and button 0 goes down on Began
-// and up on Ended/Canceled.
+// and up on Ended.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -16,7 +16,6 @@ namespace UnityEngine {
 
 		public static Vector3 mousePosition { get { return s_mousePosition; } }
 		public static int touchCount { get { return s_touches.Count; } }
-		public static Touch[] touches { get { return s_touches.ToArray(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
@@ -36,7 +35,7 @@ namespace UnityEngine {
 		public static void Tap(Vector2 screenPos) {
 			int id = 0;
 			foreach (Touch t in s_touches) if (t.fingerId >= id) id = t.fingerId + 1;
-			Touch touch = new Touch { fingerId = id, position = screenPos, phase = TouchPhase.Began, tapCount = 1, deltaTime = Time.deltaTime };
+			Touch touch = new Touch { fingerId = id, position = screenPos, phase = TouchPhase.Began };
 			s_touches.Add(touch);
 			s_tapFingers.Add(id);
 			MouseFromFirstTouch();
@@ -57,7 +56,7 @@ namespace UnityEngine {
 			Touch t = s_touches[0];
 			s_mousePosition = t.position;
 			if (t.phase == TouchPhase.Began) SetMouseButton(0, true);
-			else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) SetMouseButton(0, false);
+			else if (t.phase == TouchPhase.Ended) SetMouseButton(0, false);
 		}
 
 		// After each frame: one-frame flags clear, ended touches go, begun ones stay (taps end).
@@ -66,13 +65,12 @@ namespace UnityEngine {
 			for (int i = 0; i < 3; i++) { s_mouseDown[i] = false; s_mouseUp[i] = false; }
 			for (int i = s_touches.Count - 1; i >= 0; i--) {
 				Touch t = s_touches[i];
-				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) {
+				if (t.phase == TouchPhase.Ended) {
 					s_touches.RemoveAt(i);
 					s_tapFingers.Remove(t.fingerId);
 					continue;
 				}
 				t.phase = s_tapFingers.Contains(t.fingerId) ? TouchPhase.Ended : TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				s_touches[i] = t;
 			}
 			MouseFromFirstTouch();

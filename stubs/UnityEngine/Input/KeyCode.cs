@@ -1,11 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine.KeyCode): keyboard keys and mouse buttons (the engine's numbering).
+// Stand-in for the Unity engine (UnityEngine.KeyCode): the keyboard keys the game reads (the engine's numbering).
 namespace UnityEngine {
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Delete = 127,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Mouse0 = 323, Mouse1, Mouse2
+		None = 0, Escape = 27,
+		A = 97, B = 98, X = 120, Y = 121,
+		F12 = 293
 	}
 }

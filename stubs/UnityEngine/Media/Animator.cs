@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Animator, AnimatorStateInfo, StateMachineBehaviour, AnimationClip):
 // no controller asset; the animator keeps the state it was told to play per layer and advances its time over
 // simulated time (Update, Time.deltaTime * speed). A state lasts 1 s unless the host sets a length.
-// Parameters (triggers, bools, ints, floats) are stored; a trigger moves to a state only through a
+// Parameters (triggers, bools, ints) are stored; a trigger moves to a state only through a
 // transition the host adds (AddTransition), as a controller asset would.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ namespace UnityEngine {
 		internal float m_time, m_length;
 
 		public float normalizedTime { get { return m_length > 0f ? m_time / m_length : 0f; } }
-		public float length { get { return m_length; } }
 		public bool IsName(string name) { return m_name == name; }
 	}
 
@@ -78,7 +77,6 @@ namespace UnityEngine {
 
 		// Negative infinity: restart only when another state is playing; otherwise start at that normalized time.
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) {
 			if (layer < 0) layer = 0;
 			Layer l = GetLayer(layer);
@@ -123,8 +121,6 @@ namespace UnityEngine {
 		public bool GetBool(string name) { return GetParam(name) != 0f; }
 		public void SetInteger(string name, int value) { SetParam(name, value, false); }
 		public int GetInteger(string name) { return (int)GetParam(name); }
-		public void SetFloat(string name, float value) { SetParam(name, value, false); }
-		public float GetFloat(string name) { return GetParam(name); }
 
 		// CRC-32 of the name, as a stable id for a state or parameter name.
 		public static int StringToHash(string name) {

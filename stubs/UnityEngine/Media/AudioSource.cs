@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 		public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
 		public bool isPlaying { get { return m_playing || m_oneShotLeft > 0f; } }
-		public float time { get { return m_time; } set { m_time = Math.Max(0f, value); } }
+		public float time { get { return m_time; } }
 
 		public void Play() {
 			if (m_clip == null) return;

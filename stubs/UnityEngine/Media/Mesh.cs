@@ -31,7 +31,6 @@ namespace UnityEngine {
 			set { m_subMeshes = new[] { (int[])value.Clone() }; }
 		}
 
-		public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices) {
 			List<Vector3> verts = new List<Vector3>();

@@ -5,7 +5,7 @@
 using System;
 
 namespace UnityEngine {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object {
 		internal int m_width, m_height;
@@ -23,8 +23,6 @@ namespace UnityEngine {
 			m_format = format;
 			Resize(width, height);
 		}
-
-		public TextureFormat format { get { return m_format; } }
 
 		void Resize(int w, int h) {
 			m_width = Math.Max(0, w);
@@ -48,7 +46,6 @@ namespace UnityEngine {
 				}
 		}
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048); }
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize) {
@@ -78,13 +75,9 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		Texture2D m_texture;
-		Rect m_rect;
 		internal Sprite() { }
-		public Texture2D texture { get { return m_texture; } }
-		public Rect rect { get { return m_rect; } }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
-			return new Sprite { m_texture = texture, m_rect = rect, name = texture == null ? "" : texture.name };
+			return new Sprite { name = texture == null ? "" : texture.name };
 		}
 	}
 }

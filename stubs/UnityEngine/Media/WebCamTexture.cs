@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum UserAuthorization { WebCam = 1, Microphone = 2 }
+	public enum UserAuthorization { WebCam = 1 }
 
 	public struct WebCamDevice {
 		internal string m_name;
@@ -19,7 +19,6 @@ namespace UnityEngine {
 		string m_deviceName;
 		bool m_playing;
 
-		public WebCamTexture() : this("") { }
 		public WebCamTexture(string deviceName) { m_deviceName = deviceName ?? ""; }
 
 		public static WebCamDevice[] devices {
@@ -35,7 +34,7 @@ namespace UnityEngine {
 			}
 		}
 
-		public string deviceName { get { return m_deviceName; } set { m_deviceName = value ?? ""; } }
+		public string deviceName { get { return m_deviceName; } }
 		public bool isPlaying { get { return m_playing; } }
 		public override int width { get { return m_playing ? 640 : 16; } }
 		public override int height { get { return m_playing ? 480 : 16; } }

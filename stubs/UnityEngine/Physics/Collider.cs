@@ -43,10 +43,7 @@ namespace UnityEngine {
 
 		internal Collision(Collider other) { m_Collider = other; }
 
-		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
 	}
 
 	// 2D colliders take no part in the 3D raycasts; they only keep their enabled switch.

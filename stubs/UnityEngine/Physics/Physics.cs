@@ -15,19 +15,14 @@ namespace UnityEngine {
 		static Dictionary<(int, int), (Collider, Collider)> s_triggers = new Dictionary<(int, int), (Collider, Collider)>();
 		static Dictionary<(int, int), (Collider, Collider)> s_contacts = new Dictionary<(int, int), (Collider, Collider)>();
 
-		public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Raycast(ray, out h, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) {
 			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
 			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
 			return hits.Length > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) {
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in LiveColliders()) {
@@ -35,21 +30,18 @@ namespace UnityEngine {
 				Bounds b = c.bounds;
 				if (b.Contains(ray.origin)) continue;
 				float d;
-				Vector3 n;
-				if (!RayBox(ray, b, out d, out n) || d > maxDistance) continue;
-				hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = n });
+				if (!RayBox(ray, b, out d) || d > maxDistance) continue;
+				hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
 
-		// Slab test against an axis-aligned box; the normal is that of the face the ray enters.
-		static bool RayBox(Ray ray, Bounds b, out float dist, out Vector3 normal) {
+		// Slab test against an axis-aligned box.
+		static bool RayBox(Ray ray, Bounds b, out float dist) {
 			Vector3 mn = b.min, mx = b.max, o = ray.origin, dir = ray.direction;
 			float tMin = 0f, tMax = float.PositiveInfinity;
-			int axis = -1;
 			dist = 0f;
-			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++) {
 				if (Math.Abs(dir[i]) < 1e-8f) {
 					if (o[i] < mn[i] || o[i] > mx[i]) return false;
@@ -57,12 +49,11 @@ namespace UnityEngine {
 				}
 				float t1 = (mn[i] - o[i]) / dir[i], t2 = (mx[i] - o[i]) / dir[i];
 				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				if (t1 > tMin) { tMin = t1; axis = i; }
+				if (t1 > tMin) tMin = t1;
 				if (t2 < tMax) tMax = t2;
 				if (tMin > tMax) return false;
 			}
 			dist = tMin;
-			if (axis >= 0) normal[axis] = dir[axis] > 0f ? -1f : 1f;
 			return true;
 		}
 
