@@ -14,7 +14,7 @@ namespace UnityEngine {
 		static Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
 		static readonly MethodInfo s_memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		internal static Object Copy(Object original, Transform parent, bool worldSpace, InstantiatePose? pose) {
+		internal static Object Copy(Object original, Transform parent) {
 			if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject;
 			if (src == null && original is Component oc) src = oc.gameObject;
@@ -50,11 +50,10 @@ namespace UnityEngine {
 			// Placed before it is live, so no lifecycle call happens before all is in place.
 			Transform rt = root.m_transform, st = src.m_transform;
 			rt.m_parent = null;
-			if (pose.HasValue || worldSpace || parent == null) {
-				rt.m_localPosition = pose.HasValue ? pose.Value.position : st.position;
-				rt.m_localRotation = pose.HasValue ? pose.Value.rotation : st.rotation;
+			if (parent == null) {
+				rt.m_localPosition = st.position;
+				rt.m_localRotation = st.rotation;
 				rt.m_localScale = st.lossyScale;
-				if (parent != null) rt.SetParentRaw(parent, true);
 			} else rt.SetParentRaw(parent, false);
 
 			foreach (GameObject g in copies) PlayerLoop.Register(g);

@@ -36,8 +36,8 @@ namespace UnityEngine {
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// Instantiate: deep copy of a GameObject tree (or of the GameObject of a component); other objects are cloned shallowly.
-		public static Object Instantiate(Object original) { return Clone.Copy(original, null, false, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent, false, null); }
+		public static Object Instantiate(Object original) { return Clone.Copy(original, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Clone.Copy(original, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
@@ -76,12 +76,5 @@ namespace UnityEngine {
 			for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
 			return (Object[])arr;
 		}
-	}
-
-	// Position and rotation given to Instantiate.
-	internal struct InstantiatePose {
-		public Vector3 position;
-		public Quaternion rotation;
-		public InstantiatePose(Vector3 p, Quaternion r) { position = p; rotation = r; }
 	}
 }
