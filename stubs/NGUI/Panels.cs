@@ -74,7 +74,10 @@ public class SpringPanel : MonoBehaviour {
 	void Update() {
 		UIPanel panel = GetComponent<UIPanel>();
 		Vector3 before = transform.localPosition;
-		Vector3 after = Spring.Step(before, target, strength, Time.unscaledDeltaTime, out bool arrived);
+		// Closes the share 1 - e^(-strength * dt) of the gap each step; within 0.01 it lands on the target.
+		Vector3 after = Vector3.LerpUnclamped(before, target, 1f - Mathf.Exp(-strength * Time.unscaledDeltaTime));
+		bool arrived = (target - after).sqrMagnitude < 0.0001f;
+		if (arrived) after = target;
 		if (panel != null) panel.Scroll(after - before);
 		else transform.localPosition = after;
 		if (arrived) enabled = false;
@@ -92,12 +95,3 @@ public class SpringPanel : MonoBehaviour {
 
 // Only the component type (the game just disables one); nothing eases it here.
 public class SpringPosition : MonoBehaviour { }
-
-static class Spring {
-	// Closes the share 1 - e^(-strength * dt) of the gap each step; within 0.01 it lands on the target.
-	internal static Vector3 Step(Vector3 from, Vector3 to, float strength, float dt, out bool arrived) {
-		Vector3 next = Vector3.LerpUnclamped(from, to, 1f - Mathf.Exp(-strength * dt));
-		arrived = (to - next).sqrMagnitude < 0.0001f;
-		return arrived ? to : next;
-	}
-}
