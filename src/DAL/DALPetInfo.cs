@@ -163,6 +163,9 @@ namespace DAL{
 			RecordStatusTime();
 		}
 
+		/// <summary>
+		/// Resume: nothing to record (StatusController applies the time away itself).
+		/// </summary>
 		public static void GameActive(){
 		}
 
