@@ -345,6 +345,11 @@ public class ChangeHeadPartUI  : MonoBehaviour
 		foreach(var pair in Dic)
 		{
 			pair.Key.GetComponent<UISprite>().spriteName="ShallowButton-Cloakroom";
+			UIButton btn = pair.Key.GetComponent<UIButton>();
+			btn.normalSprite = "ShallowButton-Cloakroom";
+			btn.hoverSprite = "ShallowButton-Cloakroom";
+			btn.pressedSprite = "ShallowButton-Cloakroom";
+			btn.disabledSprite = "ShallowButton-Cloakroom";
 		}
 	}
 

@@ -40,7 +40,8 @@ public class DiningRoomDragAndDropItem : UIDragDropItem
 
 		// Stops the grid from re-laying out mid-drag, which would otherwise snap the dragged item
 		// back into its slot.
-		FindObjectOfType<UIGrid>().repositionNow = false;
+		if (mGrid != null)
+			mGrid.repositionNow = false;
 
 	}
 

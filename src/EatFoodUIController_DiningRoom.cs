@@ -241,8 +241,10 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 			// Otherwise a fresh food sprite replaces the dragged or tapped one inside the same
 			// cell.
 			GameObject leftFood=GameObject.Instantiate ( LeftFood ) as GameObject;
-			leftFood.GetComponent<UISprite>().spriteName=foodId;
-			leftFood.GetComponent<UIButton>().normalSprite=foodId;
+			string spriteName = DALPetItem.GetObjById(foodId).GetResourceId();
+			leftFood.GetComponent<UISprite>().spriteName=spriteName;
+			leftFood.GetComponent<UIButton>().normalSprite=spriteName;
+			leftFood.GetComponent<FoodSpriteButton_DiningRoom>().ItemId = foodId;
 			leftFood.transform.parent=transform.Find(foodId).gameObject.transform;
 			leftFood.transform.localScale=new Vector3(1,1,1);
 			NGUITools.DestroyImmediate (EatedFood);

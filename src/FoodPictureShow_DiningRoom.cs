@@ -41,8 +41,7 @@ public class FoodPictureShow_DiningRoom : MonoBehaviour {
 		try
 		{
 			Picture.GetComponent<UISprite>().atlas=FoodAtlas;
-			// Uses the FoodSpriteName field; the foodSpName argument is not read here.
-			Picture.GetComponent<UISprite>().spriteName = FoodSpriteName;
+			Picture.GetComponent<UISprite>().spriteName = foodSpName;
 		}
 		catch (System.Exception e)
 		{

@@ -10,7 +10,7 @@ public class FoodSpriteButton_DiningRoom : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		TargetComponent = FindObjectOfType<EatFoodUIController_DiningRoom>();
-		transform.GetComponent<UISprite> ().spriteName = transform.parent.name;
+		transform.GetComponent<UISprite> ().spriteName = DALPetItem.GetObjById(transform.parent.name).GetResourceId();
         ItemId = transform.parent.name;
 	}
 

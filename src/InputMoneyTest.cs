@@ -12,7 +12,7 @@ public class InputMoneyTest : MonoBehaviour {
 		int money;
 		// Only accepts non-negative amounts that keep the coin total at or below 9999; the input
 		// is hidden either way.
-		if(int.TryParse(UIMoneyInput.value, out money) && 0<=money && money+DALPetExp.GetCoinCount() <=9999)
+		if(int.TryParse(UIMoneyInput.value, out money) && 0<=money && money <= 9999-DALPetExp.GetCoinCount())
 		{
 			DAL.DALPetExp.AddCoin(money);
 		}

@@ -107,11 +107,12 @@ public class LevelUp_UIController : MonoBehaviour {
     {
         var TargetSelected = transform.Find("LevelupunlockItems - " + (CurrentLevel >= 1 ? CurrentLevel : 1));
         var TargetSelectedDeltStep = transform.Find("LevelupunlockItems - " + (CurrentLevel - 1 >= 1 ? CurrentLevel - 1 : 1));
-        // At level 1 the start and end items are the same, so the start is lowered 0.2 to give the
-        // tween some distance.
+        // At level 1 the start and end items are the same, so the start point (not the item) is
+        // lowered 0.2 to give the tween some distance.
+        Vector3 StartPosition = TargetSelectedDeltStep.position;
         if (CurrentLevel == 1)
         {
-            TargetSelectedDeltStep.position -= new Vector3(0, 0.2f, 0);
+            StartPosition -= new Vector3(0, 0.2f, 0);
         }
 
         print(TargetSelectedDeltStep);
@@ -121,7 +122,7 @@ public class LevelUp_UIController : MonoBehaviour {
         {
             // The pet stands 0.2 above an item's centre, both at the start and at the end of the
             // tween.
-            PersonMove.transform.position = TargetSelectedDeltStep.position + new Vector3(0, 0.2f, 0);
+            PersonMove.transform.position = StartPosition + new Vector3(0, 0.2f, 0);
             TweenPosition tween = PersonMove.GetComponent<TweenPosition>();
 
             if (tween != null)

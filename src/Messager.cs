@@ -64,9 +64,9 @@ public class Messager : MonoBehaviour
 						// 光效
 						m_dv = Mathf.Clamp01 (m_dt / ShowDuration);
 						if (m_dv < r) {
-								v = m_dv * 2;
+								v = m_dv / r;
 						} else {
-								// With r 0.4, v rises to 0.8 at 40% of the duration, then falls
+								// With r 0.4, v rises to 1 at 40% of the duration, then falls
 								// linearly to 0 at the end.
 								v = 1 - (m_dv - r) / (1 - r);
 						}

@@ -154,7 +154,7 @@ public class UIStatusController : MonoBehaviour {
 				{
 					// A tween already running is restarted from the beginning rather than toggled
 					// back.
-					if(L.transform.GetComponent<TweenAlpha>().IsInvoking())
+					if(L.transform.GetComponent<TweenAlpha>().enabled)
 					{
 						L.transform.GetComponent<TweenAlpha>().ResetToBeginning();
 					}

@@ -27,7 +27,8 @@ public class UpgradingMessage : MonoBehaviour {
 
     void Init()
     {
-        SceneName = SceneManager.GetActiveScene().name;
+        // No scene's loaders are gathered yet, so the first Update gathers this scene's.
+        SceneName = null;
         // Reading singleton here can itself trigger Init when the static is still null, so the
         // inited flag stops a second DontDestroyOnLoad.
         if(singleton != this)
@@ -72,7 +73,8 @@ public class UpgradingMessage : MonoBehaviour {
 	public void ItemUpgradeFinshed(string itemID){
 		FinshedUpgradeItems.Remove(itemID);
 		if (EffectCanShow) {
-			UpgradeEffect = GameObject.Find ("shengjitexiao").GetComponent<ParticleSystem> ();
+			GameObject effectObject = GameObject.Find ("shengjitexiao");
+			UpgradeEffect = effectObject != null ? effectObject.GetComponent<ParticleSystem> () : null;
 			if(UpgradeEffect!=null)
 				
 			{
@@ -82,6 +84,7 @@ public class UpgradingMessage : MonoBehaviour {
 			}
 			print (itemID + "Upgrade");
 			EffectCanShow = false;
+			EffectShowFre = 10;
 		
 		}
 		DAL.DALPetItem item = null;

@@ -123,13 +123,12 @@ namespace Game.Tests
 			FoodPictureShow_DiningRoom show = C<FoodPictureShow_DiningRoom>("Show");
 			show.FoodUI = Go("Pic/Control - Colored Button", null, typeof(UISprite)).transform.parent.gameObject;
 			show.FoodUIGrid = C<UIGrid>("Grid");
-			show.FoodSpriteName = "food_apple";
 			EngineHost.Step();
 			show.InitTheShowObject(1, "food_apple");
-			show.InitTheShowObject(1, "food_apple");
+			show.InitTheShowObject(1, "food_rice");
 			Assert.Equal(2, show.FoodUIGrid.transform.childCount);
 			UISprite pic = show.FoodUIGrid.transform.GetChild(1).Find("Control - Colored Button").GetComponent<UISprite>();
-			Assert.Equal("food_apple", pic.spriteName);
+			Assert.Equal("food_rice", pic.spriteName);
 		}
 
 		// The dining room's food row, its prefabs and the eat target.
@@ -149,6 +148,7 @@ namespace Game.Tests
 			eat.NoFoodUI = Go("Item 0_NoFood", tpl);
 			eat.EatOne = Go("EatOne/Sprite", tpl, typeof(UISprite), typeof(TweenPosition)).transform.parent.gameObject;
 			eat.EatOne.transform.Find("Sprite").GetComponent<TweenPosition>().enabled = false;
+			tpl.gameObject.SetActive(false); // prefabs: not in the scene
 			eat.FoodMoveButtons = new GameObject("Arrows");
 			eat.middle = new GameObject("Middle");
 			new GameObject("EatedFoodContainer", typeof(DestroyEatedFood));
@@ -181,18 +181,22 @@ namespace Game.Tests
 		[Fact]
 		public void Eating_TapOrDragEatsOneRaisingHunger()
 		{
-			EatUI eat = EnterDiningRoom("food_rice", "food_rice", "food_rice", "food_apple");
-			CoinsTests.Raise("S_hunger", -70);
+			EatUI eat = EnterDiningRoom("food_rice", "food_rice", "food_rice", "food_rice", "food_apple");
+			CoinsTests.Raise("S_hunger", -80);
 			float hunger = Hunger;
-			Assert.Equal("3", Count(eat, "food_rice"));
+			Assert.Equal("4", Count(eat, "food_rice"));
 			Assert.Equal("1", Count(eat, "food_apple"));
 			Assert.False(eat.FoodMoveButtons.activeSelf);
 
 			Tap(Food(eat, "food_rice").gameObject); // a cell cloned from the template, through its button
-			Assert.Equal("2", Count(eat, "food_rice"));
-			Assert.Equal(2, Stock("food_rice"));
+			Assert.Equal("3", Count(eat, "food_rice"));
+			Assert.Equal(3, Stock("food_rice"));
 			Assert.Equal(hunger + 20, Hunger, 1);
 			Assert.Contains(Ani.m_currentAniClip, eat._anichew);
+			eat.Eat(Food(eat, "food_rice").gameObject, true);
+			Assert.Equal("food_rice", Food(eat, "food_rice").ItemId); // the sprite left in the dish is its food's before its first frame
+			Assert.Equal("2", Count(eat, "food_rice"));
+			hunger += 20;
 
 			Transform box = GameObject.Find("EatedFoodContainer").transform;
 			DiningRoomDragAndDropItem apple = Food(eat, "food_apple").GetComponent<DiningRoomDragAndDropItem>();

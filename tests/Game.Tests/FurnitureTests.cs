@@ -108,6 +108,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Furnishing_UpgradeFinishedInTheRoomWhereItsMessageStarted_WithoutTheEffect()
+		{
+			List<string> errors = new List<string>();
+			Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				Program.AddSceneObjects(scene.name);
+				AddFurnitureRoom(scene.name);
+				UnityEngine.Object.Destroy(GameObject.Find("shengjitexiao"));
+				new GameObject("Upgrades", typeof(ItemUpgradeController), typeof(UpgradingMessage));
+			};
+			SceneManager.LoadScene("LivingRoom_Scene");
+			EngineHost.Step(2);
+			DALPetExp.AddCoin(800);
+			Ui.CLick_Right();
+			Ui.Click_UpgredeBuy();
+			GameObject.Find("Upgrades").GetComponent<ItemUpgradeController>()._lastTime = DateTime.Now.AddSeconds(-61);
+			EngineHost.Step(30);
+			Assert.True(Item("sofa_02").IsActive());
+			Assert.Equal("sofa_02", Sofa.LoadedItemId);
+			Assert.True(errors.Count == 0, string.Join("\n", errors));
+		}
+
+		[Fact]
 		public void Furnishing_UpgradeCountdownGoesOnAcrossARestart()
 		{
 			GameObject boot = EnterFurnitureRoom();

@@ -77,6 +77,13 @@ namespace Game.Tests
 			DALPetExp.AddEXP(29);
 			EngineHost.RunFor(1.1f);
 			Assert.Equal("LivingRoom_Scene", SceneManager.GetActiveScene().name);
+			SceneManager.LoadScene("LevelUp_Scene"); // at level 1 the pet stands on the first button, which stays in place
+			EngineHost.Step(2);
+			Transform first = map.transform.Find("LevelupunlockItems - 1");
+			Assert.Equal(new Vector3(300, 0, 0), first.localPosition);
+			Assert.Equal(first.position + new Vector3(0, 0.2f, 0), map.PersonMove.transform.position);
+			SceneManager.LoadScene("LivingRoom_Scene");
+			EngineHost.Step(2);
 			DALPetExp.AddEXP(61); // 60 over: level 2's need
 			EngineHost.RunFor(1.1f);
 			Assert.Equal("LevelUp_Scene", SceneManager.GetActiveScene().name);
