@@ -10,7 +10,7 @@ public class CombineMesher : MonoBehaviour {
 
 	public void CobminTest()
 	{
-		Renderer[] renderArray = GetComponentsInChildren <Renderer>();
+		Renderer[] renderArray = System.Array.FindAll(GetComponentsInChildren <Renderer>(), part => part.gameObject != gameObject);
 		Material[] materialArray = new Material[renderArray.Length];
 		int a;
 		// Materials are collected in child order so that submesh i of the merged mesh matches
@@ -19,7 +19,7 @@ public class CombineMesher : MonoBehaviour {
 		{
 			materialArray[a] = renderArray[a].sharedMaterial;
 		}
-		MeshFilter[] meshFilterArray = GetComponentsInChildren<MeshFilter>();
+		MeshFilter[] meshFilterArray = System.Array.FindAll(GetComponentsInChildren<MeshFilter>(), part => part.gameObject != gameObject);
 		print (meshFilterArray.Length);
 		CombineInstance[] combineInstanceArray = new CombineInstance[meshFilterArray.Length];
 
@@ -28,8 +28,7 @@ public class CombineMesher : MonoBehaviour {
 			print(meshFilterArray[i].gameObject.name);
 			combineInstanceArray[i].mesh = meshFilterArray[i].sharedMesh;
 			combineInstanceArray[i].transform = meshFilterArray[i].transform.localToWorldMatrix;
-			// Source objects are hidden after their mesh is captured; if this object is itself a
-			// child with a MeshFilter, it is deactivated here and turned back on below.
+			// Source objects are hidden after their mesh is captured.
 			meshFilterArray[i].gameObject.SetActive(false);
 		}
 
@@ -57,6 +56,9 @@ public class CombineMesher : MonoBehaviour {
 		int totalHeight = 0;
 		int totalUVCount = 0;
 		List<Vector2[]> allUVs = new List<Vector2[]>();
+		List<int> uvRects = new List<int>();
+		List<BoneWeight> weightList = new List<BoneWeight>();
+		List<Matrix4x4> bindposeList = new List<Matrix4x4>();
 
 		foreach (SkinnedMeshRenderer smr in root.GetComponentsInChildren<SkinnedMeshRenderer>()) {
 			if (material == null) {
@@ -69,17 +71,29 @@ public class CombineMesher : MonoBehaviour {
 				ci.mesh = smr.sharedMesh;
 				ci.subMeshIndex = m;
 				list.Add (ci);
+				// Each instance copies the whole mesh, so its UV set and bone weights are added once per
+				// submesh; the UVs go to this renderer's atlas rect below, the bone indices past the
+				// bones of the parts before it.
+				allUVs.Add (smr.sharedMesh.uv);
+				totalUVCount += smr.sharedMesh.uv.Length;
+				uvRects.Add (texList.Count);
+				foreach (BoneWeight w in smr.sharedMesh.boneWeights) {
+					BoneWeight bw = w;
+					bw.boneIndex0 += boneList.Count; bw.boneIndex1 += boneList.Count;
+					bw.boneIndex2 += boneList.Count; bw.boneIndex3 += boneList.Count;
+					weightList.Add (bw);
+				}
 			}
-			// UV sets are stored per renderer so they can be remapped into that renderer's atlas
-			// rect below.
-			allUVs.Add (smr.sharedMesh.uv);
-			totalUVCount += smr.sharedMesh.uv.Length;
+			bindposeList.AddRange (smr.sharedMesh.bindposes);
 
-			if (smr.material.mainTexture != null) {
+			if (smr.sharedMaterial.mainTexture != null) {
 				texList.Add (
-					smr.GetComponent<Renderer> ().material.mainTexture as Texture2D);
-				totalWidth += smr.GetComponent<Renderer> ().material.mainTexture.width;
-				totalHeight += smr.GetComponent<Renderer> ().material.mainTexture.height;
+					smr.GetComponent<Renderer> ().sharedMaterial.mainTexture as Texture2D);
+				totalWidth += smr.GetComponent<Renderer> ().sharedMaterial.mainTexture.width;
+				totalHeight += smr.GetComponent<Renderer> ().sharedMaterial.mainTexture.height;
+			} else {
+				// A part without a texture is drawn white, as Unity draws it, from its own atlas rect.
+				texList.Add (Texture2D.whiteTexture);
 			}
 
 			foreach (Transform bone in smr.bones) {
@@ -105,6 +119,8 @@ public class CombineMesher : MonoBehaviour {
 		// Submeshes are merged into one and transforms ignored, so the vertices stay in each
 		// mesh's own space for skinning.
 		r.sharedMesh.CombineMeshes (list.ToArray (), true, false);
+		r.sharedMesh.boneWeights = weightList.ToArray ();
+		r.sharedMesh.bindposes = bindposeList.ToArray ();
 		r.bones = boneList.ToArray ();
 		r.material = material;
 			
@@ -116,9 +132,7 @@ public class CombineMesher : MonoBehaviour {
 		Vector2[] allUV = new Vector2[totalUVCount];
 		int count = 0;
 		for(int i = 0; i < allUVs.Count; ++i) {
-			// Rect index i assumes every renderer added a texture; one without a mainTexture
-			// shifts the rects against the UV sets.
-			Rect R = r0Array [i];
+			Rect R = r0Array [uvRects [i]];
 			foreach(Vector2 uv in allUVs[i]) {
 				// Example: a rect with xMin 0.5 and xMax 1 maps uv.x 0.2 to 0.6.
 				allUV[count].x = Mathf.Lerp (R.xMin, R.xMax, uv.x);
@@ -126,7 +140,7 @@ public class CombineMesher : MonoBehaviour {
 				++count;
 			}
 		}
-		r.material.mainTexture = readTex;
+		r.sharedMaterial.mainTexture = readTex;
 		r.sharedMesh.uv = allUV;
 		Debug.Log ("combine meshes takes : " + (Time.realtimeSinceStartup - time) * 1000 + " ms");
 		return root;

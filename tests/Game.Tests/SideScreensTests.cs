@@ -238,7 +238,24 @@ namespace Game.Tests
 			Mesh mesh = whole.GetComponent<MeshFilter>().sharedMesh;
 			Assert.True(mesh.subMeshCount == 2 && mesh.vertices.Length == 6);
 			Assert.True(whole.activeSelf && !parts[0].gameObject.activeSelf);
-			Assert.Equal(new[] { "2", "4" }, whole.GetComponent<Renderer>().sharedMaterials.Skip(1).Select(m => m.name));
+			Assert.Equal(new[] { "2", "4" }, whole.GetComponent<Renderer>().sharedMaterials.Select(m => m.name));
+			// Skinned parts: a shirt of two submeshes without a texture, then textured hair, one bone each.
+			Transform body = New<Transform>("Body");
+			Mesh tri = new Mesh { vertices = new Vector3[3], uv = new[] { Vector2.zero, Vector2.zero, new Vector2(1, 1) }, triangles = new[] { 0, 1, 2 }, boneWeights = new BoneWeight[3], bindposes = new Matrix4x4[1] };
+			Mesh two = new Mesh();
+			two.CombineMeshes(new[] { new CombineInstance { mesh = tri }, new CombineInstance { mesh = tri } }, false, false);
+			two.boneWeights = new BoneWeight[6];
+			two.bindposes = new Matrix4x4[1];
+			foreach (string part in new[] { "Shirt", "Hair" })
+			{
+				SkinnedMeshRenderer skin = New<SkinnedMeshRenderer>(part, 0, 0, body);
+				skin.sharedMesh = part == "Shirt" ? two : tri;
+				skin.sharedMaterial = part == "Shirt" ? Resources.Load<Material>("Materials/2") : new Material(Resources.Load<Material>("Materials/4")) { mainTexture = new Texture2D(8, 8) };
+				skin.bones = new[] { New<Transform>(part + "Bone", 0, 0, body) };
+			}
+			Mesh skinned = whole.GetComponent<CombineMesher>().Combine(body).GetComponent<SkinnedMeshRenderer>().sharedMesh;
+			Assert.True(skinned.vertices.Length == 15 && skinned.uv.Length == 15 && skinned.boneWeights.Length == 15 && skinned.bindposes.Length == 2);
+			Assert.True(skinned.boneWeights[12].boneIndex0 == 1 && skinned.uv[12].x == 4f / 12 && skinned.uv[14].x == 1f); // hair: second bone, its own atlas rect
 			move.setPosition(Vector3.zero, new Vector3(1, 2, 0));
 			move.animatePositionChange();
 			move.entryAnimation();

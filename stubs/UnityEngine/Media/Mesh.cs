@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine.Mesh, MeshFilter, CombineInstance): mesh data only (vertices,
-// uv, triangles per submesh). CombineMeshes appends the given meshes' (sub)meshes, moving vertices by each
-// instance's matrix when useMatrices, into one submesh or one submesh per instance.
+// Stand-in for the Unity engine (UnityEngine.Mesh, MeshFilter, CombineInstance, BoneWeight): mesh data only
+// (vertices, uv, triangles per submesh, bone weights and bind poses as set). CombineMeshes appends the given
+// meshes' (sub)meshes, moving vertices by each instance's matrix when useMatrices, into one submesh or one
+// submesh per instance.
 using System;
 using System.Collections.Generic;
 
@@ -11,15 +12,26 @@ namespace UnityEngine {
 		public Matrix4x4 transform;
 	}
 
+	// A vertex's up to four bones (indices into the renderer's bones) and their weights.
+	public struct BoneWeight {
+		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
+		public float weight0, weight1, weight2, weight3;
+	}
+
 	public class Mesh : Object {
 		Vector3[] m_vertices = new Vector3[0];
 		Vector2[] m_uv = new Vector2[0];
 		int[][] m_subMeshes = { new int[0] };
+		BoneWeight[] m_boneWeights = new BoneWeight[0];
+		Matrix4x4[] m_bindposes = new Matrix4x4[0];
 
 		public Mesh() { }
 
 		public Vector3[] vertices { get { return (Vector3[])m_vertices.Clone(); } set { m_vertices = (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = (Vector2[])value.Clone(); } }
+		// One per vertex; the bind pose at each index belongs to the bone with the same index.
+		public BoneWeight[] boneWeights { get { return (BoneWeight[])m_boneWeights.Clone(); } set { m_boneWeights = (BoneWeight[])value.Clone(); } }
+		public Matrix4x4[] bindposes { get { return (Matrix4x4[])m_bindposes.Clone(); } set { m_bindposes = (Matrix4x4[])value.Clone(); } }
 		public int subMeshCount { get { return m_subMeshes.Length; } }
 		// All submeshes' triangles; setting makes one submesh.
 		public int[] triangles {

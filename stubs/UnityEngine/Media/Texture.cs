@@ -24,6 +24,18 @@ namespace UnityEngine {
 			Resize(width, height);
 		}
 
+		// A small texture (4x4) with all white pixels.
+		static Texture2D s_white;
+		public static Texture2D whiteTexture {
+			get {
+				if (s_white == null) {
+					s_white = new Texture2D(4, 4) { name = "UnityWhite" };
+					for (int i = 0; i < s_white.m_rgba.Length; i++) s_white.m_rgba[i] = 255;
+				}
+				return s_white;
+			}
+		}
+
 		void Resize(int w, int h) {
 			m_width = Math.Max(0, w);
 			m_height = Math.Max(0, h);
