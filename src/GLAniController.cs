@@ -224,7 +224,7 @@ public class GLAniController : MonoBehaviour
         yield return new WaitForSeconds(0);
         Transform girlTransform;
         SkinnedMeshRenderer[] mr;
-        girlTransform = this.transform.Find("f05");
+        girlTransform = this.transform.Find("GirlRoot");
         mr = girlTransform.GetComponentsInChildren<SkinnedMeshRenderer>();
         for (int j = 0; j < mr.Length; j++)
         {

@@ -325,7 +325,8 @@ public class GLMicController : MonoBehaviour {
 		case StatusEnum.PLAY:
 			_Had_Ply_Secs=this.GetComponent<AudioSource>().time;		//已经播放时长	
 			//根据播放的最大最小值关系，确定说话状态
-			_TalkValNormal=Mathf.Clamp01((_AvgVol_Dragged-_TalkMinBound)/(_TalkMaxBound-_TalkMinBound));
+			// A recording that never rose above the minimum leaves no range, so the mouth stays shut.
+			_TalkValNormal=(_TalkMaxBound>_TalkMinBound)?Mathf.Clamp01((_AvgVol_Dragged-_TalkMinBound)/(_TalkMaxBound-_TalkMinBound)):0;
 			break;
 		}
 	}
@@ -374,11 +375,13 @@ public class GLMicController : MonoBehaviour {
 		
 		GUILayout.BeginHorizontal();		
 		GUILayout.Label("RecFreq");
-		// The edited values take effect the next time the microphone is started.
-		_Mic_Rec_Freq=int.Parse(GUILayout.TextArea(_Mic_Rec_Freq.ToString()));
+		// The edited values take effect the next time the microphone is started; text that is not a
+		// positive number keeps the value shown.
+		int edited;
+		if(int.TryParse(GUILayout.TextArea(_Mic_Rec_Freq.ToString()),out edited) && edited>0) _Mic_Rec_Freq=edited;
 
 		GUILayout.Label("_Mic_Max_Rec_Sec");
-		_Mic_Max_Rec_Sec=int.Parse(GUILayout.TextArea(_Mic_Max_Rec_Sec.ToString()));			
+		if(int.TryParse(GUILayout.TextArea(_Mic_Max_Rec_Sec.ToString()),out edited) && edited>0) _Mic_Max_Rec_Sec=edited;			
 		GUILayout.EndHorizontal();
 
 		GUILayout.BeginHorizontal();

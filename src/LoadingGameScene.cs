@@ -80,6 +80,8 @@ public class LoadingGameScene : MonoBehaviour
                 ShowAds();
                
             }
+            // Waits a frame before the next pass, so the load can progress while the bar has caught up.
+            yield return null;
         }
 
         toProgress = 1;

@@ -34,6 +34,14 @@ public class SoccerAI : MonoBehaviour
 	{
 		switch (CurrentState)
 		{
+		case AIState.Idle:
+			// Only while the player who brought the ball is inside the trigger (leaving clears BallSet);
+			// before that there is no target to read.
+			if (BallSet != null)
+			{
+				IdleUpdate();
+			}
+			break;
 		case AIState.MoveToBall:
 			MoveToBallUpdate();
 			break;

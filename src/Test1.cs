@@ -21,6 +21,8 @@ public class Test1 : MonoBehaviour
             string a = touchSpot[i].transform.parent.name;
             Transform _parentA = FindChild(this.transform, a);
             Debug.Log("_parentA = " + _parentA);
+            // A spot copied by an earlier run (saved with the scene) is not copied again.
+            if (_parentA != null && _parentA.Find(touchSpot[i].transform.name) != null) continue;
             GameObject _b = Instantiate(touchSpot[i].gameObject, _parentA);
             _b.name = touchSpot[i].transform.name;
             _b.transform.parent = _parentA;

@@ -123,6 +123,9 @@ namespace Game.Tests
 			Transform copy = bone.transform.Find("HS_head");
 			Assert.NotNull(copy);
 			Assert.NotNull(copy.GetComponent<TouchSpot>());
+			model.AddComponent<Test1>().obj = src; // the scene opened again: Start runs again
+			EngineHost.Step();
+			Assert.Equal(1, bone.transform.childCount);
 		}
 
 		[Fact]

@@ -219,6 +219,21 @@ namespace Game.Tests
 			ui.Click_LockBuy();
 			Assert.True(Item("top_03").IsActive());
 			Assert.Equal(100, DALPetExp.GetCoinCount());
+
+			// One of the four special outfits, not worn, is shown all black (its mesh added to the blank art).
+			string res = System.Environment.GetEnvironmentVariable("GAME_RESOURCES");
+			Material skin = Resources.Load<Material>("dirtface");
+			System.IO.File.WriteAllText(System.IO.Path.Combine(Dir, "f05_21.prefab"), "");
+			System.Environment.SetEnvironmentVariable("GAME_RESOURCES", Dir);
+			Renderer body = null;
+			ScenesTests.Frame(() =>
+			{
+				Ani.LoadByItem(new DALPetItem { ItemId = "f05_21", ItemTypeId = "T_top", ResourceId = "f05_21" });
+				body = Add<SkinnedMeshRenderer>(Ani.transform.GetChild(Ani.transform.childCount - 1).gameObject, "f05");
+				body.materials = new[] { skin };
+			});
+			System.Environment.SetEnvironmentVariable("GAME_RESOURCES", res);
+			Assert.Equal(Color.black, body.sharedMaterial.color);
 		}
 
 		[Fact]

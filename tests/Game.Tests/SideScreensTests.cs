@@ -121,10 +121,16 @@ namespace Game.Tests
 			Assert.False(ball._audio.isPlaying); // touching the player is no ground hit
 			Assert.True(ai.CurrentState == SoccerAI.AIState.MoveToBall && ai.Ani.GetBool("Move"));
 			EngineHost.RunFor(1.2f);
-			Assert.Equal(SoccerAI.AIState.Idle, ai.CurrentState);
 			Assert.Null(ball.transform.parent);
 			EngineHost.RunFor(1.8f);
 			Assert.True(ball.transform.position.z > 10 && ball._audio.isPlaying); // landed on the plane
+			// The player stays in range: the AI is back at its spot, and chases again once the player has the ball.
+			Assert.True(ai.CurrentState == SoccerAI.AIState.Idle && Vector3.Distance(ai.transform.position, ai.IdlePos.position) <= 2f);
+			ball.transform.SetParent(kicker.transform, false);
+			ball.transform.localPosition = new Vector3(0, 0, 0.6f);
+			kicker.footballWeapon = ball.gameObject;
+			EngineHost.RunFor(0.5f);
+			Assert.Equal(SoccerAI.AIState.MoveToBall, ai.CurrentState);
 
 			kicker.transform.position = new Vector3(0, 0, 40);
 			EngineHost.Step(2);
