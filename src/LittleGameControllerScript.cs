@@ -93,6 +93,12 @@ public class LittleGameController : MonoBehaviour
         ExitLittleGame();
     }
 
+    void OnDestroy()
+    {
+        // The handler leaves the hub; once the hub is gone, a later ad closing must not run it.
+        GoogleMobileAd.OnInterstitialClosed -= OnInterstisialsClosed;
+    }
+
     void OnAdClosed(object sender, System.EventArgs args)
     {
         ExitLittleGame();
@@ -143,9 +149,12 @@ public class LittleGameController : MonoBehaviour
 
     public void BackToMainGame()
     {
-        // When the ad shows, the exit waits for OnInterstisialsClosed.
+        // When the ad shows, the exit waits for OnInterstisialsClosed, which is registered here
+        // (once) also on visits where Start did not register it.
         if (GoogleMobileAd.IsInterstitialReady)
         {
+            GoogleMobileAd.OnInterstitialClosed -= OnInterstisialsClosed;
+            GoogleMobileAd.OnInterstitialClosed += OnInterstisialsClosed;
             GoogleMobileAd.ShowInterstitialAd();
         }
         else

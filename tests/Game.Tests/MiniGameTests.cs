@@ -196,6 +196,14 @@ namespace Game.Tests
 			UI.BackToMainGame();
 			EngineHost.Step(2);
 			Assert.Equal("LivingRoom_Scene", Active);
+
+			// An interstitial closed in a room after the hub is gone leaves that room where it is.
+			ScenesTests.Frame(() => SceneChangerBehaviourScript.GotoScene("BedRoom_Scene", true));
+			GoogleMobileAd.InterstitialReady = true;
+			GoogleMobileAd.ShowInterstitialAd();
+			GoogleMobileAd.CloseInterstitial();
+			EngineHost.Step(2);
+			Assert.Equal("BedRoom_Scene", Active);
 		}
 
 		[Fact]
