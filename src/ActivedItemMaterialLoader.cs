@@ -28,6 +28,8 @@ public class ActivedItemMaterialLoader : ActivedItemPrefabLoader {
 	
 	private void Load(string resoureId)
 	{
+		// The material loaded before is let go before the new one is loaded.
+		this.Free();
 		LoadedResouceId = resoureId;
 		LoadedMaterial = ResourceMgr.GetMaterialById(resoureId);
 		// Renderer.materials returns a copy, so the array is edited and then assigned back for the

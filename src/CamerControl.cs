@@ -18,6 +18,7 @@ public class CamerControl : MonoBehaviour {
 	public	UITexture 	texture_pothto = null;
 	private Texture2D 	t = null;
 	private string 		shareLink = "https://play.google.com/store/apps/details?id=com.example.petapp";
+	private bool		photo_paused_animation = false;
 
 	private void Awake () {
 
@@ -148,6 +149,7 @@ public class CamerControl : MonoBehaviour {
 
 		if ( PetTouchControl.instance.is_animation == true ) {
 			PetTouchControl.instance.PauseAnimation();
+			photo_paused_animation = true;
 		}
 	}
 
@@ -179,9 +181,12 @@ public class CamerControl : MonoBehaviour {
 
 		PlayCamera ();
 
-		// PauseAnimation toggles, so this resumes an animation that Photo paused; if it was
-		// already paused before the photo, it now plays.
-		PetTouchControl.instance.PauseAnimation ();
+		// PauseAnimation toggles, so it is called only to resume an animation that Photo paused;
+		// one already paused before the photo stays paused.
+		if ( photo_paused_animation == true ) {
+			photo_paused_animation = false;
+			PetTouchControl.instance.PauseAnimation ();
+		}
 	}
 
 	public void Left() {

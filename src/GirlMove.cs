@@ -243,7 +243,7 @@ public class GirlMove : MonoBehaviour {
                     // Throws if the array has fewer entries than the chosen index, so _safa_points
                     // needs at least four elements.
                     _safaPoint = _safa_points[sofaPointTag];
-                    if (!DALPetInfo.IsSitSoFa())
+                    if (!DALPetInfo.IsSitSoFa() && !isSitting)
                     {
                         is_movesofa = true;
                         is_zoomout = false;

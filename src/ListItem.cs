@@ -42,16 +42,17 @@ public class ListItem : MonoBehaviour
     // 利用android native方法打开market
     public void openMarket(string package)
     {
-        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=" + package);
+        using AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+        using AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=" + package);
 
-        AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
-        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", intentClass.GetStatic<string>("ACTION_VIEW"), uriObject);
+        using AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+        using AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", intentClass.GetStatic<string>("ACTION_VIEW"), uriObject);
 
-        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-        // The intent is launched from Unity's current activity.
+        // The intent is launched from Unity's current activity; the Java references are released
+        // when the method ends.
         currentActivity.Call("startActivity", intentObject);
     }
 

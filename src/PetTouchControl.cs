@@ -42,6 +42,9 @@ public class PetTouchControl : MonoBehaviour {
 				break;
 			}
 		}else if ( Input.touchCount > 1){
+			// A pinch ends any drag, so the finger left after it does not move from a stale start.
+			is_move 	= false;
+			is_roation 	= false;
 			MultipleMove();
 		}
 	}
@@ -107,12 +110,14 @@ public class PetTouchControl : MonoBehaviour {
 	}
 
 	private void TouchEnd(Vector3 position) {
+		// A touch that began on a spot has already reacted in TouchBegin.
+		bool reacted = is_move;
 		is_move 	= false;
 		is_roation 	= false;
 
-		// 0.1 pixels is effectively no movement, so a plain tap reacts a second time here,
-		// alongside the reaction in TouchBegin.
-		if (Vector3.Distance(begin_position,position) < 0.1f) {   
+		// 0.1 pixels is effectively no movement, so a plain tap that did not react in TouchBegin
+		// reacts here.
+		if (!reacted && Vector3.Distance(begin_position,position) < 0.1f) {   
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hitInfo;
 			if(Physics.Raycast(ray, out hitInfo)) {
@@ -175,8 +180,12 @@ public class PetTouchControl : MonoBehaviour {
 		Touch oneTouch = Input.GetTouch (0);
 		Vector2 p1 = oneTouch.position;
 		Vector2 p2 = Input.GetTouch (1).position;
-		// The old positions start at zero and are not reset between gestures, so the first pinch
-		// frame compares against stale points.
+		// A new pinch only records its points, so its first step compares against this gesture.
+		if (oneTouch.phase == TouchPhase.Began || Input.GetTouch (1).phase == TouchPhase.Began) {
+			oldPosition1 = p1;
+			oldPosition2 = p2;
+			return;
+		}
 		if (IsEnlarge(oldPosition1,oldPosition2,p1,p2))
         {//放大
 			// distance only caps how many steps can happen, at most 90 in each direction from the

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : System.IDisposable {
 		public struct Invocation {
 			public string Target;
 			public string Method;
@@ -24,6 +24,9 @@ namespace UnityEngine {
 		}
 
 		public void Call(string methodName, params object[] args) { Record(methodName, args); }
+
+		// Releases the Java reference; with no Java VM there is none to release.
+		public void Dispose() { }
 
 		internal string Record(string methodName, object[] args) {
 			Invocation inv = new Invocation { Target = Expression, Method = methodName, Args = args };

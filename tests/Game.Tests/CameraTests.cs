@@ -170,6 +170,7 @@ namespace Game.Tests
 
 			Finger(At(new Vector2(500, 300), TouchPhase.Began), At(new Vector2(600, 300), TouchPhase.Began, 1));
 			Finger(At(new Vector2(450, 300), TouchPhase.Moved), At(new Vector2(650, 300), TouchPhase.Moved, 1));
+			Finger(At(new Vector2(400, 300), TouchPhase.Moved), At(new Vector2(700, 300), TouchPhase.Moved, 1));
 			float grown = pet.transform.localScale.x;
 			Assert.True(grown > 1.03f);
 			Finger(At(new Vector2(550, 300), TouchPhase.Moved), At(new Vector2(560, 300), TouchPhase.Moved, 1));
