@@ -32,7 +32,6 @@ namespace Game.Tests
 			return tip;
 		}
 
-		// Job 4
 		[Fact]
 		public void IdleBehaviour_FinishedClipPlaysTheSceneIdleWithItsVoice()
 		{
@@ -101,7 +100,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { 1, 2, 3 }, seen.OrderBy(v => v));
 		}
 
-		// Job 5
 		[Fact]
 		public void TouchingThePet_HeadTapPlaysItsReactionAndRaisesHappiness()
 		{
@@ -249,7 +247,6 @@ namespace Game.Tests
 			Assert.True(cleanSpot.activeSelf);
 		}
 
-		// Job 10
 		GameObject Room(string scene)
 		{
 			SceneManager.LoadScene(scene);
