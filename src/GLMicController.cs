@@ -363,7 +363,7 @@ public class GLMicController : MonoBehaviour {
 		//进行归一化界面的处理
 		const int fixedWidth=400;//设计界面固定宽度
 		// The height is 4/3 of the width: 533 design units.
-		const int fixHeight=400*4/3;//设计界面固定高度	
+		const int fixHeight=fixedWidth*4/3;//设计界面固定高度	
 		float xScale= (float)Screen.width / fixedWidth;
         // Scales evenly by screen width, so the 400-wide design fills the screen.
         GUI.matrix = Matrix4x4.TRS (Vector3.one, Quaternion.identity, new Vector3(xScale, xScale, 1));

@@ -18,7 +18,7 @@ public class LoadSceneScript : MonoBehaviour
     void Start ()
     {
         //不要讓螢幕睡著
-        Screen.sleepTimeout = -1; 
+        Screen.sleepTimeout = SleepTimeout.NeverSleep; 
         GoogleMobileAd.StartInterstitialAd();
         GoogleMobileAd.LoadInterstitialAd();
         LoadGame();

@@ -28,7 +28,7 @@ namespace UnityEngine {
 			return copy;
 		}
 		public void SetColor(string name, Color value) { m_colors = With(m_colors, name, value); }
-		public Color GetColor(string name) { return m_colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f); }
+		public Color GetColor(string name) { return m_colors.TryGetValue(name, out Color c) ? c : Color.clear; }
 		public void SetFloat(string name, float value) { m_floats = With(m_floats, name, value); }
 		public float GetFloat(string name) { return m_floats.TryGetValue(name, out float f) ? f : 0f; }
 		public void SetTexture(string name, Texture value) { m_textures = With(m_textures, name, value); }

@@ -54,7 +54,7 @@ namespace UnityEngine {
 				if (m == null) continue;
 				int baseIndex = verts.Count;
 				foreach (Vector3 v in m.m_vertices) verts.Add(useMatrices ? ci.transform.MultiplyPoint3x4(v) : v);
-				for (int i = 0; i < m.m_vertices.Length; i++) uvs.Add(i < m.m_uv.Length ? m.m_uv[i] : new Vector2(0f, 0f));
+				for (int i = 0; i < m.m_vertices.Length; i++) uvs.Add(i < m.m_uv.Length ? m.m_uv[i] : Vector2.zero);
 				int[] src = ci.subMeshIndex >= 0 && ci.subMeshIndex < m.m_subMeshes.Length ? m.m_subMeshes[ci.subMeshIndex] : new int[0];
 				int[] tris = new int[src.Length];
 				for (int i = 0; i < src.Length; i++) tris[i] = src[i] + baseIndex;
