@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// Scene objects for CameraTests and SideScreensTests.
-	static class T6Scene
+	static class SceneParts
 	{
 		public static void ClearPlugins()
 		{
@@ -59,7 +59,7 @@ namespace Game.Tests
 		PetTouchControl touch;
 		GameObject pet, ground;
 
-		public CameraTests() { T6Scene.ClearPlugins(); }
+		public CameraTests() { SceneParts.ClearPlugins(); }
 
 		void IDisposable.Dispose() { Environment.SetEnvironmentVariable("GAME_CAMERA", null); Dispose(); }
 
@@ -71,7 +71,7 @@ namespace Game.Tests
 			pet = new GameObject("Pet", typeof(GLAniController));
 			Ani = pet.GetComponent<GLAniController>();
 			GiveModelAnimator();
-			T6Scene.Under(pet.transform, "HS_head").AddComponent<BoxCollider>().gameObject.AddComponent<TouchSpot>();
+			SceneParts.Under(pet.transform, "HS_head").AddComponent<BoxCollider>().gameObject.AddComponent<TouchSpot>();
 			ground = new GameObject("Backdrop", typeof(BoxCollider));
 			ground.transform.position = new Vector3(4, 0, 5);
 			GameObject ar = new GameObject("AR");
@@ -80,7 +80,7 @@ namespace Game.Tests
 			touch.Obj_pet = pet;
 			cam = ar.AddComponent<CamerControl>();
 			touch.button_pause = new GameObject("Pause").AddComponent<UIButton>();
-			T6Scene.Fill(cam);
+			SceneParts.Fill(cam);
 			cam.camera_texture.sharedMaterial = Resources.Load<Material>("Materials/2");
 			cam.panel_info.SetActive(false);
 			cam.ObjPhoto.SetActive(false);
@@ -191,7 +191,7 @@ namespace Game.Tests
 		public void Screenshot_ShotShownSavedSharedAndDeleted()
 		{
 			UIStatusController ui = null;
-			OnRoom = scene => ui = T6Scene.StatusUi();
+			OnRoom = scene => ui = SceneParts.StatusUi();
 			Boot();
 			ui.ShareButtonClick(); // nothing before a shot
 			ui.ShareScreenShot();

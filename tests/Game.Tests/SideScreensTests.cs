@@ -9,7 +9,7 @@ namespace Game.Tests
 {
 	public class SideScreensTests : GameWorld
 	{
-		public SideScreensTests() { T6Scene.ClearPlugins(); }
+		public SideScreensTests() { SceneParts.ClearPlugins(); }
 
 		static T New<T>(string name, float x = 0, float z = 0, Transform parent = null) where T : Component
 		{
@@ -31,7 +31,7 @@ namespace Game.Tests
 			LayerMask.SetLayerName(9, "Triggers");
 			New<Camera>("Main Camera", 0, -10).tag = "MainCamera";
 			school = New<SchoolSceneUI>("UI");
-			T6Scene.Fill(school);
+			SceneParts.Fill(school);
 			school.urls = new[] { "url1", "url2" };
 			school.icons = new[] { Spr(), Spr() };
 			player = New<Animator>("Player", 20);
@@ -184,7 +184,7 @@ namespace Game.Tests
 		{
 			new GameObject("Ads", typeof(AdsControl));
 			UIGameShow show = New<UIGameShow>("GameShow");
-			T6Scene.Fill(show);
+			SceneParts.Fill(show);
 			show.down_point = new[] { Spr("off"), Spr("on") };
 			show.sprite_bg = Enumerable.Range(0, 4).Select(i => New<TweenPosition>("Page" + i).gameObject.AddComponent<UI2DSprite>()).ToArray();
 			show.sprite_down_point = Enumerable.Range(0, 4).Select(i => New<UISprite>("Dot" + i)).ToArray();
@@ -207,7 +207,7 @@ namespace Game.Tests
 		[Fact]
 		public void MoreApps_CrossPromoAskedOnlyOnLaterLaunches()
 		{
-			OnRoom = scene => T6Scene.StatusUi();
+			OnRoom = scene => SceneParts.StatusUi();
 			Boot();
 			Assert.True(PlayerPrefs.GetInt("FirstLoadGame") == 1 && !Commondata.isFirstLoadGame);
 			Restart();

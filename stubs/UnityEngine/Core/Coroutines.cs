@@ -99,12 +99,12 @@ namespace UnityEngine {
 			return Time.s_time + 1e-6 >= co.m_resumeTime;
 		}
 
-		// Player loop step (3): coroutines waiting for a frame, seconds, another coroutine or an operation.
+		// Called by the player loop after Update: coroutines waiting for a frame, seconds, another coroutine or an operation.
 		internal static void ResumeFrame() {
 			foreach (Coroutine co in s_running.ToArray()) if (Ready(co)) Advance(co);
 		}
 
-		// Player loop step (7): coroutines waiting for the end of the frame.
+		// Called by the player loop after OnGUI: coroutines waiting for the end of the frame.
 		internal static void ResumeEndOfFrame() {
 			foreach (Coroutine co in s_running.ToArray())
 				if (!co.m_done && co.m_endOfFrame && !Object.IsNull(co.m_owner)) Advance(co);
@@ -138,7 +138,7 @@ namespace UnityEngine {
 			foreach (Entry e in s_entries) if (ReferenceEquals(e.owner, owner)) return true;
 			return false;
 		}
-		// Player loop step (3), after the coroutines.
+		// Called by the player loop after the coroutines.
 		internal static void Run() {
 			foreach (Entry e in s_entries.ToArray()) {
 				if (!s_entries.Contains(e) || Time.s_time + 1e-6 < e.due) continue;

@@ -61,7 +61,7 @@ namespace UnityEngine.SceneManagement {
 			return op;
 		}
 
-		// Player loop step (7).
+		// Called by the player loop at the end of each frame, after the destroys.
 		internal static void EndOfFrame() {
 			foreach (Pending p in s_pending.ToArray()) {
 				if (p.op != null && p.op.m_progress < 0.9f) {
