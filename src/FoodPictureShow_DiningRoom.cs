@@ -30,7 +30,7 @@ public class FoodPictureShow_DiningRoom : MonoBehaviour {
     {
         FoodNumber++;
 
-		GameObject ShowObject =GameObject.Instantiate(FoodUI) as GameObject;
+		GameObject ShowObject =GameObject.Instantiate(FoodUI);
 		ShowObject.transform.parent=FoodUIGrid.transform;
 		ShowObject.transform.localPosition=new Vector3(0,0,0);
 		ShowObject.transform.localRotation=new Quaternion(0,0,0,0);

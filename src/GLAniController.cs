@@ -172,8 +172,7 @@ public class GLAniController : MonoBehaviour
             return;
         }
 
-        Object prefab = itemObj.GetResourceObj();
-        GameObject prefabObj = prefab as GameObject;
+        GameObject prefabObj = itemObj.GetResourceObj() as GameObject;
         if (prefabObj == null)
             return;
         GameObject clone = Instantiate(prefabObj);
@@ -391,9 +390,7 @@ public class GLAniController : MonoBehaviour
             // Otherwise the sound is chosen on its own at random.
             int audio_idx = (audioNames.Length != names.Length) ? UnityEngine.Random.Range(0, audioNames.Length) : idx;
 
-            string audio_clip_name = audioNames[audio_idx];
-
-            PlayAudio(audio_clip_name);
+            PlayAudio(audioNames[audio_idx]);
         }
 
         return ret;

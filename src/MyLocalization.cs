@@ -24,9 +24,7 @@ public class MyLocalization : MonoBehaviour {
 		public void ChangedLabelText()
 		{
 			Debug.Log(GetKeyValue(_MyKey));
-		SystemLanguage _MyLanguage = Application.systemLanguage;
-	
-		Debug.Log(_MyLanguage.ToString());
+		Debug.Log(Application.systemLanguage.ToString());
 
 		// Only picks the system language if the list contains its exact name.
 		if (_MyPopList.items.Exists(s=> s!=null && s == Application.systemLanguage.ToString()))

@@ -104,7 +104,7 @@ public class PickFoodLoader : MonoBehaviour
         }
 
         // The BuyOne effect is placed 290 units above this card at unit scale.
-        GameObject go = GameObject.Instantiate(BuyOne) as GameObject;
+        GameObject go = GameObject.Instantiate(BuyOne);
         go.transform.parent = transform;
         go.transform.localPosition = new Vector3(0, 290, 0);
         go.transform.localScale = new Vector3(1, 1, 1);

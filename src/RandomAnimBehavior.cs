@@ -7,7 +7,6 @@ public class RandomAnimBehavior : StateMachineBehaviour
     {
         // The int max of Random.Range is exclusive, so the value is 1..Range. A Range of 3 gives
         // 1, 2 or 3.
-        int i = Random.Range(1, Range + 1);
-        animator.SetInteger(Parameter, i);
+        animator.SetInteger(Parameter, Random.Range(1, Range + 1));
     }
 }

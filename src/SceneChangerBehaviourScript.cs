@@ -321,9 +321,8 @@ public class SceneChangerBehaviourScript : MonoBehaviour
             return false;
         }
 
-        int size = s_sceneHistoryList.Count;
         // Drops the oldest entry to cap the list at s_max_scene_length.
-        if (size >= s_max_scene_length)
+        if (s_sceneHistoryList.Count >= s_max_scene_length)
         {
             s_sceneHistoryList.RemoveAt(0);
         }

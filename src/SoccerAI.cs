@@ -80,7 +80,7 @@ public class SoccerAI : MonoBehaviour
 	{
 		CurrentState = AIState.Idle;
 		Agent.isStopped = true;
-		Ani.SetBool("Move", value: false);
+		Ani.SetBool("Move", false);
 	}
 
 	private void IdleUpdate()
@@ -98,7 +98,7 @@ public class SoccerAI : MonoBehaviour
 	private void EnterMoveToBall()
 	{
 		CurrentState = AIState.MoveToBall;
-		Ani.SetBool("Move", value: true);
+		Ani.SetBool("Move", true);
 		Agent.isStopped = false;
 		Agent.SetDestination(TargetPos.position);
 	}
@@ -116,7 +116,7 @@ public class SoccerAI : MonoBehaviour
 		}
 		else if (TargetDistance <= KickBallDis)
 		{
-			Ani.SetBool("Move", value: false);
+			Ani.SetBool("Move", false);
 			Agent.isStopped = true;
 			Ani.SetTrigger("KickBall");
 			KickBall();
@@ -130,14 +130,14 @@ public class SoccerAI : MonoBehaviour
 		{
 			// Forward plus up aims about 45 degrees upward, and the vector is not normalized: its
 			// length is about 1.41.
-			player.ShootFootball(base.transform.forward + Vector3.up);
+			player.ShootFootball(transform.forward + Vector3.up);
 		}
 	}
 
 	private void EnterMoveBack()
 	{
 		CurrentState = AIState.MoveBack;
-		Ani.SetBool("Move", value: true);
+		Ani.SetBool("Move", true);
 		Agent.isStopped = false;
 		Agent.SetDestination(IdlePos.position);
 	}
@@ -154,18 +154,18 @@ public class SoccerAI : MonoBehaviour
 		}
 	}
 
-	private float TargetDistance => Vector3.Distance(base.transform.position, TargetPos.position);
+	private float TargetDistance => Vector3.Distance(transform.position, TargetPos.position);
 
-	private float IdleDistance => Vector3.Distance(base.transform.position, IdlePos.position);
+	private float IdleDistance => Vector3.Distance(transform.position, IdlePos.position);
 
 	private void OnDrawGizmos()
 	{
 		// Red marks the chase range, blue the return tolerance, yellow the kick range.
 		Gizmos.color = Color.red;
-		Gizmos.DrawWireSphere(base.transform.position, FollowTargetDis);
+		Gizmos.DrawWireSphere(transform.position, FollowTargetDis);
 		Gizmos.color = Color.blue;
-		Gizmos.DrawWireSphere(base.transform.position, BackIdleDis);
+		Gizmos.DrawWireSphere(transform.position, BackIdleDis);
 		Gizmos.color = Color.yellow;
-		Gizmos.DrawWireSphere(base.transform.position, KickBallDis);
+		Gizmos.DrawWireSphere(transform.position, KickBallDis);
 	}
 }

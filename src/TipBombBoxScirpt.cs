@@ -124,10 +124,9 @@ public class TipBombBoxScirpt : MonoBehaviour
             // for a visible panel.
             if (!_panel_obj_calen.activeSelf)
                 return;
-            UISprite aph = _panel_obj_calen.GetComponent<UISprite>();
             // Restores full alpha that the fade lowered, so the next showing does not start
             // transparent.
-            aph.alpha = 1;
+            _panel_obj_calen.GetComponent<UISprite>().alpha = 1;
             _panel_obj_calen.SetActive(false);
         }
     }
@@ -199,8 +198,7 @@ public class TipBombBoxScirpt : MonoBehaviour
             if (!_panel_obj_beau.activeSelf)
                 return;
             // Restores full alpha before hiding, so the next fade starts from opaque.
-            UISprite aph = _panel_obj_beau.GetComponent<UISprite>();
-            aph.alpha = 1;
+            _panel_obj_beau.GetComponent<UISprite>().alpha = 1;
             _panel_obj_beau.SetActive(false);
         }
     }
@@ -268,8 +266,7 @@ public class TipBombBoxScirpt : MonoBehaviour
             if (!_panel_obj_sleep.activeSelf)
                 return;
             // Restores full alpha before hiding, so the next fade starts from opaque.
-            UISprite aph = _panel_obj_sleep.GetComponent<UISprite>();
-            aph.alpha = 1;
+            _panel_obj_sleep.GetComponent<UISprite>().alpha = 1;
             _panel_obj_sleep.SetActive(false);
         }
     }
@@ -340,8 +337,7 @@ public class TipBombBoxScirpt : MonoBehaviour
             if (!_panel_obj_eat.activeSelf)
                 return;
             // Restores full alpha before hiding, so the next fade starts from opaque.
-            UISprite aph = _panel_obj_eat.GetComponent<UISprite>();
-            aph.alpha = 1;
+            _panel_obj_eat.GetComponent<UISprite>().alpha = 1;
             _panel_obj_eat.SetActive(false);
         }
     }

@@ -129,8 +129,7 @@ public class TouchSpot : MonoBehaviour {
 			return;
 		if (DALPetInfo.IsSitSoFa ()) 
 			return;
-		Scene active = SceneManager.GetActiveScene ();
-		if (active.name == "DiningRoom_Scene")
+		if (SceneManager.GetActiveScene ().name == "DiningRoom_Scene")
 			return;
 
 		if(gameObject.name == "HS_head" && SceneManager.GetActiveScene ().name != "BedRoom_Scene")

@@ -155,10 +155,9 @@ public class UIController_ChangeFurnitureScene : MonoBehaviour {
        
             int nextIndex=DALPetItem.FindNextIndex(items,index,dir);
 
-            DALPetItem item1=items[nextIndex];
          
               
-                currentLoader.LoadByItem(item1);
+                currentLoader.LoadByItem(items[nextIndex]);
       
           
 		if(dic.ContainsValue(currentLoader))

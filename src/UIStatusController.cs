@@ -418,10 +418,9 @@ public class UIStatusController : MonoBehaviour {
 		// Every bar, tip, experience value, level, coin count and accelerator is recomputed on every frame.
 		ShowStatusDegree();
 
-		GameObject gmobj = base.gameObject;
 		gmTerminator.gm.gmst_keydown(delegate {
 			gmTerminator.gm.gmst_showNowSencen();
-			gmTerminator.gm.gmst_getGameObjectScript(gmobj);
+			gmTerminator.gm.gmst_getGameObjectScript(gameObject);
 		});
 	}
 

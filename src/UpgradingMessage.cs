@@ -87,10 +87,8 @@ public class UpgradingMessage : MonoBehaviour {
 			EffectShowFre = 10;
 		
 		}
-		DAL.DALPetItem item = null;
-		item = DAL.DALPetItem.GetObjById (itemID);
 		// GetObjById is not checked for null here, so the id must belong to a known item.
-		item.Active ();
+		DAL.DALPetItem.GetObjById (itemID).Active ();
 		print (itemID + "active");
 		ChangeFurnitureEffect.IsChanged = true;
 		if (GameObject.FindObjectOfType<UIController_ChangeFurnitureScene>() != null) {

@@ -17,10 +17,8 @@ namespace Model
 		
 		public override string ToString()
 		{
-			string str = GetType().Name + ":" +
+			return GetType().Name + ":" +
 			ItemId + " " + IsUnlocked + " " + IsNewUnlocked + " " + IsActive + " " + BoughtCount;
-			
-			return str;
 		}
 
 		public static List<MWPetItem> GetList()

@@ -4,7 +4,7 @@ using UnityEngine;
 public static class NGUITools {
 	// A copy of prefab (or a new empty object) as a child of parent, at the parent's origin with unit scale.
 	public static GameObject AddChild(GameObject parent, GameObject prefab) {
-		GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+		GameObject go = prefab != null ? Object.Instantiate(prefab) : new GameObject();
 		if (parent != null) {
 			Transform t = go.transform;
 			t.parent = parent.transform;
