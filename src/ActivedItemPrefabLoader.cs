@@ -123,10 +123,10 @@ public class ActivedItemPrefabLoader : MonoBehaviour {
 			if(lowers.Count>0){
 				// Every dependent lower item is pushed to the first loader in the scene whose type
 				// id matches; lower items with no matching loader are skipped.
-				ActivedItemPrefabLoader[] items = FindObjectsOfType(typeof(ActivedItemPrefabLoader)) as ActivedItemPrefabLoader[];
+				ActivedItemPrefabLoader[] loaders = FindObjectsOfType(typeof(ActivedItemPrefabLoader)) as ActivedItemPrefabLoader[];
 				foreach(DALPetItem lowerItemObj in itemObj.GetLowerItemList())
 				{
-					foreach(ActivedItemPrefabLoader itemPrefabLoader in items)
+					foreach(ActivedItemPrefabLoader itemPrefabLoader in loaders)
 					{
 						if( itemPrefabLoader.GetItemTypeId() == lowerItemObj.GetItemType().ItemTypeId)
 						{
@@ -233,7 +233,7 @@ public class ActivedItemPrefabLoader : MonoBehaviour {
 	
 	public static void InstGameObjectToTransform(GameObject ago, Transform trans)
 	{
-		GameObject go = GameObject.Instantiate(ago) as GameObject;
+		GameObject go = GameObject.Instantiate(ago);
 		// The prefab's local transform is saved before reparenting and restored after, so it stays
 		// relative to the new parent.
 		Vector3 pos = go.transform.localPosition;

@@ -52,17 +52,14 @@ public class CamerControl : MonoBehaviour {
 			// leaves its name empty.
 			for (int i = 0; i < devices.Length; i++) {
 				if (devices[i].isFrontFacing) 
-					rearCamName = devices[i].name;
-				else 
 					frontCamName = devices[i].name;
+				else 
+					rearCamName = devices[i].name;
 			}
 
 
-			// Names are crossed: frontWebcamTexture gets the non-front-facing device and
-			// rearWebcamTexture the front-facing one, and ChangeTextureSize's orientation per
-			// texture relies on this pairing.
-			frontWebcamTexture = new WebCamTexture (rearCamName);
-			rearWebcamTexture = new WebCamTexture (frontCamName);
+			frontWebcamTexture = new WebCamTexture (frontCamName);
+			rearWebcamTexture = new WebCamTexture (rearCamName);
 
 			frontWebcamTexture.Stop ();
 			rearWebcamTexture.Stop ();

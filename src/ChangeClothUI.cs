@@ -156,24 +156,24 @@ Vector3 snap_pos=new Vector3();
 		FindObjectOfType<ChangeClothEffect>().PlayChangeStar ();
 		
 		if (currentLoader.LoadedItem == null) currentLoader.LoadActived ();
-		var itemTypes = currentLoader.LoadedItem.GetItemType()
+		var items = currentLoader.LoadedItem.GetItemType()
 			.GetItemList();
 		
 		int index = 0;
-		foreach(var itemType in itemTypes)
+		foreach(var entry in items)
 		{
-			if(itemType.ItemId == currentLoader.LoadedItemId)
+			if(entry.ItemId == currentLoader.LoadedItemId)
 			{
 				break;
 			}
 			index += 1;
 		}
 		// Unlike the head part selector, there is no check for an empty list before indexing.
-		if (itemTypes [index].IsHiddenItem()) {
-			index = DAL.DALPetItem.FindNextIndex (itemTypes, 1, dir, false);
+		if (items [index].IsHiddenItem()) {
+			index = DAL.DALPetItem.FindNextIndex (items, 1, dir, false);
 		}
-		index = DAL.DALPetItem.FindNextIndex (itemTypes, index, dir, false);
-		var nextItem = itemTypes[index];
+		index = DAL.DALPetItem.FindNextIndex (items, index, dir, false);
+		var nextItem = items[index];
 		currentLoader.LoadByItem(nextItem);
 		// Keeps the animated pet showing the same item as the loader.
 		_anictl.LoadByItem (nextItem);

@@ -221,23 +221,23 @@ public class ChangeHeadPartUI  : MonoBehaviour
 
 		// LoadedItem must be set before its item type list can be read.
 		if (currentLoader.LoadedItem == null) currentLoader.LoadActived ();
-		var itemTypes = currentLoader.LoadedItem.GetItemType()
+		var items = currentLoader.LoadedItem.GetItemType()
 						.GetItemList();
 	
 		int index = 0;
 		// If the loaded id is not in the list, index ends equal to Count and the indexing below
 		// throws.
-		foreach(var itemType in itemTypes)
+		foreach(var entry in items)
 		{
-			if(itemType.ItemId == currentLoader.LoadedItemId)
+			if(entry.ItemId == currentLoader.LoadedItemId)
 			{
 				break;
 			}
 			index += 1;
 		}
 		// A hidden item is skipped by searching from index 1 in the given direction.
-		if (itemTypes [index].IsHiddenItem()&&itemTypes.Count!=0) {
-						index = DAL.DALPetItem.FindNextIndex (itemTypes, 1, dir, false);
+		if (items [index].IsHiddenItem()&&items.Count!=0) {
+						index = DAL.DALPetItem.FindNextIndex (items, 1, dir, false);
 		}
 
 		// ############# set  current item button to darker
@@ -288,8 +288,8 @@ public class ChangeHeadPartUI  : MonoBehaviour
 			}
 		}
 		// dir 0 keeps the current position, 1 and -1 step forward or back.
-		index = DAL.DALPetItem.FindNextIndex (itemTypes, index, dir, false);
-		var nextItem = itemTypes[index];
+		index = DAL.DALPetItem.FindNextIndex (items, index, dir, false);
+		var nextItem = items[index];
 		currentLoader.LoadByItem(nextItem);
 		var item = currentLoader.LoadedItem;
 		ClothNameLabel.text = I2.Loc.LocalizationManager.GetTermTranslation(item.ItemId);

@@ -78,7 +78,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 		if (BoughtFoodsDictionary.Count == 0) 
 		{
 			FoodMoveButtons.SetActive (false);
-			GameObject Nofood=GameObject.Instantiate(NoFoodUI) as GameObject;
+			GameObject Nofood=GameObject.Instantiate(NoFoodUI);
 			Nofood.transform.parent=transform;
 			Nofood.transform.localPosition=new Vector3(0,0,80);
 			Nofood.transform.localRotation=new Quaternion(0,0,0,0);
@@ -114,7 +114,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 			if (transform.Find(pair.Key)!=null)
 				break;
 
-			GameObject foodItem= GameObject.Instantiate(FoodUI) as GameObject;
+			GameObject foodItem= GameObject.Instantiate(FoodUI);
 			foodItem.transform.parent = this.transform;
 			foodItem.transform.localPosition = ItemPosition;
 			foodItem.transform.localRotation = new Quaternion(0, 0, 0, 0);
@@ -184,7 +184,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 		// A tap plays a copy of the food flying from the middle to the eat target; a drag has
 		// already moved the item itself.
 		if (clickEat) {
-			GameObject EatOneControl = GameObject.Instantiate(EatOne) as GameObject;
+			GameObject EatOneControl = GameObject.Instantiate(EatOne);
 
 			if(EatOneControl.GetComponent<DestroyWithTime>()==null)
 				EatOneControl.AddComponent<DestroyWithTime>();
@@ -240,7 +240,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 		{
 			// Otherwise a fresh food sprite replaces the dragged or tapped one inside the same
 			// cell.
-			GameObject leftFood=GameObject.Instantiate ( LeftFood ) as GameObject;
+			GameObject leftFood=GameObject.Instantiate ( LeftFood );
 			string spriteName = DALPetItem.GetObjById(foodId).GetResourceId();
 			leftFood.GetComponent<UISprite>().spriteName=spriteName;
 			leftFood.GetComponent<UIButton>().normalSprite=spriteName;
@@ -257,8 +257,8 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 
 		foodLabel.text = foodNumber.ToString();
 
-		DALPetItem intro = DALPetItem.GetObjById (foodId);
-		if (intro == null) 
+		DALPetItem eatenItem = DALPetItem.GetObjById (foodId);
+		if (eatenItem == null) 
 		{
 			GLConsole.Log ("PickFoodLoader:Buy:Not Foud Item Id : "+foodId);
 			return;
@@ -266,7 +266,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 
 		// Stock is updated before the item's eat event is applied; a missing event still uses up
 		// the food.
-		DALEvent ev = intro.Eat ();
+		DALEvent ev = eatenItem.Eat ();
 
         if (_anictl != null)
         {
@@ -280,7 +280,7 @@ public class EatFoodUIController_DiningRoom: MonoBehaviour {
 		} 
 		else 
 		{
-			print("no eat event for "+intro.ItemId);
+			print("no eat event for "+eatenItem.ItemId);
 		}
 	}
 	

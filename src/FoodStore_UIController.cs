@@ -10,13 +10,13 @@ public class FoodStore_UIController : MonoBehaviour {
 		// must be a valid item type id.
 		UIEventListener[] AllButtons = FindObjectsOfType <UIEventListener>();
 		
-		foreach (var i in AllButtons) 
+		foreach (var button in AllButtons) 
 		{
-			if( DALPetExp.GetCurrentLevel() < DALItemType.GetObjById(i.name).UnlockLevel)
+			if( DALPetExp.GetCurrentLevel() < DALItemType.GetObjById(button.name).UnlockLevel)
 			{
-				i.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName="Lock-Upgradeawards";
+				button.transform.FindChild("Sprite").GetComponent<UISprite>().spriteName="Lock-Upgradeawards";
 			}
-			i.onClick =ClickFoodButton;
+			button.onClick =ClickFoodButton;
 		}
 	}
 	

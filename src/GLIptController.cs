@@ -40,8 +40,8 @@ public class GLIptController : MonoBehaviour
     {
         bool bHV = false;
         bool bHDown = false;
-        bool bHHover = false;
-        bool bHUp = false;
+        bool bHEnded = false;
+        bool bHMoved = false;
 
         for (int i = 0; i < Input.touchCount; i++)
         {
@@ -67,15 +67,13 @@ public class GLIptController : MonoBehaviour
                 case TouchPhase.Moved:
                     {
                         bHV = true;
-                        // The flag names do not match the phases: Moved sets bHUp and Ended sets
-                        // bHHover. The dispatch below relies on this mapping.
-                        bHUp = true;
+                        bHMoved = true;
                     }
                     break;
                 case TouchPhase.Ended:
                     {
                         bHV = true;
-                        bHHover = true;
+                        bHEnded = true;
                         _move_point = t.position;
                         m_ray = Camera.main.ScreenPointToRay(t.position);
                     }
@@ -102,7 +100,7 @@ public class GLIptController : MonoBehaviour
                     if (bHDown)
                         m_hit.collider.GetComponent<TouchSpot>().Click(_anictl, _micctl, _begin_point);
                     else
-                        if (bHHover)
+                        if (bHEnded)
                         m_hit.collider.GetComponent<TouchSpot>().Touch(_anictl, _micctl, _move_point);
                 }
                 else
@@ -118,7 +116,7 @@ public class GLIptController : MonoBehaviour
                     if (bHDown)
                         m_hit.collider.GetComponent<TouchSpotFace>().Click(_anictl, _micctl);
                     else
-                        if (bHUp)
+                        if (bHMoved)
                         m_hit.collider.GetComponent<TouchSpotFace>().Touch(_anictl, _micctl);
                 }
                 else
@@ -132,7 +130,7 @@ public class GLIptController : MonoBehaviour
                     if (bHDown)
                         m_hit.collider.GetComponent<TouchGift>().Click();
                     else
-                        if (bHHover)
+                        if (bHEnded)
                         m_hit.collider.GetComponent<TouchGift>().Touch();
                 }
             }

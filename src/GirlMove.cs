@@ -201,8 +201,8 @@ public class GirlMove : MonoBehaviour {
             if (Physics.Raycast(ray, out hit))
             {
                 //check hit points
-                GameObject obj = hit.collider.gameObject;
-                if (obj.name == "AudioHotSpot_livingground" || obj.name == "AudioHotSpot_ground")
+                GameObject hitObject = hit.collider.gameObject;
+                if (hitObject.name == "AudioHotSpot_livingground" || hitObject.name == "AudioHotSpot_ground")
                 {
                     if (is_movesofa)
                     {
@@ -217,26 +217,26 @@ public class GirlMove : MonoBehaviour {
                     is_zoomin = false;
                     GoToMove(hit.point);
                 }
-                else if (obj.name.Contains("AudioHotSpot_sofa"))
+                else if (hitObject.name.Contains("AudioHotSpot_sofa"))
                 {
                     //沙发点击位置
                     GameObject _safaPoint = null;
                     // Keeps the previous sofa index so a tap on the same sofa can be told apart
                     // from a tap on another one.
-                    int tag = sofaPointTag;
-                    if (obj.name == "AudioHotSpot_sofa1")
+                    int previousSofaPointTag = sofaPointTag;
+                    if (hitObject.name == "AudioHotSpot_sofa1")
                     {
                         sofaPointTag = 0;
                     }
-                    else if (obj.name == "AudioHotSpot_sofa2")
+                    else if (hitObject.name == "AudioHotSpot_sofa2")
                     {
                         sofaPointTag = 0;
                     }
-                    else if (obj.name == "AudioHotSpot_sofa3")
+                    else if (hitObject.name == "AudioHotSpot_sofa3")
                     {
                         sofaPointTag = 2;
                     }
-                    else if (obj.name == "AudioHotSpot_sofa4")
+                    else if (hitObject.name == "AudioHotSpot_sofa4")
                     {
                         sofaPointTag = 3;
                     }
@@ -257,7 +257,7 @@ public class GirlMove : MonoBehaviour {
                         // with.
                         if (!isSitting)
                         {
-                            if (tag != sofaPointTag)
+                            if (previousSofaPointTag != sofaPointTag)
                             {
                                 is_movesofa = true;
                                 is_zoomout = false;
@@ -267,12 +267,12 @@ public class GirlMove : MonoBehaviour {
                             }
                             else
                             {
-                                sofaPointTag = tag;
+                                sofaPointTag = previousSofaPointTag;
                             }
                         }
                         else
                         {
-                            sofaPointTag = tag;
+                            sofaPointTag = previousSofaPointTag;
                         }
                     }
                 }
@@ -308,7 +308,6 @@ public class GirlMove : MonoBehaviour {
     */
     bool IS_CanTouch()
     {
-        bool status = true;
         //假如小女孩睡着了，优先判断
         if (DALPetInfo.IsSleeping())
             return false;
@@ -341,7 +340,7 @@ public class GirlMove : MonoBehaviour {
 
             }
         }
-        return status;
+        return true;
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public class PetTouchControl : MonoBehaviour {
 	public float moveSpeed = 1;
 	private Vector2 oldPosition1 = new Vector2();
 	private Vector2 oldPosition2 = new Vector2();
-	private bool flag=false;
+	private bool is_scaling=false;
 
 	private void Awake () {	
 		_anictl = FindObjectOfType<GLAniController>();
@@ -61,7 +61,7 @@ public class PetTouchControl : MonoBehaviour {
 			}
 		}
 
-		if (flag) {
+		if (is_scaling) {
 			// Each flagged frame scales by a factor of (1 ± deltaTime), roughly ±1.7% at 60 fps,
 			// and the flag is cleared so one pinch step makes one change.
 			Vector3 nowScale = Obj_pet.transform.localScale;
@@ -70,7 +70,7 @@ public class PetTouchControl : MonoBehaviour {
 					nowScale.x* Time.deltaTime * moveSpeed,
 					nowScale.y * Time.deltaTime * moveSpeed,
 					nowScale.z * Time.deltaTime * moveSpeed);
-			flag = false;
+			is_scaling = false;
 
 		}
 	}
@@ -143,7 +143,7 @@ public class PetTouchControl : MonoBehaviour {
 		float snap_double = 0;
 		// Rotation follows the horizontal drag at half a degree per pixel, so 100 pixels gives 50
 		// degrees.
-		snap_double = (float)(begin_pet_roation.y - (position.x - begin_position.x)*0.5f);
+		snap_double = begin_pet_roation.y - (position.x - begin_position.x)*0.5f;
 		// These are quaternion components, not Euler angles, so x and z come out near zero and the
 		// pet stays upright.
 		Obj_pet.transform.rotation = Quaternion.Euler( Obj_pet.transform.rotation.x,  snap_double, Obj_pet.transform.rotation.z);
@@ -194,7 +194,7 @@ public class PetTouchControl : MonoBehaviour {
             {
 				distance += 0.1f;
 				moveSpeed = 1;
-				flag = true;
+				is_scaling = true;
 			}
 		}else
         {//缩小
@@ -202,7 +202,7 @@ public class PetTouchControl : MonoBehaviour {
             {
 				distance -= 0.1f;
 				moveSpeed = -1;
-				flag = true;
+				is_scaling = true;
 			}
 		}
 		oldPosition1 = p1;

@@ -25,7 +25,7 @@ public class SchoolSceneUI : MonoBehaviour
     public Sprite[] icons; //下载界面的ICON
     public Image downloadIcon;//下载面板的Image
     private int currentComputer = 0;
-    private string currentNPC = string.Empty;
+    private string currentUrl = string.Empty;
     public bool isLockInput = false;
     public bool isTalk = false;
     public vThirdPersonController personController;
@@ -55,7 +55,7 @@ public class SchoolSceneUI : MonoBehaviour
                     // "ComputerScreen_2" uses urls[1] and icons[1]. Parse throws when there is no
                     // number after the underscore.
                     currentComputer = int.Parse(hit.collider.name.Split('_')[1]);
-                    currentNPC = urls[currentComputer - 1];
+                    currentUrl = urls[currentComputer - 1];
                     downloadIcon.sprite = icons[currentComputer - 1];
                     SetComputerScreenPanel(true);
                 }
@@ -171,7 +171,7 @@ public class SchoolSceneUI : MonoBehaviour
         // Entering stores the URL and icon for the download panel and shows the "(Y)交谈" tip.
         if (_enter)
         {
-            currentNPC = _url;
+            currentUrl = _url;
             downloadIcon.sprite = _uiIcon;
             ShowActionList(KeyCode.Y, "Talk");
             isLockInput = true;

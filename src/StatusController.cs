@@ -149,23 +149,23 @@ public class StatusController : MonoBehaviour
 		}else if(_CurrentStatus == EnumStatus.NOTHAPPY){
 			key = "Nothappy";
 		}else{
-			float[] seconds2alert = {
+			float[] minutes2alert = {
 				DAL.DALPetInfo.IsSleeping()?100000000f:S_sleep.CalMinutesToAlertValue(), 
 				S_hunger.CalMinutesToAlertValue(), 
 				S_happy.CalMinutesToAlertValue()
 			};
 			
-			print("minutes2wantsleep:" + seconds2alert[0] + " minutes2wanteat:" + seconds2alert[1] + " minutes2nothappy:" + seconds2alert[2]);
+			print("minutes2wantsleep:" + minutes2alert[0] + " minutes2wanteat:" + minutes2alert[1] + " minutes2nothappy:" + minutes2alert[2]);
 			int min = 0;
 			// Picks the smallest minutes to alert; ties keep the earlier index, so sleep wins over
 			// hunger and hunger over happiness.
-			for(int i=1;i<seconds2alert.Length;i++){
-				if(seconds2alert[i] < seconds2alert[min]){
+			for(int i=1;i<minutes2alert.Length;i++){
+				if(minutes2alert[i] < minutes2alert[min]){
 					min = i;
 				}
 			}
 			
-			print("min is "+min + " v:" + seconds2alert[min]);
+			print("min is "+min + " v:" + minutes2alert[min]);
 			
 			switch (min) {
 			case 0:
@@ -183,7 +183,7 @@ public class StatusController : MonoBehaviour
 			
 			// Converts minutes to seconds with one spare second; 2.5 minutes gives 151, then
 			// raised to the 600 floor below.
-			seconds = Mathf.CeilToInt(seconds2alert[min] * 60 + 1);
+			seconds = Mathf.CeilToInt(minutes2alert[min] * 60 + 1);
 		}
 		
 		// A reminder is never scheduled sooner than 10 minutes.
@@ -227,18 +227,17 @@ public class StatusController : MonoBehaviour
 	void UpdateAndSaveAllStatus(bool immediate = false)
 	{
         System.DateTime now = System.DateTime.Now;
-		// Despite its name this holds seconds; it is divided by 60 when passed on.
-		float minutes = (float)(now - s_now).TotalSeconds;
+		float seconds = (float)(now - s_now).TotalSeconds;
 		// Regular updates wait for StatusCheckDurationSecond; pause and quit force one with
 		// immediate.
-		if (!immediate && minutes < DAL.DALPetInfo.StatusCheckDurationSecond)
+		if (!immediate && seconds < DAL.DALPetInfo.StatusCheckDurationSecond)
 		{
 			return;
 		}
 		// Reset only once the update is applied, so skipped checks keep accumulating time.
 		s_now = now;
 
-        DAL.DALPetStatus.UpdateStatusByMinutes(minutes / 60f, DAL.DALPetInfo.IsSleeping(), "S_sleep" );
+        DAL.DALPetStatus.UpdateStatusByMinutes(seconds / 60f, DAL.DALPetInfo.IsSleeping(), "S_sleep" );
         // Sleep ends automatically once the sleep status is full.
         if (this.S_sleep.IsFullValue() && DAL.DALPetInfo.IsSleeping())
 		{

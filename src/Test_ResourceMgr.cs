@@ -132,12 +132,12 @@ public class Test_ResourceMgr : MonoBehaviour
         // % 3 = 2. A name that was not found leaves the index at count, so +1 gives 1 and -1 gives
         // count - 1.
         currentIndex = (currentIndex + dir + count) % count;
-        var transform = parent.GetChild(currentIndex);
+        var sceneRoot = parent.GetChild(currentIndex);
 
-        currentSceneName = transform.name;
-        transform.gameObject.SetActive(true);
+        currentSceneName = sceneRoot.name;
+        sceneRoot.gameObject.SetActive(true);
         // The furniture list always follows the scene that is now shown.
-        FurnitureLoaders = transform.GetComponentsInChildren<ActivedItemPrefabLoader>();
+        FurnitureLoaders = sceneRoot.GetComponentsInChildren<ActivedItemPrefabLoader>();
     }
 
     public ActivedItemPrefabLoader[] FurnitureLoaders = new ActivedItemPrefabLoader[0];
@@ -162,8 +162,7 @@ public class Test_ResourceMgr : MonoBehaviour
             {
                 // Only the item data is deactivated. Every other type reloads its active item
                 // first, and this loader reloads last.
-                var _item = DALPetItem.GetObjById(loader.LoadedItemId);
-                _item.UnActive();
+                DALPetItem.GetObjById(loader.LoadedItemId).UnActive();
                 //加载失活的衣服. 保留"衣服"数据;
                 foreach (var load in Loaders)
                 {
@@ -240,8 +239,8 @@ public class Test_ResourceMgr : MonoBehaviour
         }
 
         //加载衣服
-        var id = DALPetItem.FindNextIndex(items, currentIndex, dir, false);
+        var nextIndex = DALPetItem.FindNextIndex(items, currentIndex, dir, false);
         // The result of FindNextIndex is used directly as an index into items.
-        loader.LoadByItem(items[id]);
+        loader.LoadByItem(items[nextIndex]);
     }
 }
