@@ -10,7 +10,10 @@ public class CombineMesher : MonoBehaviour {
 
 	public void CobminTest()
 	{
-		Renderer[] renderArray = System.Array.FindAll(GetComponentsInChildren <Renderer>(), part => part.gameObject != gameObject);
+		// The object's own renderer and mesh filter join the combine, first, only while its
+		// MeshFilter holds a mesh.
+		bool ownMesh = GetComponent<MeshFilter>().sharedMesh != null;
+		Renderer[] renderArray = System.Array.FindAll(GetComponentsInChildren <Renderer>(), part => ownMesh || part.gameObject != gameObject);
 		Material[] materialArray = new Material[renderArray.Length];
 		int a;
 		// Materials are collected in child order so that submesh i of the merged mesh matches
@@ -19,7 +22,7 @@ public class CombineMesher : MonoBehaviour {
 		{
 			materialArray[a] = renderArray[a].sharedMaterial;
 		}
-		MeshFilter[] meshFilterArray = System.Array.FindAll(GetComponentsInChildren<MeshFilter>(), part => part.gameObject != gameObject);
+		MeshFilter[] meshFilterArray = System.Array.FindAll(GetComponentsInChildren<MeshFilter>(), part => ownMesh || part.gameObject != gameObject);
 		print (meshFilterArray.Length);
 		CombineInstance[] combineInstanceArray = new CombineInstance[meshFilterArray.Length];
 
@@ -28,7 +31,8 @@ public class CombineMesher : MonoBehaviour {
 			print(meshFilterArray[i].gameObject.name);
 			combineInstanceArray[i].mesh = meshFilterArray[i].sharedMesh;
 			combineInstanceArray[i].transform = meshFilterArray[i].transform.localToWorldMatrix;
-			// Source objects are hidden after their mesh is captured.
+			// Source objects are hidden after their mesh is captured; if this object is itself a
+			// child with a MeshFilter, it is deactivated here and turned back on below.
 			meshFilterArray[i].gameObject.SetActive(false);
 		}
 

@@ -219,13 +219,16 @@ namespace Game.Tests
 		public void SmallComponents_EachDoesItsEffectOverTime()
 		{
 			GameObject whole = new GameObject("Whole", typeof(MeshFilter), typeof(MeshRenderer));
-			MeshRenderer[] parts = { New<MeshRenderer>("2", 0, 0, whole.transform), New<MeshRenderer>("4", 0, 0, whole.transform) };
+			// A shelf holds its own mesh and material beside its part.
+			MeshRenderer shelf = New<MeshRenderer>("8");
+			MeshRenderer[] parts = { New<MeshRenderer>("2", 0, 0, whole.transform), New<MeshRenderer>("4", 0, 0, whole.transform), New<MeshRenderer>("16", 0, 0, shelf.transform), shelf };
 			foreach (MeshRenderer r in parts)
 			{
 				r.sharedMaterial = Resources.Load<Material>("Materials/" + r.name);
 				r.gameObject.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new Vector3[3], triangles = new[] { 0, 1, 2 } };
 			}
 			whole.AddComponent<CombineMesher>();
+			shelf.gameObject.AddComponent<CombineMesher>();
 			TileAnimator move = New<TileAnimator>("Moving");
 			MeshRenderer glitter = New<MeshRenderer>("Glitter");
 			glitter.sharedMaterial = Resources.Load<Material>("Materials/8");
@@ -245,6 +248,8 @@ namespace Game.Tests
 			Assert.True(mesh.subMeshCount == 2 && mesh.vertices.Length == 6);
 			Assert.True(whole.activeSelf && !parts[0].gameObject.activeSelf);
 			Assert.Equal(new[] { "2", "4" }, whole.GetComponent<Renderer>().sharedMaterials.Select(m => m.name));
+			Assert.Equal(2, shelf.GetComponent<MeshFilter>().sharedMesh.subMeshCount);
+			Assert.Equal(new[] { "8", "16" }, shelf.sharedMaterials.Select(m => m.name));
 			// Skinned parts: a shirt of two submeshes without a texture, then textured hair, one bone each.
 			Transform body = New<Transform>("Body");
 			Mesh tri = new Mesh { vertices = new Vector3[3], uv = new[] { Vector2.zero, Vector2.zero, new Vector2(1, 1) }, triangles = new[] { 0, 1, 2 }, boneWeights = new BoneWeight[3], bindposes = new Matrix4x4[1] };
